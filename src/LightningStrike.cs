@@ -1,0 +1,124 @@
+using System;
+using UnityEngine;
+
+// Token: 0x0200011E RID: 286
+[Serializable]
+public class LightningStrike : MonoBehaviour
+{
+	// Token: 0x06000A1B RID: 2587 RVA: 0x000A83C0 File Offset: 0x000A65C0
+	public virtual void Start()
+	{
+		// The first strike lands 2 to 5 seconds after start; a timer at zero or below stays idle
+		// until CreateNewLighting sets it again.
+		this.nextStrikeTimer = UnityEngine.Random.Range(2f, 5f);
+		this.playerObj = GameObject.Find("Player");
+	}
+
+	// Token: 0x06000A1C RID: 2588 RVA: 0x000A83FC File Offset: 0x000A65FC
+	public virtual void Update()
+	{
+		if (this.nextStrikeTimer > 0f)
+		{
+			this.nextStrikeTimer -= Time.deltaTime;
+			if (this.nextStrikeTimer <= 0f)
+			{
+				this.CreateNewLighting();
+			}
+		}
+		if (this.skyboxLightTimer > 0f)
+		{
+			this.skyboxLightTimer -= Time.deltaTime;
+			if (this.skyboxLightTimer <= 0f)
+			{
+				this.skyboxLightTimer = 0f;
+				// The flash lasts 0.1 s, then the sky tint goes back to the grey set here; it must
+				// match the scene's resting sky colour.
+				ColorioBox.SetColorsSky("_Color", new Color(0.69803923f, 0.69803923f, 0.69803923f));
+			}
+		}
+	}
+
+	// Token: 0x06000A1D RID: 2589 RVA: 0x000A849C File Offset: 0x000A669C
+	public virtual void CreateNewLighting()
+	{
+		base.transform.rotation = this.playerObj.transform.rotation;
+		// The strike is placed 18 units above the player, 100 to 149 ahead and -20 to 19 sideways;
+		// the integer Range excludes its upper bound.
+		base.transform.position = this.playerObj.transform.position + new Vector3(0f, 18f, 0f) + this.playerObj.transform.forward * (float)UnityEngine.Random.Range(100, 150) + this.playerObj.transform.right * (float)UnityEngine.Random.Range(-20, 20);
+		// Rewind before Play so a strike that comes while the previous animation still runs starts
+		// again from the beginning.
+		this.mainLight.GetComponent<Animation>().Rewind("light_intensity");
+		this.mainLight.GetComponent<Animation>().Play("light_intensity");
+		base.GetComponent<Animation>().Rewind("lighting");
+		base.GetComponent<Animation>().Play("lighting");
+		this.skyboxLightTimer = 0.1f;
+		ColorioBox.SetColorsSky("_Color", new Color(1f, 1f, 1f));
+		if (this.dontPlay == 0)
+		{
+			// Values 4 and 5 pick no new clip, so the source replays whatever clip it last held.
+			int num = UnityEngine.Random.Range(0, 6);
+			if (num == 0)
+			{
+				base.GetComponent<AudioSource>().clip = this.storm1;
+			}
+			else if (num == 1)
+			{
+				base.GetComponent<AudioSource>().clip = this.storm2;
+			}
+			else if (num == 2)
+			{
+				base.GetComponent<AudioSource>().clip = this.storm3;
+			}
+			else if (num == 3)
+			{
+				base.GetComponent<AudioSource>().clip = this.storm4;
+			}
+			base.GetComponent<AudioSource>().Play();
+		}
+		int num2 = UnityEngine.Random.Range(0, 100);
+		// Half the strikes are followed by a silent echo 0.1 to 0.3 s later; the other half wait 3
+		// to 6 s and play sound on the next one.
+		if (num2 < 50)
+		{
+			this.dontPlay = 1;
+			this.nextStrikeTimer = UnityEngine.Random.Range(0.1f, 0.3f);
+		}
+		else
+		{
+			this.dontPlay = 0;
+			this.nextStrikeTimer = UnityEngine.Random.Range(3f, 6f);
+		}
+	}
+
+	// Token: 0x06000A1F RID: 2591 RVA: 0x00002074 File Offset: 0x00000274
+	public virtual void Main()
+	{
+	}
+
+	// Token: 0x04000E3F RID: 3647
+	private GameObject playerObj;
+
+	// Token: 0x04000E40 RID: 3648
+	public GameObject mainLight;
+
+	// Token: 0x04000E41 RID: 3649
+	public AudioClip storm1;
+
+	// Token: 0x04000E42 RID: 3650
+	public AudioClip storm2;
+
+	// Token: 0x04000E43 RID: 3651
+	public AudioClip storm3;
+
+	// Token: 0x04000E44 RID: 3652
+	public AudioClip storm4;
+
+	// Token: 0x04000E45 RID: 3653
+	private float nextStrikeTimer;
+
+	// Token: 0x04000E46 RID: 3654
+	private float skyboxLightTimer;
+
+	// Token: 0x04000E47 RID: 3655
+	public int dontPlay;
+}

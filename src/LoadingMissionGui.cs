@@ -1,0 +1,387 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+// Token: 0x02000141 RID: 321
+public class LoadingMissionGui : MonoBehaviour
+{
+	// Token: 0x06000AE0 RID: 2784 RVA: 0x000B9303 File Offset: 0x000B7503
+	private void Awake()
+	{
+	}
+
+	// Token: 0x06000AE1 RID: 2785 RVA: 0x000B9305 File Offset: 0x000B7505
+	private void Start()
+	{
+		if (!Config.NOADS)
+		{
+			// dpi / 160 converts pixels to density-independent units; a 1080x1920 screen at 480
+			// dpi gives scale 3, x = (324 - 450) / 3 = -42 clamped to 0, y = (960 - 375) / 3 =
+			// 195.
+			float num = (float)Screen.dpi / 160f;
+			int num2 = Mathf.RoundToInt(0.6f * (float)Screen.width);
+			int x = Mathf.RoundToInt(((float)num2 / 2f - 150f * num) / num);
+			int y = Mathf.RoundToInt(((float)Screen.height / 2f - 125f * num) / num);
+			if (x <= 0)
+			{
+				x = 0;
+			}
+			if (y <= 0)
+			{
+				y = 0;
+			}
+		}
+	}
+
+	// Token: 0x06000AE2 RID: 2786 RVA: 0x000B9390 File Offset: 0x000B7590
+	private void Update()
+	{
+		this.countLoading += Time.deltaTime;
+		this.countLoading2 += Time.deltaTime;
+		// The dots advance every 0.2 s through 0,1,2,3,2,1 dots and back, so they pulse rather
+		// than reset.
+		if (this.countLoading2 > 0.2f)
+		{
+			this.countLoading2 = 0f;
+			if (this.StepLoading == 0)
+			{
+				if (this.typeLoading == 0)
+				{
+					this.Loading.text = FPLocalization.Instance.GetTS("loading");
+				}
+				else
+				{
+					this.LoadingFUEL.text = FPLocalization.Instance.GetTS("refuel_caps");
+				}
+			}
+			else if (this.StepLoading == 1)
+			{
+				if (this.typeLoading == 0)
+				{
+					this.Loading.text = FPLocalization.Instance.GetTS("loading") + ".";
+				}
+				else
+				{
+					this.LoadingFUEL.text = FPLocalization.Instance.GetTS("refuel_caps") + ".";
+				}
+			}
+			else if (this.StepLoading == 2)
+			{
+				if (this.typeLoading == 0)
+				{
+					this.Loading.text = FPLocalization.Instance.GetTS("loading") + "..";
+				}
+				else
+				{
+					this.LoadingFUEL.text = FPLocalization.Instance.GetTS("refuel_caps") + "..";
+				}
+			}
+			else if (this.StepLoading == 3)
+			{
+				if (this.typeLoading == 0)
+				{
+					this.Loading.text = FPLocalization.Instance.GetTS("loading") + "...";
+				}
+				else
+				{
+					this.LoadingFUEL.text = FPLocalization.Instance.GetTS("refuel_caps") + "...";
+				}
+			}
+			else if (this.StepLoading == 4)
+			{
+				if (this.typeLoading == 0)
+				{
+					this.Loading.text = FPLocalization.Instance.GetTS("loading") + "..";
+				}
+				else
+				{
+					this.LoadingFUEL.text = FPLocalization.Instance.GetTS("refuel_caps") + "..";
+				}
+			}
+			else if (this.StepLoading == 5)
+			{
+				if (this.typeLoading == 0)
+				{
+					this.Loading.text = FPLocalization.Instance.GetTS("loading") + ".";
+				}
+				else
+				{
+					this.LoadingFUEL.text = FPLocalization.Instance.GetTS("refuel_caps") + ".";
+				}
+			}
+			this.StepLoading++;
+			if (this.StepLoading > 5)
+			{
+				this.StepLoading = 0;
+			}
+		}
+		// After 3.8 s the Go button replaces the loading button; without ads or in debug this
+		// happens on the first frame.
+		if (this.countLoading >= 3.8 || Config.NOADS || Config.DEBUG)
+		{
+			// Disabling stops Update, so the dots and progress bar freeze until showLoadingMission
+			// enables the script again.
+			base.enabled = false;
+			if (this.typeLoading == 0)
+			{
+				this.BtGo.SetActive(true);
+				this.BtLoading.SetActive(false);
+			}
+			else
+			{
+				this.BtGoFUEL.SetActive(true);
+				this.BtLoadingFUEL.SetActive(false);
+			}
+		}
+		if (this.typeLoading == 1)
+		{
+			// The refuel bar fills over the same 3.8 s; at 1.9 s it is half full.
+			this.foregroundProgress.fillAmount = this.countLoading / 3.8f;
+		}
+	}
+
+	// Token: 0x06000AE3 RID: 2787 RVA: 0x000B969C File Offset: 0x000B789C
+	public void showLoadingMission(bool yes, int type)
+	{
+		base.GetComponentInParent<ManageDialog>().showLoadingMission(yes);
+		this.typeLoading = type;
+		if (yes)
+		{
+			if (this.typeLoading == 0)
+			{
+				this.UILoadingMission.SetActive(true);
+				this.UIRefuel.SetActive(false);
+				// Missions 1 and 41 share the first title and description, which is why mission 41
+				// maps description index 40 back to 0 below.
+				if (Config.currentMISSION.Id != 1 && Config.currentMISSION.Id != 41)
+				{
+					this.NbMission.text = FPLocalization.Instance.ArrayStrings["level_titles"][Config.currentMISSION.Id - 1];
+				}
+				else
+				{
+					this.NbMission.text = FPLocalization.Instance.ArrayStrings["level_titles"][0];
+				}
+				this.NameMission.text = string.Empty;
+				// The stored value is the number of stars earned; any value from 3 up lights all
+				// three.
+				int @int = PlayerPrefs.GetInt("mission_" + Config.currentMISSION.Id, 0);
+				if (@int == 0)
+				{
+					this.Star1.sprite = this.StarOff;
+					this.Star2.sprite = this.StarOff;
+					this.Star3.sprite = this.StarOff;
+				}
+				else if (@int == 1)
+				{
+					this.Star1.sprite = this.StarOn;
+					this.Star2.sprite = this.StarOff;
+					this.Star3.sprite = this.StarOff;
+				}
+				else if (@int == 2)
+				{
+					this.Star1.sprite = this.StarOn;
+					this.Star2.sprite = this.StarOn;
+					this.Star3.sprite = this.StarOff;
+				}
+				else
+				{
+					this.Star1.sprite = this.StarOn;
+					this.Star2.sprite = this.StarOn;
+					this.Star3.sprite = this.StarOn;
+				}
+				// Some mission types replace the third-star goal with a fixed rule instead of a
+				// score threshold.
+				if (Config.currentMISSION.Type == 5 && Config.currentMISSION.opt1 == 0f)
+				{
+					this.goalScore3.text = ": " + FPLocalization.Instance.GetTS("no_rings_touched");
+				}
+				else if (Config.currentMISSION.Type == 5 && Config.currentMISSION.opt1 == 1f)
+				{
+					this.goalScore3.text = ": No Grass touched";
+				}
+				else if (Config.currentMISSION.Type == 19 && Config.currentMISSION.opt1 == 1f)
+				{
+					this.goalScore3.text = ": Don't hurt the wolves";
+				}
+				else if (Config.currentMISSION.Type == 36)
+				{
+					this.goalScore3.text = ": " + FPLocalization.Instance.GetTS("landing_backwards");
+				}
+				else if (Config.currentMISSION.Type == 39)
+				{
+					this.goalScore3.text = ": " + FPLocalization.Instance.GetTS("correct_side_up");
+				}
+				else
+				{
+					this.goalScore3.text = string.Concat(new string[]
+					{
+						": ",
+						Config.currentMISSION.starmsg,
+						" ",
+						Config.currentMISSION.starsigne3,
+						" ",
+						FPLocalization.Instance.NumberToLocalizedString(Config.currentMISSION.star3.ToString()),
+						" ",
+						Config.currentMISSION.starunite
+					});
+				}
+				this.goalScore2.text = string.Concat(new string[]
+				{
+					": ",
+					Config.currentMISSION.starmsg,
+					" ",
+					Config.currentMISSION.starsigne2,
+					" ",
+					FPLocalization.Instance.NumberToLocalizedString(Config.currentMISSION.star2.ToString()),
+					" ",
+					Config.currentMISSION.starunite
+				});
+				this.goalScore1.text = ": " + FPLocalization.Instance.GetTS("achive_the_mission");
+				// Descriptions are indexed from 0, so mission Id n uses level_description_(n-1).
+				int num = Config.currentMISSION.Id - 1;
+				if (num == 40)
+				{
+					num = 0;
+				}
+				this.Label1.text = FPLocalization.Instance.ArrayStrings["level_description_" + num][1];
+				this.Label2.text = FPLocalization.Instance.ArrayStrings["level_description_" + num][2];
+				this.Label3.text = FPLocalization.Instance.ArrayStrings["level_description_" + num][3];
+				this.Objective.text = FPLocalization.Instance.ArrayStrings["level_description_" + num][0];
+				this.countLoading = 0f;
+				this.countLoading2 = 0f;
+				this.StepLoading = 0;
+				this.BtGo.SetActive(false);
+				this.BtLoading.SetActive(true);
+				base.enabled = true;
+				return;
+			}
+			// The refuel screen pauses all audio; it is resumed only when this screen is closed
+			// with a non-zero type.
+			AudioListener.pause = true;
+			this.UILoadingMission.SetActive(false);
+			this.UIRefuel.SetActive(true);
+			this.KMtext.text = FPLocalization.Instance.GetTS("total_dist") + " " + FPLocalization.Instance.NumberToLocalizedString(Config.DistanceKM.ToString("F1")) + " " + FPLocalization.Instance.GetTS("km");
+			this.Speedtext.text = FPLocalization.Instance.GetTS("max_speed_tips") + " " + FPLocalization.Instance.NumberToLocalizedString((Config.MaxSpeed * Config.SpeedAdjust).ToString("F0")) + " " + FPLocalization.Instance.GetTS("km/h");
+			this.Startext.text = FPLocalization.Instance.GetTS("bonus_stars_tips") + " " + FPLocalization.Instance.NumberToLocalizedString(PlayerPrefs.GetInt("findstars", 0).ToString()) + FPLocalization.Instance.NumberToLocalizedString(" / 10");
+			this.countLoading = 0f;
+			this.countLoading2 = 0f;
+			this.StepLoading = 0;
+			this.BtGoFUEL.SetActive(false);
+			this.BtLoadingFUEL.SetActive(true);
+			base.enabled = true;
+			return;
+		}
+		else
+		{
+			if (this.typeLoading != 0)
+			{
+				AudioListener.pause = false;
+				this.ShowInt();
+			}
+			return;
+		}
+	}
+
+	// Token: 0x06000AE4 RID: 2788 RVA: 0x000B9F30 File Offset: 0x000B8130
+	private void ShowInt()
+	{
+		// Raising an even count to odd means consecutive refuels leave it unchanged until
+		// something else changes it.
+		if (Config.nbMissionRefuel % 2 == 0)
+		{
+			Config.nbMissionRefuel++;
+		}
+	}
+
+	// Token: 0x04000F92 RID: 3986
+	[Header("LOADING MISSION")]
+	public Text NbMission;
+
+	// Token: 0x04000F93 RID: 3987
+	public Text NameMission;
+
+	// Token: 0x04000F94 RID: 3988
+	public Text goalScore3;
+
+	// Token: 0x04000F95 RID: 3989
+	public Text goalScore2;
+
+	// Token: 0x04000F96 RID: 3990
+	public Text goalScore1;
+
+	// Token: 0x04000F97 RID: 3991
+	public Text Label1;
+
+	// Token: 0x04000F98 RID: 3992
+	public Text Label2;
+
+	// Token: 0x04000F99 RID: 3993
+	public Text Label3;
+
+	// Token: 0x04000F9A RID: 3994
+	public Text Objective;
+
+	// Token: 0x04000F9B RID: 3995
+	public Text Loading;
+
+	// Token: 0x04000F9C RID: 3996
+	public Image Star1;
+
+	// Token: 0x04000F9D RID: 3997
+	public Image Star2;
+
+	// Token: 0x04000F9E RID: 3998
+	public Image Star3;
+
+	// Token: 0x04000F9F RID: 3999
+	public Sprite StarOn;
+
+	// Token: 0x04000FA0 RID: 4000
+	public Sprite StarOff;
+
+	// Token: 0x04000FA1 RID: 4001
+	public GameObject BtGo;
+
+	// Token: 0x04000FA2 RID: 4002
+	public GameObject BtLoading;
+
+	// Token: 0x04000FA3 RID: 4003
+	public GameObject UILoadingMission;
+
+	// Token: 0x04000FA4 RID: 4004
+	public GameObject UIRefuel;
+
+	// Token: 0x04000FA5 RID: 4005
+	[Header("REFUEL")]
+	public Image foregroundProgress;
+
+	// Token: 0x04000FA6 RID: 4006
+	public GameObject BtGoFUEL;
+
+	// Token: 0x04000FA7 RID: 4007
+	public GameObject BtLoadingFUEL;
+
+	// Token: 0x04000FA8 RID: 4008
+	public Text LoadingFUEL;
+
+	// Token: 0x04000FA9 RID: 4009
+	public Text KMtext;
+
+	// Token: 0x04000FAA RID: 4010
+	public Text Speedtext;
+
+	// Token: 0x04000FAB RID: 4011
+	public Text Startext;
+
+	// Token: 0x04000FAC RID: 4012
+	private float countLoading;
+
+	// Token: 0x04000FAD RID: 4013
+	private float countLoading2;
+
+	// Token: 0x04000FAE RID: 4014
+	private int StepLoading;
+
+	// Token: 0x04000FAF RID: 4015
+	private int typeLoading;
+}
