@@ -2,6 +2,7 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
+using MyTween = MyTweent;
 
 public class Menu46 : MonoBehaviour
 {  

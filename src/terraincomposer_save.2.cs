@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript;
-using UnityScript.Lang;
 
 
 public partial class terraincomposer_save : MonoBehaviour

@@ -1,0 +1,171 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Example
+{
+	/// <summary>Takes one command a line (load, frames, call, key, mouse, enter/exit/collide, set, show, prefs, app, quit).</summary>
+	public class Host
+	{
+		private static readonly Assembly game = typeof(ManageDialog).Assembly;
+
+		public bool Execute(string line)
+		{
+			string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0 || w[0].StartsWith("#")) return true;
+			try
+			{
+				switch (w[0])
+				{
+					case "quit": PlayerPrefs.Save(); return false;
+					case "load": Engine.LoadScene(w[1]); break;
+					case "frames":
+						float seconds = w.Length > 2 ? float.Parse(w[2], CultureInfo.InvariantCulture) : 0.02f;
+						for (int i = 0; i < int.Parse(w[1]); i++) Engine.Frame(seconds);
+						break;
+					case "call": Call(w); break;
+					case "key": Input.QueueKey(Enum.Parse<KeyCode>(w[1])); break;
+					case "mouse": Input.QueueMouse(w[1], Number(w[2]), Number(w[3])); break;
+					case "enter": Touch(w, "OnTriggerEnter"); break;
+					case "exit": Touch(w, "OnTriggerExit"); break;
+					case "collide": Touch(w, "OnCollisionEnter"); break;
+					case "set": Set(w); break;
+					case "show": Show(w.Length > 1 ? Object(w[1]) : null); break;
+					case "prefs": foreach (KeyValuePair<string, object> p in PlayerPrefs.All) Engine.Print(p.Key + " = " + Format(p.Value)); break;
+					case "app": Engine.Broadcast(w[1] == "focus" ? "OnApplicationFocus" : "OnApplicationPause", w[1] == "pause"); break;
+					default: Engine.Print("Unknown command: " + w[0]); break;
+				}
+			}
+			catch (TargetInvocationException e)
+			{
+				Engine.Print("Exception: " + e.InnerException.GetType().Name + ": " + e.InnerException.Message);
+			}
+			catch (Exception e)
+			{
+				Engine.Print("Host: " + e.Message);
+			}
+			Engine.FlushLoads();
+			return true;
+		}
+
+		private static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+
+		private static GameObject Object(string name)
+		{
+			return Engine.FindAny(name) ?? throw new ArgumentException("no object " + name);
+		}
+
+		private static Component Script(GameObject o, string type)
+		{
+			return o.GetComponent(type) ?? throw new ArgumentException(o.name + " has no " + type);
+		}
+
+		private static void Call(string[] w)
+		{
+			string[] target = w[2].Split('.');
+			if (target[1].EndsWith("CallBack") || target[1] == "retourPurchaseOK")
+			{
+				Engine.Print("Refused: " + target[1] + " is called only by the store or ad plugin");
+				return;
+			}
+			Component c = Script(Object(w[1]), target[0]);
+			string[] args = w.Skip(3).ToArray();
+			MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == target[1] && x.GetParameters().Length == args.Length)
+				?? throw new ArgumentException(target[0] + " has no public " + target[1] + " with " + args.Length + " arguments");
+			m.Invoke(c, args.Select((a, i) => Convert(a, m.GetParameters()[i].ParameterType)).ToArray());
+		}
+
+		private static void Touch(string[] w, string message)
+		{
+			GameObject other = Object(w[2]);
+			Collider collider = other.GetComponent<Collider>() ?? throw new ArgumentException(other.name + " has no collider");
+			Object(w[1]).SendMessage(message, message == "OnCollisionEnter" ? new Collision { collider = collider } : (object)collider);
+		}
+
+		private static void Set(string[] w)
+		{
+			object owner = null;
+			string[] target;
+			string value;
+			FieldInfo f;
+			if (w.Length == 3)
+			{
+				target = w[1].Split('.');
+				f = (game.GetType(target[0]) ?? throw new ArgumentException("no class " + target[0])).GetField(target[1], BindingFlags.Public | BindingFlags.Static);
+				value = w[2];
+			}
+			else
+			{
+				target = w[2].Split('.');
+				owner = Script(Object(w[1]), target[0]);
+				f = owner.GetType().GetField(target[1], BindingFlags.Public | BindingFlags.Instance);
+				value = w[3];
+			}
+			if (f == null) throw new ArgumentException("no public field " + string.Join(".", target));
+			f.SetValue(owner, Convert(value, f.FieldType));
+		}
+
+		/// <summary>Text to a value of the type a field or parameter wants; a class with an Id is found in the game's lists by it.</summary>
+		public static object Convert(string s, Type type)
+		{
+			if (type == typeof(string)) return s;
+			if (type == typeof(int)) return int.Parse(s);
+			if (type == typeof(float)) return Number(s);
+			if (type == typeof(bool)) return bool.Parse(s);
+			if (type.IsEnum) return Enum.Parse(type, s);
+			if (type == typeof(Vector3))
+			{
+				float[] v = s.Split(',').Select(Number).ToArray();
+				return new Vector3(v[0], v[1], v[2]);
+			}
+			if (type == typeof(GameObject)) return Object(s);
+			if (typeof(Component).IsAssignableFrom(type)) return Object(s).GetComponent(type);
+			FieldInfo id = type.GetField("Id");
+			foreach (FieldInfo list in game.GetTypes().SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.Static)).Where(x => x.FieldType == typeof(List<>).MakeGenericType(type)))
+				foreach (object item in (IEnumerable)list.GetValue(null))
+					if (id != null && id.GetValue(item).ToString() == s) return item;
+			throw new ArgumentException("cannot make a " + type.Name + " of " + s);
+		}
+
+		private static void Show(GameObject only)
+		{
+			IEnumerable<GameObject> roots = only != null ? new[] { only } : Engine.Objects.Where(o => o.transform.parent == null);
+			foreach (GameObject o in roots) Show(o, "");
+		}
+
+		private static void Show(GameObject o, string indent)
+		{
+			Engine.Print(indent + o.name + (o.activeSelf ? "" : " (inactive)") + (o.layer != 0 ? " layer=" + o.layer : "") + (o.tag != "Untagged" ? " tag=" + o.tag : ""));
+			foreach (Component c in o.GetComponentsInChildren<Component>(true).Where(c => c.gameObject == o && !(c is Transform)))
+			{
+				IEnumerable<string> values = Members(c.GetType()).Select(m => m.Name + "=" + Format(m is FieldInfo f ? f.GetValue(c) : ((PropertyInfo)m).GetValue(c)));
+				Engine.Print(indent + "  " + c.GetType().Name + (c is Behaviour b && !b.enabled ? " (disabled)" : "") + ": " + string.Join(", ", values));
+			}
+			foreach (Transform child in o.transform) Show(child.gameObject, indent + "    ");
+		}
+
+		private static IEnumerable<MemberInfo> Members(Type type)
+		{
+			for (Type t = type; t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly)) yield return f;
+				if (t.Assembly != game)
+					foreach (PropertyInfo p in t.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly).Where(p => p.GetIndexParameters().Length == 0 && p.PropertyType != typeof(Transform))) yield return p;
+			}
+		}
+
+		public static string Format(object v)
+		{
+			if (v is UnityEngine.Object o) return o ? o.name : "null";
+			if (v == null) return "null";
+			if (v is string s) return "\"" + s + "\"";
+			if (v is float f) return f.ToString("0.###", CultureInfo.InvariantCulture);
+			if (v is IEnumerable e) return "[" + string.Join(", ", e.Cast<object>().Take(8).Select(Format)) + "]";
+			return System.Convert.ToString(v, CultureInfo.InvariantCulture);
+		}
+	}
+}
