@@ -22,7 +22,7 @@ namespace Example
 				switch (w[0])
 				{
 					case "quit": PlayerPrefs.Save(); return false;
-					case "load": Engine.LoadScene(w[1]); break;
+					case "load": Engine.Load(w[1]); break;
 					case "frames":
 						float seconds = w.Length > 2 ? float.Parse(w[2], CultureInfo.InvariantCulture) : 0.02f;
 						for (int i = 0; i < int.Parse(w[1]); i++) Engine.Frame(seconds);
@@ -36,6 +36,7 @@ namespace Example
 					case "set": Set(w); break;
 					case "show": Show(w.Length > 1 ? Object(w[1]) : null); break;
 					case "prefs": foreach (KeyValuePair<string, object> p in PlayerPrefs.All) Engine.Print(p.Key + " = " + Format(p.Value)); break;
+					case "stats": Stats(w); break;
 					case "app": Engine.Broadcast(w[1] == "focus" ? "OnApplicationFocus" : "OnApplicationPause", w[1] == "pause"); break;
 					default: Engine.Print("Unknown command: " + w[0]); break;
 				}
@@ -50,6 +51,21 @@ namespace Example
 			}
 			Engine.FlushLoads();
 			return true;
+		}
+
+		private static StatsServer.StatsServer stats;
+
+		/// <summary>stats &lt;host&gt; [provider] [frequency] starts the stats stand-in for that host name; stats alone shows its counts.</summary>
+		private static void Stats(string[] w)
+		{
+			if (w.Length > 1)
+			{
+				stats?.Dispose();
+				stats = new StatsServer.StatsServer(w.Length > 2 ? int.Parse(w[2]) : 1, w.Length > 3 ? int.Parse(w[3]) : 2);
+				WWW.hosts[w[1]] = "127.0.0.1:" + stats.Port;
+				Engine.Print("Stats server for " + w[1] + " on 127.0.0.1:" + stats.Port);
+			}
+			if (stats != null) Engine.Print("Stats requests: " + string.Join(", ", stats.Counts.Select(c => c.Key + "=" + c.Value)));
 		}
 
 		private static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }

@@ -11,6 +11,7 @@ namespace Example
 	{
 		public static void Register()
 		{
+			Engine.RegisterScene("Menu", Menu);
 			Engine.RegisterScene("FreeFlight", FreeFlight);
 			Engine.RegisterScene("FreeFlight1", FreeFlight);
 			Engine.RegisterScene("FreeFlight2", FreeFlight);
@@ -42,6 +43,23 @@ namespace Example
 			UnityEngine.Object asset = (UnityEngine.Object)Activator.CreateInstance(type);
 			asset.name = name;
 			return asset;
+		}
+
+		/// <summary>The main menu: its panels, the menu model "Player", the click sound and the consent panel.</summary>
+		private static void Menu()
+		{
+			GameObject menu = Make("Menu", null, typeof(AudioSource), typeof(menuawake), typeof(Menu46));
+			Menu46 script = menu.GetComponent<Menu46>();
+			script.IASi6 = Make("IASi6", menu.transform, typeof(GUITexture));
+			Fill(script);
+			script.selectlevelPanel.SetActive(false);
+			script.chooseUI.SetActive(false);
+			Make("Player");
+			Make("ClicButton", null, typeof(AudioSource));
+			PersonalisationManager consent = Fill(Make("Personalisation", null, typeof(PersonalisationManager)).GetComponent<PersonalisationManager>());
+			consent.toggleObj.SetActive(false);
+			consent.toggleDisabledLabel.SetActive(false);
+			consent.continueDeclineLabel.SetActive(false);
 		}
 
 		/// <summary>The flight scenes: the dialogs' canvas under one ManageDialog.</summary>

@@ -35,8 +35,15 @@ namespace UnityEngine
 		/// <summary>Takes an object out of the scene so it serves as a prefab for Instantiate.</summary>
 		public static void MakePrefab(GameObject prefab) { foreach (Transform t in All(prefab.transform)) t.gameObject.asset = true; }
 
+		/// <summary>The host's load: drops the loads scripts asked for, then loads the scene.</summary>
+		public static void Load(string name)
+		{
+			loads.Clear();
+			LoadScene(name);
+		}
+
 		/// <summary>Destroys the scene's objects (all but DontDestroyOnLoad ones) and builds the named scene.</summary>
-		public static void LoadScene(string name)
+		private static void LoadScene(string name)
 		{
 			if (!scenes.TryGetValue(name, out Action build))
 			{
