@@ -12,6 +12,7 @@ namespace Example
 		public static void Register()
 		{
 			Engine.RegisterScene("Menu", Menu);
+			Engine.RegisterScene("Traffic", Traffic);
 			Engine.RegisterScene("FreeFlight", FreeFlight);
 			Engine.RegisterScene("FreeFlight1", FreeFlight);
 			Engine.RegisterScene("FreeFlight2", FreeFlight);
@@ -62,17 +63,99 @@ namespace Example
 			consent.continueDeclineLabel.SetActive(false);
 		}
 
-		/// <summary>The flight scenes: the dialogs' canvas under one ManageDialog.</summary>
+		/// <summary>
+		/// Traffic: two lanes of four waypoints under "Ways", a checker with two trigger boxes ahead of
+		/// the camera, and a car prefab with the two car scripts.
+		/// </summary>
+		private static void Traffic()
+		{
+			Transform camera = Make("Main Camera", null, typeof(Camera)).transform;
+			camera.position = new Vector3(0f, 50f, 0f);
+			LigtoFastTraffic traffic = Make("Traffic", null, typeof(LigtoFastTraffic)).GetComponent<LigtoFastTraffic>();
+			Transform ways = Make("Ways", traffic.transform).transform;
+			for (int lane = 1; lane <= 2; lane++)
+			{
+				Transform holder = Make("Lane" + lane, ways, typeof(Waypoints_Holder)).transform;
+				for (int i = 1; i <= 4; i++)
+					Make("WP" + lane + "_" + i, holder, typeof(Waypoint), typeof(Collider)).transform.position = new Vector3(i * 40f, 0f, lane * 30f);
+			}
+			Transform checker = Make("Checker", null, typeof(changeBySpeed)).transform;
+			checkerBox[] boxes = new checkerBox[2];
+			for (int i = 0; i < 2; i++)
+			{
+				boxes[i] = Make("Checker" + (i + 1), checker, typeof(checkerBox), typeof(Collider)).GetComponent<checkerBox>();
+				boxes[i].transform.localPosition = new Vector3(0f, 0f, 40f * (i + 1));
+				boxes[i].GetComponent<Collider>().isTrigger = true;
+			}
+			changeBySpeed bySpeed = checker.GetComponent<changeBySpeed>();
+			bySpeed.playerCamera = camera;
+			bySpeed.checkers = new[] { boxes[0].transform, boxes[1].transform };
+			GameObject car = Make("Car", null, typeof(TrafficCar), typeof(InstDestroyTraffic));
+			Engine.MakePrefab(car);
+
+			traffic.PlayerCamera = camera;
+			traffic.hideDistance = 300f;
+			traffic.aiCarInst = new[] { car };
+			traffic.maxCount = 3;
+			traffic.posChecker = checker;
+			traffic.RepiatTime = 2f;
+			traffic.posCheckers = boxes;
+			traffic.waitAfterMove = 0.5f;
+			traffic.useChangeBySpeed = true;
+			traffic.changeBySpeed = bySpeed;
+		}
+
+		/// <summary>
+		/// The flight scenes: camera, player (layer 8), controls, quality, missions, and the dialogs'
+		/// canvas under one ManageDialog with the four dialog scripts beside it.
+		/// </summary>
 		private static void FreeFlight()
 		{
-			GameObject gui = Make("GUI", null, typeof(ManageDialog));
-			ManageDialog dialogs = gui.GetComponent<ManageDialog>();
-			dialogs.Canvas = Make("Canvas", gui.transform);
+			LayerMask.names[8] = "Player";
+			LayerMask.names[9] = "Trees";
+			LayerMask.names[10] = "Buildings";
+			GameObject camera = Make("Main Camera", null, typeof(Camera), typeof(Write), typeof(LimitRenderDistance));
+			Fill(camera.GetComponent<Write>());
+			LimitRenderDistance limit = camera.GetComponent<LimitRenderDistance>();
+			limit.SelfCamera = camera.GetComponent<Camera>();
+			limit.renderDist = new float[2];
+			limit.lowDist = new float[] { 150f, 100f };
+			limit.normDist = new float[] { 300f, 200f };
+			limit.highDist = new float[] { 600f, 400f };
+			limit.RenderLimitData.Add(new LayerRenderLimitData { LayerName = "Trees" });
+			limit.RenderLimitData.Add(new LayerRenderLimitData { LayerName = "Buildings" });
+
+			GameObject player = Make("Player", null, typeof(HelicopterController), typeof(InputGyro), typeof(Collider));
+			player.layer = 8;
+			GameObject controls = Make("AllControls");
+			ManageGUI gui = Make("GuiControl", null, typeof(ManageGUI)).GetComponent<ManageGUI>();
+			gui.AllControls = controls;
+			gui.guiRightPad = Make("RightPad", controls.transform, typeof(GUITexture)).GetComponent<GUITexture>();
+			Make("Fps", null, typeof(ManageQuality)).GetComponent<ManageQuality>().renderDistance = limit;
+
+			GameObject root = Make("GUI", null, typeof(ManageDialog));
+			ManageDialog dialogs = root.GetComponent<ManageDialog>();
+			dialogs.Canvas = Make("Canvas", root.transform);
 			dialogs.PauseUI = Make("PauseUI", dialogs.Canvas.transform);
 			dialogs.WinUI = Make("WinUI", dialogs.Canvas.transform);
 			dialogs.LostUI = Make("LostUI", dialogs.Canvas.transform);
 			dialogs.LoadingMission = Make("LoadingMission", dialogs.Canvas.transform);
 			dialogs.Canvas.SetActive(false);
+
+			PauseGui pause = Make("Pause", root.transform, typeof(PauseGui)).GetComponent<PauseGui>();
+			pause.IASi6 = Make("IASi6", pause.transform, typeof(GUITexture));
+			pause.buttonGyro = Make("buttonGyro", pause.transform, typeof(Button));
+			pause.sliderQuality = Make("sliderQuality", pause.transform, typeof(Slider)).GetComponent<Slider>();
+			Fill(pause).IASi6.SetActive(false);
+			WinGui win = Make("Win", root.transform, typeof(WinGui)).GetComponent<WinGui>();
+			win.IASi6 = Make("IASi6", win.transform, typeof(GUITexture));
+			Fill(win).IASi6.SetActive(false);
+			LostGui lost = Make("Lost", root.transform, typeof(AudioSource), typeof(LostGui)).GetComponent<LostGui>();
+			lost.IASi6 = Make("IASi6", lost.transform, typeof(GUITexture));
+			Fill(lost).IASi6.SetActive(false);
+			LoadingMissionGui loading = Fill(Make("Loading", root.transform, typeof(LoadingMissionGui)).GetComponent<LoadingMissionGui>());
+			loading.enabled = false;
+			Make("Missions", null, typeof(ManageMission)).GetComponent<ManageMission>().loadingMission = loading;
 		}
 	}
 }

@@ -83,10 +83,10 @@ public class LigtoFastTraffic : MonoBehaviour
 		{
 			if (this.randomSpawn)
 			{
-				this.wayHN = UnityEngine.Random.Range(0, this.wayholders.Length);
-				this.wayN = UnityEngine.Random.Range(0, this.wayholders[this.wayHN].waypoints.Length);
+				this.wayHN = UnityEngine.Random.Range(1, this.wayholders.Length + 1);
+				this.wayN = UnityEngine.Random.Range(1, this.wayholders[this.wayHN - 1].waypoints.Length + 1);
 			}
-			// wayHN and wayN are taken as 1-based here, so a randomly chosen 0 yields index -1.
+			// wayHN and wayN are 1-based, as the checkers' indices are, so the random pick is too.
 			this.InstantiateAiCar(0, this.wayHN - 1, this.wayN - 1);
 			this.testSpawn = false;
 		}

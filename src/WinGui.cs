@@ -56,9 +56,9 @@ public class WinGui : MonoBehaviour {
 			myWrite.ecrireMission(FPLocalization.Instance.GetTS("mission_complete"),0);
 			myWrite.hasFailedExplication=false;
 			
-			// The best star count is kept under "mission_<Id>" and is 0 if the mission was never
-			// won.
-			int sterOn=PlayerPrefs.GetInt("mission_"+Config.currentMISSION.Id.ToString(),0);
+			// The best star count is kept under "mission_<Id>", mission 41's under mission 1, and is 0
+			// if the mission was never won.
+			int sterOn=PlayerPrefs.GetInt("mission_"+(Config.currentMISSION.Id==41?1:Config.currentMISSION.Id).ToString(),0);
 			// Only improvements count: a best of 1 and a new 3 add 2 to "stars". Winning with
 			// equal or fewer stars changes nothing.
 			if(Config.currentMISSION.Id!=41 && Config.winNbStar>sterOn){

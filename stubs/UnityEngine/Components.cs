@@ -112,7 +112,7 @@ namespace UnityEngine
 	public static class LayerMask
 	{
 		/// <summary>Layer names by number; the host names the project's own layers.</summary>
-		public static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+		public static readonly string[] names = new[] { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" }.Concat(new string[26]).ToArray();
 
 		public static int NameToLayer(string layerName) { return Array.IndexOf(names, layerName); }
 	}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>A point of a traffic lane; its holder lists them in order.</summary>
+public class Waypoint : MonoBehaviour
+{
+}
