@@ -155,7 +155,7 @@ namespace Example
 
 		private static void Show(GameObject o, string indent)
 		{
-			Engine.Print(indent + o.name + (o.transform.position == Vector3.zero ? "" : " at " + o.transform.position) + (o.activeSelf ? "" : " (inactive)") + (o.layer != 0 ? " layer=" + o.layer : "") + (o.tag != "Untagged" ? " tag=" + o.tag : ""));
+			Engine.Print(indent + o.name + (o.transform.localPosition == Vector3.zero ? "" : " at " + o.transform.localPosition) + (o.activeSelf ? "" : " (inactive)") + (o.layer != 0 ? " layer=" + o.layer : "") + (o.tag != "Untagged" ? " tag=" + o.tag : ""));
 			foreach (Component c in o.GetComponentsInChildren<Component>(true).Where(c => c.gameObject == o && !(c is Transform)))
 			{
 				IEnumerable<string> values = Members(c.GetType()).Select(m => m.Name + "=" + Format(m is FieldInfo f ? f.GetValue(c) : ((PropertyInfo)m).GetValue(c)));

@@ -13,6 +13,7 @@ namespace Example
 		{
 			Engine.RegisterScene("Menu", Menu);
 			Engine.RegisterScene("Traffic", Traffic);
+			Engine.RegisterScene("Garage", Garage);
 			Engine.RegisterScene("FreeFlight", FreeFlight);
 			Engine.RegisterScene("FreeFlight1", FreeFlight);
 			Engine.RegisterScene("FreeFlight2", FreeFlight);
@@ -61,6 +62,53 @@ namespace Example
 			consent.toggleObj.SetActive(false);
 			consent.toggleDisabledLabel.SetActive(false);
 			consent.continueDeclineLabel.SetActive(false);
+		}
+
+		/// <summary>
+		/// The garage: the orbiting camera with CamGarage, five models with their unlock rules (free,
+		/// 10 stars, one time-lock day, map 1 complete, a date), their page dots, the stat bars, the
+		/// colour wheel (a blank placeholder texture) and the toast.
+		/// </summary>
+		private static void Garage()
+		{
+			CamGarage garage = Make("Garage", null, typeof(AudioSource), typeof(CamGarage)).GetComponent<CamGarage>();
+			Make("ClicButton", null, typeof(AudioSource));
+			garage.allCars = new System.Collections.Generic.List<GameObject>();
+			garage.allPoints = new System.Collections.Generic.List<Image>();
+			string[] ids = { "scout", "ranger", "lifter", "thunder", "storm" };
+			for (int i = 0; i < ids.Length; i++)
+			{
+				CarInfo car = Make("Heli" + (i + 1), null, typeof(CarInfo)).GetComponent<CarInfo>();
+				car.ID = ids[i];
+				car.MainTexture = new Material { name = ids[i] };
+				car.defaultColor = new Color(0.2f * i, 0.5f, 1f);
+				car.canColor = i != 4;
+				car.Acc100 = 40 + 10 * i;
+				car.Speed100 = 50 + 10 * i;
+				car.Hand100 = 60 - 10 * i;
+				car.StarToUnlock = i == 0 ? 0 : 10;
+				car.TimeToUnlock = i == 2;
+				car.TimeToUnlockDay = 1;
+				car.CompleteMapUnlock = i == 3;
+				car.mapNubmerUnlock = 1;
+				car.DateToUnlock = i == 4;
+				garage.allCars.Add(car.gameObject);
+				garage.allPoints.Add(Make("Point" + (i + 1), garage.transform, typeof(Image)).GetComponent<Image>());
+			}
+			garage.myIap = Make("Iap", null, typeof(Iap)).GetComponent<Iap>();
+			garage.progressAcc = Bar("progressAcc", garage.transform);
+			garage.progressSpeed = Bar("progressSpeed", garage.transform);
+			garage.progressHand = Bar("progressHand", garage.transform);
+			garage.txtColorPick = new Texture2D(281, 281) { name = "ColorWheel" };
+			Fill(garage);
+			Fill(Make("Toast", null, typeof(Toast)).GetComponent<Toast>());
+		}
+
+		private static ProgressBar.ProgressBarBehaviour Bar(string name, Transform parent)
+		{
+			ProgressBar.ProgressBarBehaviour bar = Make(name, parent, typeof(ProgressBar.ProgressBarBehaviour)).GetComponent<ProgressBar.ProgressBarBehaviour>();
+			bar.m_Fill = Make("Fill", bar.transform, typeof(Image)).GetComponent<Image>();
+			return bar;
 		}
 
 		/// <summary>

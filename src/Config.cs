@@ -49,6 +49,7 @@ public static class Config
 	public static string winScore = "0";
 	public static Vector3 ForcePositionCopter;
 	public static Quaternion ForceRotationCopter;
+	public static Toast myToast;
 
 	static Config()
 	{

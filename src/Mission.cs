@@ -18,6 +18,8 @@ public class Mission
 	public string starsigne2;
 	public string starsigne3;
 	public string starunite;
+	/// <summary>The map (1 or 2) the mission is flown on.</summary>
+	public int map;
 
 	/// <summary>
 	/// Reads every row, fields separated by ';'; lines starting with '#' are comments.
@@ -32,7 +34,7 @@ public class Mission
 			missions.Add(new Mission {
 				Id = int.Parse(f[0]), Type = int.Parse(f[1]), opt1 = float.Parse(f[2], CultureInfo.InvariantCulture),
 				star2 = int.Parse(f[3]), star3 = int.Parse(f[4]),
-				starmsg = f[5], starsigne2 = f[6], starsigne3 = f[7], starunite = f[8]
+				starmsg = f[5], starsigne2 = f[6], starsigne3 = f[7], starunite = f[8], map = int.Parse(f[9])
 			});
 		}
 		return missions;

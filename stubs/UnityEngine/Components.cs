@@ -180,6 +180,22 @@ namespace UnityEngine
 
 	public class Sprite : Object { }
 
+	public class Material : Object
+	{
+		private readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+
+		public Color GetColor(string propertyName) { return colors.TryGetValue(propertyName, out Color c) ? c : Color.white; }
+
+		public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
+	}
+
+	public class MeshRenderer : Component
+	{
+		public Material material;
+	}
+
 	public class GUITexture : Behaviour
 	{
 		public Rect pixelInset;

@@ -333,8 +333,8 @@ namespace UnityEngine
 			keysNext.Clear();
 			if (mouseNext == null) return;
 			mousePosition = positionNext;
-			down = mouseNext == "down" && !held;
-			up = mouseNext == "up" && held;
+			down = mouseNext == "down";
+			up = mouseNext == "up";
 			held = mouseNext != "up";
 			mouseNext = null;
 		}
