@@ -14,6 +14,11 @@ namespace Example
 			Engine.RegisterScene("Menu", Menu);
 			Engine.RegisterScene("Traffic", Traffic);
 			Engine.RegisterScene("Garage", Garage);
+			Engine.RegisterScene("Wreck", Wreck);
+			Engine.RegisterScene("Wolves", Wolves);
+			Engine.RegisterScene("Canadair", Canadair);
+			Engine.RegisterScene("Boat", Boat);
+			Engine.RegisterScene("Storm", Storm);
 			Engine.RegisterScene("FreeFlight", FreeFlight);
 			Engine.RegisterScene("FreeFlight1", FreeFlight);
 			Engine.RegisterScene("FreeFlight2", FreeFlight);
@@ -111,6 +116,107 @@ namespace Example
 			return bar;
 		}
 
+		private static Mission StandIn(int type, int id)
+		{
+			if (Config.currentMISSION == null || Config.currentMISSION.Type != type) Config.currentMISSION = Config.AllMissions.Find(m => m.Id == id);
+			return Config.currentMISSION;
+		}
+
+		private static Transform At(GameObject o, float x, float y, float z)
+		{
+			o.transform.position = new Vector3(x, y, z);
+			return o.transform;
+		}
+
+		/// <summary>
+		/// The magnet mission on top of the flight scene (mission 8 stands in unless a Type 40 mission is
+		/// set): stars, the grab and yard slow zones, the yard, two wrecks under "AllMagnet", and the
+		/// landing pad "EndMission".
+		/// </summary>
+		private static void Wreck()
+		{
+			FreeFlight();
+			StandIn(40, 8);
+			WreckMain wreck = Make("Mission", null, typeof(AudioSource), typeof(WreckMain)).GetComponent<WreckMain>();
+			wreck.myAimant = Engine.FindAny("Player/Magnet").GetComponent<Aimant>();
+			wreck.CameraFirstPos = At(Make("CameraFirstPos", wreck.transform), 0f, 20f, -30f);
+			wreck.beaconPos2 = At(Make("BeaconPos2", wreck.transform), 200f, 0f, 0f);
+			wreck.ForcePosHeli = At(Make("ForcePosHeli", wreck.transform), 0f, 1f, 100f);
+			wreck.myBeacon = Make("Beacon", wreck.transform);
+			for (int i = 1; i <= 3; i++) Make("Star" + i, wreck.transform, typeof(WreckStar), typeof(Collider));
+			wreck.SlowModeGrab = Make("SlowGrab", wreck.transform, typeof(WreckSlowmode), typeof(Collider));
+			Make("SlowYard", wreck.transform, typeof(WreckSlowmode), typeof(Collider)).GetComponent<WreckSlowmode>().ID = 1;
+			Make("Yard", wreck.transform, typeof(WreckEnd), typeof(Collider));
+			Fill(wreck);
+			GameObject magnets = Make("AllMagnet");
+			for (int i = 1; i <= 2; i++)
+			{
+				GameObject load = Make("Wreck" + i, magnets.transform, typeof(CanMagnet), typeof(Collider));
+				At(load, 40f + 10f * i, 0f, 50f);
+				load.layer = 11;
+				load.tag = "Aimant";
+			}
+			Clignote pad = Make("EndMission", null, typeof(Clignote)).GetComponent<Clignote>();
+			At(pad.gameObject, 0f, 0f, 100f);
+			pad.warningLight = Make("warningLight", pad.transform);
+			pad.warningLight.SetActive(false);
+		}
+
+		/// <summary>
+		/// The herding mission (mission 3, wolves, unless a Type 19 mission is set): the mission counter
+		/// "Mission", a chain of three checkpoints and one animal at the start.
+		/// </summary>
+		private static void Wolves()
+		{
+			FreeFlight();
+			StandIn(19, 3);
+			Make("Mission", null, typeof(BirdExt));
+			WolfCheck next = null;
+			for (int i = 3; i >= 1; i--)
+			{
+				WolfCheck check = Make("Check" + i, null, typeof(WolfCheck)).GetComponent<WolfCheck>();
+				At(check.gameObject, 0f, 0f, 20f * i);
+				check.minDistanceOK = 2f;
+				check.nextId = next;
+				next = check;
+			}
+			Make("Wolf", null, typeof(Animation), typeof(Rigidbody), typeof(AudioSource), typeof(Collider), typeof(WolfOne)).GetComponent<WolfOne>().firstCheck = next;
+		}
+
+		/// <summary>The water bomber mission: the plane's mission object, one fire with its trigger child and emitters, and the water (layer 14).</summary>
+		private static void Canadair()
+		{
+			FreeFlight();
+			GameObject plane = Make("Canadair", null, typeof(AudioSource), typeof(CanadairMain));
+			CanadairFire fire = Make("Fire1", Make("Fires", plane.transform).transform, typeof(CanadairFire)).GetComponent<CanadairFire>();
+			Make("ColFire", fire.transform, typeof(Collider));
+			fire.effect1 = Make("effect1", fire.transform, typeof(ParticleEmitter)).GetComponent<ParticleEmitter>();
+			fire.effect2 = Make("effect2", fire.transform, typeof(ParticleEmitter)).GetComponent<ParticleEmitter>();
+			Make("Water", null, typeof(Collider)).layer = 14;
+		}
+
+		/// <summary>The boat mission: its water trigger that loses the mission, and a demolition obstacle.</summary>
+		private static void Boat()
+		{
+			FreeFlight();
+			DockerBoat boat = Make("Boat", null, typeof(DockerBoat)).GetComponent<DockerBoat>();
+			boat.lostGui = Engine.FindAny("GUI/Lost").GetComponent<LostGui>();
+			Make("WaterZone", null, typeof(loseWater), typeof(Collider)).GetComponent<loseWater>().mission = boat;
+			GameObject obstacle = Make("Obstacle", null, typeof(loseMission), typeof(Collider));
+			obstacle.tag = "obs";
+			obstacle.GetComponent<loseMission>().mission = Make("Demolition", null, typeof(DemolitionHeli)).GetComponent<DemolitionHeli>();
+		}
+
+		/// <summary>The storm: the lightning with its sounds, the sun's light and the sky material.</summary>
+		private static void Storm()
+		{
+			FreeFlight();
+			RenderSettings.skybox = new Material { name = "Sky" };
+			LightningStrike strike = Make("Lightning", null, typeof(Animation), typeof(AudioSource), typeof(LightningStrike)).GetComponent<LightningStrike>();
+			strike.mainLight = Make("Sun", null, typeof(Animation));
+			Fill(strike);
+		}
+
 		/// <summary>
 		/// Traffic: two lanes of four waypoints under "Ways", a checker with two trigger boxes ahead of
 		/// the camera, and a car prefab with the two car scripts.
@@ -157,12 +263,12 @@ namespace Example
 		/// The flight scenes: camera, player (layer 8), controls, quality, missions, and the dialogs'
 		/// canvas under one ManageDialog with the four dialog scripts beside it.
 		/// </summary>
-		private static void FreeFlight()
+		public static void FreeFlight()
 		{
 			LayerMask.names[8] = "Player";
 			LayerMask.names[9] = "Trees";
 			LayerMask.names[10] = "Buildings";
-			GameObject camera = Make("Main Camera", null, typeof(Camera), typeof(Write), typeof(LimitRenderDistance));
+			GameObject camera = Make("Main Camera", null, typeof(Camera), typeof(Write), typeof(LimitRenderDistance), typeof(CameraMove));
 			Fill(camera.GetComponent<Write>());
 			LimitRenderDistance limit = camera.GetComponent<LimitRenderDistance>();
 			limit.SelfCamera = camera.GetComponent<Camera>();
@@ -173,8 +279,10 @@ namespace Example
 			limit.RenderLimitData.Add(new LayerRenderLimitData { LayerName = "Trees" });
 			limit.RenderLimitData.Add(new LayerRenderLimitData { LayerName = "Buildings" });
 
-			GameObject player = Make("Player", null, typeof(HelicopterController), typeof(InputGyro), typeof(Collider));
+			GameObject player = Make("Player", null, typeof(HelicopterController), typeof(InputGyro), typeof(PlayerMoveCopter2), typeof(Collider));
 			player.layer = 8;
+			camera.GetComponent<CameraMove>().target = player.transform;
+			Make("Magnet", player.transform, typeof(Aimant), typeof(Collider)).transform.localPosition = new Vector3(0f, -5f, 0f);
 			GameObject controls = Make("AllControls");
 			ManageGUI gui = Make("GuiControl", null, typeof(ManageGUI)).GetComponent<ManageGUI>();
 			gui.AllControls = controls;

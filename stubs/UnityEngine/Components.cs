@@ -191,6 +191,11 @@ namespace UnityEngine
 		public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
 	}
 
+	public static class RenderSettings
+	{
+		public static Material skybox;
+	}
+
 	public class MeshRenderer : Component
 	{
 		public Material material;

@@ -131,7 +131,7 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, object value = null)
 		{
-			foreach (Component c in components.ToArray()) Engine.Message(c, methodName, value);
+			if (activeInHierarchy) foreach (Component c in components.ToArray()) Engine.Message(c, methodName, value);
 		}
 
 		public static GameObject Find(string name) { return Engine.Find(name, false); }
