@@ -19,6 +19,7 @@ namespace Example
 			Engine.RegisterScene("Canadair", Canadair);
 			Engine.RegisterScene("Boat", Boat);
 			Engine.RegisterScene("Storm", Storm);
+			Engine.RegisterScene("TerrainComposer", TerrainComposer);
 			Engine.RegisterScene("FreeFlight", FreeFlight);
 			Engine.RegisterScene("FreeFlight1", FreeFlight);
 			Engine.RegisterScene("FreeFlight2", FreeFlight);
@@ -215,6 +216,71 @@ namespace Example
 			LightningStrike strike = Make("Lightning", null, typeof(Animation), typeof(AudioSource), typeof(LightningStrike)).GetComponent<LightningStrike>();
 			strike.mainLight = Make("Sun", null, typeof(Animation));
 			Fill(strike);
+		}
+
+		/// <summary>
+		/// TerrainComposer: two 100 x 100 terrains side by side (heights rising along x, two splats, one
+		/// grass, one tree prototype), a rock prefab, and the composer with one prelayer of six layers:
+		/// height (current height plus 0.1), splat (low and high by height), colour, tree (by slope),
+		/// grass (random) and rock objects (random, 0 to 0.2); prelayer 1 is a child area the rock can start.
+		/// </summary>
+		private static void TerrainComposer()
+		{
+			terraincomposer_save composer = Make("Composer", null, typeof(terraincomposer_save), typeof(TerrainDriver)).GetComponent<terraincomposer_save>();
+			composer.GetComponent<TerrainDriver>().composer = composer;
+			composer.script_base = composer;
+			for (int i = 0; i < 2; i++)
+			{
+				Terrain terrain = Make("Terrain" + (i + 1), null, typeof(Terrain)).GetComponent<Terrain>();
+				terrain.transform.position = new Vector3(100f * i, 0f, 0f);
+				TerrainData data = terrain.terrainData = new TerrainData { name = "TerrainData" + (i + 1) };
+				data.splatPrototypes = new[] { new SplatPrototype(), new SplatPrototype() };
+				data.detailPrototypes = new[] { new DetailPrototype() };
+				data.treePrototypes = new[] { new TreePrototype() };
+				float[,] ramp = new float[33, 33];
+				for (int y = 0; y < 33; y++) for (int x = 0; x < 33; x++) ramp[y, x] = (x + 32f * i) / 64f * 0.5f;
+				data.SetHeights(0, 0, ramp);
+				composer.terrains.Add(new terrain_class { terrain = terrain });
+				composer.terrains[i].prearea.area = new Rect(0f, 0f, 100f, 100f);
+			}
+			GameObject rock = Make("Rock", null, typeof(MeshRenderer));
+			Engine.MakePrefab(rock);
+			composer.Combine_Children = Make("Combine_Children");
+			Engine.MakePrefab(composer.Combine_Children);
+
+			composer.filter.Add(new filter_class { type = condition_type_enum.Height, output_index = 0, curve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(0.5f, 0f)) });
+			composer.filter.Add(new filter_class { type = condition_type_enum.Height, output_index = 1 });
+			composer.filter.Add(new filter_class { type = condition_type_enum.Always, color = new Color(0.2f, 0.6f, 0.2f) });
+			composer.filter.Add(new filter_class { type = condition_type_enum.Steepness, curve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.1f, 1f)) });
+			composer.filter.Add(new filter_class { type = condition_type_enum.Random, output_index = 0, curve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 8f)) });
+			composer.filter.Add(new filter_class { type = condition_type_enum.RandomRange, range_end = 0.2f });
+			composer.filter.Add(new filter_class { type = condition_type_enum.Current });
+			composer.filter.Add(new filter_class { type = condition_type_enum.Always, strength = 0.1f });
+
+			prelayer_class prelayer = new prelayer_class();
+			layer_output_enum[] outputs = { layer_output_enum.height, layer_output_enum.splat, layer_output_enum.color, layer_output_enum.tree, layer_output_enum.grass, layer_output_enum.@object };
+			int[][] filters = { new[] { 6, 7 }, new[] { 0, 1 }, new[] { 2 }, new[] { 3 }, new[] { 4 }, new[] { 5 } };
+			for (int i = 0; i < outputs.Length; i++)
+			{
+				layer_class layer = new layer_class { output = outputs[i] };
+				layer.prefilter.filter_index.AddRange(filters[i]);
+				prelayer.layer.Add(layer);
+			}
+			prelayer.layer[3].tree_output.tree.Add(new tree_class());
+			prelayer.layer[5].object_output.@object.Add(new object_class { object1 = rock, prelayer_index = 1 });
+			composer.prelayers.Add(prelayer);
+
+			prelayer_class child = new prelayer_class();
+			child.prearea.active = true;
+			child.prearea.area = new Rect(-2f, -2f, 4f, 4f);
+			child.prearea.step = new Vector2(2f, 2f);
+			layer_class pebbles = new layer_class { output = layer_output_enum.@object };
+			pebbles.prefilter.filter_index.Add(7);
+			pebbles.object_output.@object.Add(new object_class { object1 = rock, terrain_height = false });
+			child.layer.Add(pebbles);
+			composer.prelayers.Add(child);
+
+			composer.splat_output = composer.color_output = composer.tree_output = composer.grass_output = composer.object_output = true;
 		}
 
 		/// <summary>

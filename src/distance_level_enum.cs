@@ -6,5 +6,6 @@ public enum distance_level_enum {
 	This,
 	Layer,
 	LayerLevel,
-	Global
+	Global,
+	Object = This
 }

@@ -17,5 +17,7 @@ public enum layer_output_enum
 	/// <summary>
 	/// The @ prefix is needed because object is a C# keyword; the member's name is still object.
 	/// </summary>
-	@object
+	@object,
+
+	height = heightmap
 }

@@ -6,5 +6,6 @@ using UnityEngine;
 [System.Serializable]
 public enum raycast_mode_enum {
 	Hit,
-	Height
+	Height,
+	SphereCast = Hit
 }

@@ -52,7 +52,7 @@ public partial class terraincomposer_save : MonoBehaviour
 											
 		for (int i = 0; i < terrains.Count; i++)
 		{
-			terrain_class _preterrain = terrains[i];
+			terrain_class _preterrain = preterrain = terrains[i];
 							
 			terrains[i].heightmap_resolution = terrains[i].terrain.terrainData.heightmapResolution;
 			terrains[i].splatmap_resolution = terrains[i].terrain.terrainData.alphamapResolution;

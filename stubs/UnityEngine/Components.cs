@@ -319,14 +319,10 @@ namespace UnityEngine
 		}
 	}
 
-	public class Mesh : Object { }
-
 	public class MeshFilter : Component
 	{
 		public Mesh mesh;
 	}
-
-	public class MeshCollider : Collider { }
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
