@@ -92,7 +92,8 @@ namespace Example
 			string[] args = w.Skip(3).ToArray();
 			MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == target[1] && x.GetParameters().Length == args.Length)
 				?? throw new ArgumentException(target[0] + " has no public " + target[1] + " with " + args.Length + " arguments");
-			m.Invoke(c, args.Select((a, i) => Convert(a, m.GetParameters()[i].ParameterType)).ToArray());
+			object result = m.Invoke(c, args.Select((a, i) => Convert(a, m.GetParameters()[i].ParameterType)).ToArray());
+			if (m.ReturnType != typeof(void)) Engine.Print("= " + Format(result));
 		}
 
 		private static void Touch(string[] w, string message)

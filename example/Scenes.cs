@@ -281,6 +281,18 @@ namespace Example
 			composer.prelayers.Add(child);
 
 			composer.splat_output = composer.color_output = composer.tree_output = composer.grass_output = composer.object_output = true;
+
+			for (int i = 0; i < 2; i++)
+			{
+				Mesh plane = new Mesh { name = "Plane" + (i + 1) };
+				plane.vertices = new[] { new Vector3(0f, 0f, 0f), new Vector3(40f, 0f, 0f), new Vector3(0f, 0f, 40f), new Vector3(40f, 0f, 40f) };
+				plane.triangles = new[] { 0, 2, 1, 1, 2, 3 };
+				GameObject o = Make("Mesh" + (i + 1), null, typeof(MeshFilter), typeof(MeshCollider));
+				o.transform.position = new Vector3(300f + 60f * i, 5f + 3f * i, 0f);
+				o.GetComponent<MeshFilter>().mesh = o.GetComponent<MeshCollider>().sharedMesh = plane;
+				composer.meshes.Add(new mesh_class { gameObject = o, transform = o.transform, meshFilter = o.GetComponent<MeshFilter>(), mesh = plane, collider = o.GetComponent<MeshCollider>() });
+			}
+			Make("_RTP_LODmanager", null, typeof(RTP_LODmanager));
 		}
 
 		/// <summary>

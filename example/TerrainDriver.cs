@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Example
@@ -6,12 +7,14 @@ namespace Example
 	/// Does the part of TerrainComposer's missing window that runs a generation: begins it, then each
 	/// frame calls generate_output (or generate_object) with the current prelayer while generate is set.
 	/// Codes 2 (area done or child popped) and 3 (child pushed) go on at once; 1 and 4 wait for the next frame.
+	/// As the window does, it sends only the layers whose output is switched on.
 	/// </summary>
 	public class TerrainDriver : MonoBehaviour
 	{
 		public terraincomposer_save composer;
 		public bool objectsOnly;
 		public int beginCode;
+		private List<layer_class> layers;
 
 		public void Generate()
 		{
@@ -21,21 +24,47 @@ namespace Example
 
 		public void GenerateHeightmap()
 		{
-			composer.prelayer_stack.Clear();
+			Outputs();
 			Begin(composer.GenerateHeightmapBegin());
 		}
 
-		/// <summary>
-		/// Each run starts with every terrain's area fitted to the terrain (the run moves it into world
-		/// space) and the prelayer stack at the root.
-		/// </summary>
-		public void Fit()
+		private void Outputs()
 		{
 			composer.prelayer_stack.Clear();
+			prelayer_class root = composer.prelayers[0];
+			if (layers == null) layers = new List<layer_class>(root.layer);
+			bool[] on = { composer.heightmap_output, composer.color_output, composer.splat_output, composer.tree_output, composer.grass_output, composer.object_output };
+			root.layer = layers.FindAll(l => on[(int)l.output]);
+		}
+
+		/// <summary>
+		/// A full run starts with every terrain's area fitted to the terrain (the run moves it into
+		/// world space).
+		/// </summary>
+		private void Fit()
+		{
+			Outputs();
 			foreach (terrain_class t in composer.terrains)
 			{
 				if (t.terrain && t.terrain.terrainData) t.prearea.area = new Rect(0f, 0f, t.terrain.terrainData.size.x, t.terrain.terrainData.size.z);
 			}
+		}
+
+		/// <summary>
+		/// Generates over the meshes instead of the terrains: their areas, the object step on the first
+		/// terrain's area, then the run starts on the first active mesh.
+		/// </summary>
+		public void GenerateMeshes()
+		{
+			Fit();
+			composer.settings.showTerrains = false;
+			composer.get_meshes_areas();
+			composer.calc_total_mesh_area();
+			composer.select_automatic_step_resolution_mesh(composer.terrains[0].prearea);
+			int code = composer.generate_begin();
+			composer.prelayer.count_terrain = 0;
+			if (code == 1 && composer.find_mesh()) composer.generate_mesh_start();
+			Begin(code);
 		}
 
 		private void Begin(int code)

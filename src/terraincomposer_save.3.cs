@@ -846,8 +846,7 @@ public partial class terraincomposer_save : MonoBehaviour
             }
         }
 
-        // The reported count is always 0, whatever was converted.
-        return "Converting " + 0.ToString() + " terrains to meshes done";
+        return "Converting " + terrain_count2.ToString() + " terrains to meshes done";
     }
 
     /// <summary>
@@ -996,8 +995,8 @@ public partial class terraincomposer_save : MonoBehaviour
         temp_pos_n = pos_n / 8f;
         pos_n = temp_pos_n.normalized;
 
-        // The sum is flipped on y to point up, given the winding of the cross products.
-        pos_n.y = pos_n.y * -1;
+        // The winding of the cross products makes the sum point down, so it is turned round.
+        pos_n = pos_n * -1;
         normal.normal = pos_n;
 
         q1 = posm1p0.y;
@@ -1144,7 +1143,7 @@ public partial class terraincomposer_save : MonoBehaviour
         temp_pos_n = special_temp / q_count;
         pos_n = temp_pos_n.normalized;
 
-        pos_n.y = pos_n.y * -1;
+        pos_n = pos_n * -1;
         normal.normal = pos_n;
 
         if (posm1p0_active)

@@ -257,7 +257,7 @@ public partial class terraincomposer_save : MonoBehaviour
 	/// (ocr) object count reset: each object's placed and placed-this-run counts back to 0;
 	/// (asr) area step reset: step_old from the step, a child area's template (area_old, taken once) and scan position;
 	/// (cpo) clear placed objects: every spacing list, and the trees and objects of the last run;
-	/// (eho) enable heightmap output: heightmap_output_layer, and a heights buffer, when some layer outputs heights;
+	/// (eho) enable heightmap output: heightmap_output_layer when some layer outputs heights;
 	/// (cmn) combine: one combine count and parent per material of each object.
 	/// (gfc), (ias), (st) and (ed) prepare nothing this generation reads, so they are left out.
 	/// </summary>
@@ -286,12 +286,7 @@ public partial class terraincomposer_save : MonoBehaviour
 		if (command.Contains("(cpo)")) p.objects_placed.Clear();
 		foreach (layer_class layer in p.layer)
 		{
-			if (command.Contains("(eho)") && layer.output == layer_output_enum.height)
-			{
-				heightmap_output_layer = true;
-				int res = terrains[0].terrain.terrainData.heightmapResolution;
-				if (heights == null) heights = new float[res, res];
-			}
+			if (command.Contains("(eho)") && layer.output == layer_output_enum.height) heightmap_output_layer = true;
 			if (command.Contains("(slv)"))
 			{
 				layer.tree_output.placed = 0;

@@ -172,7 +172,7 @@ namespace UnityEngine
 			MethodInfo m = Messages.Find(c.GetType(), name);
 			if (m == null) return;
 			try { m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg }); }
-			catch (TargetInvocationException e) { Print("Exception: " + e.InnerException.GetType().Name + ": " + e.InnerException.Message + " (" + c.GetType().Name + "." + name + ")" + e.InnerException.StackTrace); }
+			catch (TargetInvocationException e) { Print("Exception: " + e.InnerException.GetType().Name + ": " + e.InnerException.Message + " (" + c.GetType().Name + "." + name + ")"); }
 		}
 
 		internal static Object Clone(Object original)
