@@ -88,6 +88,7 @@ namespace Example
 				Engine.Print("Refused: " + target[1] + " is called only by the store or ad plugin");
 				return;
 			}
+			Engine.Starts();
 			Component c = Script(Object(w[1]), target[0]);
 			string[] args = w.Skip(3).ToArray();
 			MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == target[1] && x.GetParameters().Length == args.Length)
@@ -112,7 +113,8 @@ namespace Example
 			if (w.Length == 3)
 			{
 				target = w[1].Split('.');
-				f = (game.GetType(target[0]) ?? throw new ArgumentException("no class " + target[0])).GetField(target[1], BindingFlags.Public | BindingFlags.Static);
+				Type type = game.GetType(target[0]) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + target[0]) ?? throw new ArgumentException("no class " + target[0]);
+				f = type.GetField(target[1], BindingFlags.Public | BindingFlags.Static);
 				value = w[2];
 			}
 			else

@@ -232,7 +232,7 @@ namespace UnityEngine
 			Time.unscaledDeltaTime = seconds;
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
-			foreach (Behaviour b in Live()) if (!b.started) { b.started = true; Message(b, "Start", null); }
+			Starts();
 			fixedTime += Time.deltaTime;
 			float step = Time.deltaTime;
 			Time.deltaTime = Time.fixedDeltaTime;
@@ -253,6 +253,12 @@ namespace UnityEngine
 			foreach (AsyncOperation op in loads.OfType<AsyncOperation>()) op.progress = Math.Max(op.progress, 0.9f);
 			FlushLoads();
 			Input.EndFrame();
+		}
+
+		/// <summary>Start for the scripts that have not started; it comes before any input reaches them.</summary>
+		public static void Starts()
+		{
+			foreach (Behaviour b in Live()) if (!b.started) { b.started = true; Message(b, "Start", null); }
 		}
 
 		private static List<Behaviour> Live()
