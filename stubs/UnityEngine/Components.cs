@@ -161,7 +161,6 @@ namespace UnityEngine
 
 		public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = color; }
 
-		public void Apply() { }
 
 		/// <summary>Decodes a PNG or JPEG file's bytes.</summary>
 		public static Texture2D Decode(byte[] data)

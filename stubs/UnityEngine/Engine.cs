@@ -229,7 +229,6 @@ namespace UnityEngine
 		public static void Frame(float seconds)
 		{
 			Input.BeginFrame();
-			Time.unscaledDeltaTime = seconds;
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Starts();
@@ -301,7 +300,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime;
-		public static float unscaledDeltaTime;
 		public static float fixedDeltaTime = 0.02f;
 		public static float timeScale = 1f;
 		public static float time;
@@ -357,7 +355,6 @@ namespace UnityEngine
 
 		public static bool GetMouseButtonUp(int button) { return button == 0 && up; }
 
-		public static bool GetMouseButton(int button) { return button == 0 && held; }
 	}
 
 	public static class Screen
