@@ -225,7 +225,6 @@ public partial class terraincomposer_save : MonoBehaviour
 		{
 			prearea.step = new Vector2(data.size.x / samples, data.size.z / samples);
 		}
-		prearea.step_old = prearea.step;
 		prearea.resolution = Mathf.Round(prearea.area.width / prearea.step.x) + 1f;
 	}
 

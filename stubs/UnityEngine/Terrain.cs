@@ -165,8 +165,6 @@ namespace UnityEngine
 	{
 		public Vector3 origin;
 		public Vector3 direction;
-
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
 	}
 
 	public struct RaycastHit
