@@ -129,7 +129,7 @@ namespace Example
 		}
 
 		/// <summary>Text to a value of the type a field or parameter wants; a class with an Id is found in the game's lists by it.</summary>
-		public static object Convert(string s, Type type)
+		private static object Convert(string s, Type type)
 		{
 			if (type == typeof(string)) return s;
 			if (type == typeof(int)) return int.Parse(s);
@@ -177,7 +177,7 @@ namespace Example
 			}
 		}
 
-		public static string Format(object v)
+		private static string Format(object v)
 		{
 			if (v is UnityEngine.Object o) return o ? o.name : "null";
 			if (v == null) return "null";

@@ -317,7 +317,6 @@ namespace Example
 			{
 				boxes[i] = Make("Checker" + (i + 1), checker, typeof(checkerBox), typeof(Collider)).GetComponent<checkerBox>();
 				boxes[i].transform.localPosition = new Vector3(0f, 0f, 40f * (i + 1));
-				boxes[i].GetComponent<Collider>().isTrigger = true;
 			}
 			changeBySpeed bySpeed = checker.GetComponent<changeBySpeed>();
 			bySpeed.playerCamera = camera;

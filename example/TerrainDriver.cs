@@ -13,7 +13,6 @@ namespace Example
 	{
 		public terraincomposer_save composer;
 		public bool objectsOnly;
-		public int beginCode;
 		private List<layer_class> layers;
 
 		public void Generate()
@@ -69,7 +68,6 @@ namespace Example
 
 		private void Begin(int code)
 		{
-			beginCode = code;
 			composer.generate = code == 1;
 			Debug.Log("Generate begin: " + code + (code < -2 ? " (" + composer.preterrain.name + ")" : ""));
 		}

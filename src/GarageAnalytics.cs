@@ -1,8 +1,8 @@
+// Stand-in for the analytics service (not the service itself): each event is a printed line.
 using UnityEngine;
 
 /// <summary>
-/// Garage analytics. An analytics session starts with the game and ends at the first garage exit;
-/// each event is sent as one line, since no analytics service is wired in.
+/// Garage analytics. An analytics session starts with the game and ends at the first garage exit.
 /// </summary>
 public static class GarageAnalytics
 {

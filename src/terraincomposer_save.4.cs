@@ -332,7 +332,7 @@ public partial class terraincomposer_save : MonoBehaviour
 	{
 		foreach (filter_class f in filter)
 		{
-			if (f.type != condition_type_enum.RawHeightmap || string.IsNullOrEmpty(f.raw_file)) continue;
+			if (f.type != condition_type_enum.RawHeightmap) continue;
 			byte[] bytes = File.ReadAllBytes(f.raw_file);
 			int res = (int)Math.Sqrt(bytes.Length / 2);
 			f.raw_heights = new float[res, res];
@@ -378,12 +378,11 @@ public partial class terraincomposer_save : MonoBehaviour
 
 	/// <summary>
 	/// The pixel under terrain-local (x, y), the image spanning this terrain (Terrain), all
-	/// terrains (MultiTerrain) or its own world area (Area); black without an image.
+	/// terrains (MultiTerrain) or its own world area (Area).
 	/// </summary>
 	public virtual Color get_image_pixel(image_class preimage, float x, float y)
 	{
 		Texture2D image = preimage.current_image;
-		if (image == null) return new Color(0f, 0f, 0f);
 		Rect span = preterrain.rect;
 		if (preimage.image_mode == image_mode_enum.Area) span = preimage.area;
 		else if (preimage.image_mode == image_mode_enum.MultiTerrain)
@@ -431,7 +430,7 @@ public partial class terraincomposer_save : MonoBehaviour
 			case condition_output_enum.subtract: filter_value -= share; break;
 			case condition_output_enum.change: filter_value = share; break;
 			case condition_output_enum.multiply: filter_value *= share; break;
-			case condition_output_enum.divide: if (share != 0f) filter_value /= share; break;
+			case condition_output_enum.divide: filter_value /= share; break;
 			case condition_output_enum.difference: filter_value = Mathf.Abs(filter_value - share); break;
 			case condition_output_enum.average: filter_value = (filter_value + share) / 2f; break;
 			case condition_output_enum.max: filter_value = Mathf.Max(filter_value, share); break;
@@ -606,7 +605,7 @@ public partial class terraincomposer_save : MonoBehaviour
 	{
 		foreach (GameObject placed in placedObjects)
 		{
-			if (placed != null) placed.SetActive(true);
+			placed.SetActive(true);
 		}
 	}
 

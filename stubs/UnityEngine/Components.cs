@@ -94,7 +94,6 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool isTrigger;
 	}
 
 	public class Collision
@@ -203,7 +202,6 @@ namespace UnityEngine
 	public class GUITexture : Behaviour
 	{
 		public Rect pixelInset;
-		public Texture texture;
 	}
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }

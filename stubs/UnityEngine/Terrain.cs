@@ -7,11 +7,11 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public class SplatPrototype { public Texture2D texture; }
+	public class SplatPrototype { }
 
-	public class DetailPrototype { public Texture2D prototypeTexture; }
+	public class DetailPrototype { }
 
-	public class TreePrototype { public GameObject prefab; }
+	public class TreePrototype { }
 
 	public struct TreeInstance
 	{

@@ -82,6 +82,6 @@ namespace PrinoDex.QuickRopes
 		///<value>
 		///The Rigidbody virtual engine solver count
 		///</value>
-		[UnityEngine.Range(6, 100)] public int solverCount;
+		[Range(6, 100)] public int solverCount;
 	}
 }
