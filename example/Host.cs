@@ -91,8 +91,8 @@ namespace Example
 			Engine.Starts();
 			Component c = Script(Object(w[1]), target[0]);
 			string[] args = w.Skip(3).ToArray();
-			MethodInfo m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == target[1] && x.GetParameters().Length == args.Length)
-				?? throw new ArgumentException(target[0] + " has no public " + target[1] + " with " + args.Length + " arguments");
+			MethodInfo m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == target[1] && x.GetParameters().Length == args.Length)
+				?? throw new ArgumentException(target[0] + " declares no public " + target[1] + " with " + args.Length + " arguments");
 			object result = m.Invoke(c, args.Select((a, i) => Convert(a, m.GetParameters()[i].ParameterType)).ToArray());
 			if (m.ReturnType != typeof(void)) Engine.Print("= " + Format(result));
 		}
@@ -116,6 +116,11 @@ namespace Example
 				Type type = game.GetType(target[0]) ?? typeof(GameObject).Assembly.GetType("UnityEngine." + target[0]) ?? throw new ArgumentException("no class " + target[0]);
 				f = type.GetField(target[1], BindingFlags.Public | BindingFlags.Static);
 				value = w[2];
+				if (f == typeof(Config).GetField("NOADS"))
+				{
+					Engine.Print("Refused: NOADS is set only by a purchase");
+					return;
+				}
 			}
 			else
 			{

@@ -51,15 +51,18 @@ public static class Config
 	public static Quaternion ForceRotationCopter;
 	public static Toast myToast;
 
-	static Config()
+	/// <summary>
+	/// Records the first launch, before the first scene loads: "firstlaunch" reads 0 during it and 1
+	/// on every later launch, and "secfirstlaunch" keeps its time in seconds since 2010, which the
+	/// garage's time locks count from (written as the garage parses it).
+	/// </summary>
+	[RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
+	private static void RecordFirstLaunch()
 	{
-		// The first launch is recorded once: "firstlaunch" reads 0 during it and 1 on every later
-		// launch, and "secfirstlaunch" keeps its time in seconds since 2010, which the garage's time
-		// locks count from.
 		PlayerPrefs.SetInt("firstlaunch", PlayerPrefs.HasKey("secfirstlaunch") ? 1 : 0);
 		if (!PlayerPrefs.HasKey("secfirstlaunch"))
 		{
-			PlayerPrefs.SetString("secfirstlaunch", (DateTime.UtcNow - new DateTime(2010, 1, 1)).TotalSeconds.ToString(System.Globalization.CultureInfo.InvariantCulture));
+			PlayerPrefs.SetString("secfirstlaunch", (DateTime.UtcNow - new DateTime(2010, 1, 1)).TotalSeconds.ToString());
 		}
 		PlayerPrefs.Save();
 	}

@@ -11,6 +11,13 @@ public static class GarageAnalytics
 	/// <summary>A model index to open the garage on; 0 keeps the selected model.</summary>
 	public static int heliName;
 
+	/// <summary>A launch starts from the saved visit, so "VisitGarageCount" counts on across launches.</summary>
+	[RuntimeInitializeOnLoadMethod(RuntimeInitializeLoadType.BeforeSceneLoad)]
+	private static void LoadVisitedGarage()
+	{
+		visitedGarage = PlayerPrefs.GetFloat("visitedGarage", 0f) == 1f;
+	}
+
 	public static void ChangeColorAfterMessage(int numbercar)
 	{
 		Send("garage_change_color", numbercar);

@@ -162,9 +162,9 @@ public class LoadingMissionGui : MonoBehaviour
 					this.NbMission.text = FPLocalization.Instance.ArrayStrings["level_titles"][0];
 				}
 				this.NameMission.text = string.Empty;
-				// The stored value is the number of stars earned; any value from 3 up lights all
-				// three.
-				int @int = PlayerPrefs.GetInt("mission_" + Config.currentMISSION.Id, 0);
+				// The stored value is the number of stars earned, mission 41's under mission 1; any
+				// value from 3 up lights all three.
+				int @int = PlayerPrefs.GetInt("mission_" + (Config.currentMISSION.Id == 41 ? 1 : Config.currentMISSION.Id), 0);
 				if (@int == 0)
 				{
 					this.Star1.sprite = this.StarOff;

@@ -66,7 +66,11 @@ namespace Tests
 		[Fact]
 		public void ControlModesAndQualityThirdsAreAppliedAndSaved()
 		{
+			Config.PadMode = 2;
 			Fly(1, 0, 0);
+			Assert.False(Get<ManageGUI>("GuiControl").guiRightPad.gameObject.activeSelf);
+			Config.PadMode = 0;
+			Run("load FreeFlight1", "frames 1");
 			Get<InputGyro>("Player").tilt = 0.3f;
 			Run("call GUI/Pause PauseGui.askForPause", "call GUI/Pause PauseGui.onClick_ControlGYRO");
 			Assert.Same(Pause.ctrlGYRO1, Pause.imgCtrlGyro.sprite);
@@ -237,8 +241,11 @@ namespace Tests
 
 			Config.currentMISSION = Config.AllMissions.Find(m => m.Id == 41);
 			Config.NOADS = true;
+			PlayerPrefs.SetInt("mission_1", 1);
 			Run("call GUI/Loading LoadingMissionGui.showLoadingMission true 0", "frames 1");
 			Assert.Equal("Mission 1", loading.NbMission.text);
+			Assert.Same(loading.StarOn, loading.Star1.sprite);
+			Assert.Same(loading.StarOff, loading.Star2.sprite);
 			Assert.Equal("Fly through every ring.", loading.Objective.text);
 			Assert.True(loading.BtGo.activeSelf);
 			Config.NOADS = false;

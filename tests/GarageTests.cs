@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -9,10 +10,11 @@ namespace Tests
 	{
 		private static CamGarage Garage { get { return Get<CamGarage>("Garage"); } }
 
+		/// <summary>Opens the garage on the first launch, or that many days after it.</summary>
 		private void Open(double daysSinceFirstLaunch = 0, int stars = 0)
 		{
 			double seconds = (DateTime.UtcNow - new DateTime(2010, 1, 1)).TotalSeconds - daysSinceFirstLaunch * 86400;
-			PlayerPrefs.SetString("secfirstlaunch", seconds.ToString(CultureInfo.InvariantCulture));
+			if (daysSinceFirstLaunch > 0) PlayerPrefs.SetString("secfirstlaunch", seconds.ToString());
 			Config.CAR = 1;
 			Config.STARS = stars;
 			GarageAnalytics.heliName = 0;
@@ -28,7 +30,11 @@ namespace Tests
 		[Fact]
 		public void BrowsingSwapsModelsMovesTheDotsAndStopsAtBothEnds()
 		{
+			PlayerPrefs.SetFloat("visitedGarage", 1f);
+			PlayerPrefs.SetInt("VisitGarageCount", 4);
+			GarageAnalytics.visitedGarage = false;
 			Open();
+			Assert.Equal(5, PlayerPrefs.GetInt("VisitGarageCount"));
 			Assert.Equal("Scout", Garage.carName.text);
 			Assert.Equal(0.4f, Garage.progressAcc.m_Fill.fillAmount, 3);
 			Run("call Garage CamGarage.PreviousCar", "frames 20");
@@ -72,6 +78,7 @@ namespace Tests
 		[Fact]
 		public void UnlockRulesGoMapThenTimeThenDateThenStars()
 		{
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 			Open();
 			Assert.Equal(1, PlayerPrefs.GetInt("car"));
 			GoTo(2);
@@ -99,6 +106,7 @@ namespace Tests
 			GoTo(4);
 			Assert.Equal(4, Config.CAR);
 			Assert.Equal(Get<CarInfo>("Heli4").MainTexture.color.r, PlayerPrefs.GetFloat("color-r"));
+			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		}
 
 		[Fact]
@@ -125,6 +133,8 @@ namespace Tests
 			Run("call Garage CamGarage.PreviousCar", "frames 20", "call Garage CamGarage.NextCar", "frames 20");
 			Assert.False(Active("Garage/gameobjectLock"));
 			Assert.Contains("Refused", Run("call Garage CamGarage.BuyAllCallBack"));
+			Run("call Garage CamGarage.Invoke BuyAllCallBack 0", "call Garage CamGarage.SendMessage BuyBuyCallBack", "frames 1");
+			Assert.Equal(new[] { "iap-ranger" }, PlayerPrefs.All.Select(p => p.Key).Where(k => k.StartsWith("iap-")));
 		}
 
 		[Fact]
@@ -151,12 +161,14 @@ namespace Tests
 		[Fact]
 		public void LeavingKeepsTheMusicPositionAndSendsTheExitEventOncePerSession()
 		{
+			Config.AudioTime = 2f;
 			Open();
 			Run("frames 50");
 			string back = Run("call Garage CamGarage.clickBack");
 			Assert.Contains("Analytics event garage_exit", back);
 			Assert.Contains("Scene loaded: Menu", back);
-			Assert.InRange(Config.AudioTime, 0.9f, 1.1f);
+			Assert.InRange(Config.AudioTime, 2.9f, 3.1f);
+			Assert.Equal(Config.AudioTime, Get<AudioSource>("Menu").time);
 			Assert.False(GarageAnalytics.startSession);
 			Run("load Garage", "frames 1");
 			Assert.DoesNotContain("garage_exit", Run("key Escape", "frames 1"));

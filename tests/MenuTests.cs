@@ -108,6 +108,8 @@ namespace Tests
 		public void WithoutAdsGoShowsAtOnceAndAbortReturnsToTheMenu()
 		{
 			LoadMenu();
+			Assert.Contains("Refused", Run("set Config.NOADS true"));
+			Assert.False(Config.NOADS);
 			Config.NOADS = true;
 			Run("call Menu Menu46.clickMap1", "frames 2");
 			Assert.True(Active("Menu/BtGo"));

@@ -136,7 +136,7 @@ namespace Tests
 			Run("frames 10");
 			Assert.Equal("idleLookAround", Get<Animation>("Wolf").playing);
 
-			Run("collide Wolf Check1");
+			Assert.DoesNotContain("Host:", Run("collide Wolf Player/Magnet"));
 			Assert.Equal(0, Get<BirdExt>("Mission").nbTouched);
 			Run("collide Wolf Player", "collide Wolf Player");
 			Assert.Equal(1, Get<BirdExt>("Mission").nbTouched);
@@ -170,8 +170,11 @@ namespace Tests
 		{
 			Config.MissionStep = 1;
 			Config.Step = 1;
-			Run("load Boat", "enter WaterZone Player", "enter WaterZone Boat");
+			Run("load Boat", "enter WaterZone Player");
 			Assert.Equal(5, Config.Step);
+			Config.Step = 1;
+			Assert.DoesNotContain("Host:", Run("enter WaterZone Obstacle"));
+			Assert.Equal(1, Config.Step);
 			string lost = Run("frames 55");
 			Assert.True(Active("GUI/Canvas/LostUI"));
 			Assert.Single(System.Text.RegularExpressions.Regex.Matches(lost, "AudioSource.Play Lost"));

@@ -60,6 +60,7 @@ namespace Tests
 			Assert.Same(Engine.FindAny("Traffic/Ways/Lane2/WP2_4").transform, Cars.Single().GetComponent<InstDestroyTraffic>().SP);
 			Assert.False(Traffic.testSpawn);
 			string run = "";
+			Random.seed = 5;
 			for (int i = 0; i < 30; i++) run += Run("set Traffic LigtoFastTraffic.randomSpawn true", "set Traffic LigtoFastTraffic.testSpawn true", "frames 1");
 			Assert.DoesNotContain("Exception", run);
 			Assert.Equal(31, Traffic.countCars);

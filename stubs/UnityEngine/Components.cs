@@ -20,13 +20,13 @@ namespace UnityEngine
 		public void Play()
 		{
 			isPlaying = true;
-			time = 0f;
 			Engine.Print("AudioSource.Play " + name + (clip ? " " + clip.name : ""));
 		}
 
 		public void Stop()
 		{
 			isPlaying = false;
+			time = 0f;
 			Engine.Print("AudioSource.Stop " + name);
 		}
 
@@ -332,6 +332,15 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class SerializeField : Attribute { }
+
+	public enum RuntimeInitializeLoadType { BeforeSceneLoad }
+
+	/// <summary>Marks a static method that the engine runs once, before its first scene load.</summary>
+	[AttributeUsage(AttributeTargets.Method)]
+	public class RuntimeInitializeOnLoadMethodAttribute : Attribute
+	{
+		public RuntimeInitializeOnLoadMethodAttribute(RuntimeInitializeLoadType loadType) { }
+	}
 }
 
 namespace UnityEngine.UI

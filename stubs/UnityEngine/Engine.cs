@@ -20,6 +20,7 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		private static List<GameObject> building;
 		private static float fixedTime;
+		internal static bool initialized;
 
 		/// <summary>Where every line the engine shows goes.</summary>
 		public static TextWriter Out = Console.Out;
@@ -49,6 +50,12 @@ namespace UnityEngine
 			{
 				Debug.LogError("Scene '" + name + "' couldn't be loaded: it is not registered");
 				return;
+			}
+			if (!initialized)
+			{
+				initialized = true;
+				foreach (MethodInfo m in Assembly.Load("Assembly-CSharp").GetTypes().SelectMany(t => t.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
+					.Where(m => m.IsDefined(typeof(RuntimeInitializeOnLoadMethodAttribute)))) m.Invoke(null, null);
 			}
 			foreach (GameObject o in objects.Where(o => o.transform.parent == null && !o.keep && !o.asset).ToList()) Destroy(o);
 			objects.RemoveAll(o => o.destroyed);
@@ -426,8 +433,15 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Forgets what was read, so the next access reads the file again (the host points File elsewhere).</summary>
-		public static void Reload() { values = null; }
+		/// <summary>
+		/// Forgets what was read, as a new launch on File does: the next access reads the file again
+		/// and the next scene load is the launch's first.
+		/// </summary>
+		public static void Reload()
+		{
+			values = null;
+			Engine.initialized = false;
+		}
 
 		public static IEnumerable<KeyValuePair<string, object>> All { get { return Values.OrderBy(p => p.Key, StringComparer.Ordinal).ToList(); } }
 
