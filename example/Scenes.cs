@@ -267,7 +267,7 @@ namespace Example
 				prelayer.layer.Add(layer);
 			}
 			prelayer.layer[3].tree_output.tree.Add(new tree_class());
-			prelayer.layer[5].object_output.@object.Add(new object_class { object1 = rock, prelayer_index = 1 });
+			prelayer.layer[5].object_output.@object.Add(new object_class { object1 = rock, prelayer_index = 1, prelayer_created = true });
 			composer.prelayers.Add(prelayer);
 
 			prelayer_class child = new prelayer_class();

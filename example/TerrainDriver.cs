@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Example
@@ -7,33 +6,30 @@ namespace Example
 	/// Does the part of TerrainComposer's missing window that runs a generation: begins it, then each
 	/// frame calls generate_output (or generate_object) with the current prelayer while generate is set.
 	/// Codes 2 (area done or child popped) and 3 (child pushed) go on at once; 1 and 4 wait for the next frame.
-	/// As the window does, it sends only the layers whose output is switched on.
+	/// When a terrain's export is signalled, it writes the export files.
 	/// </summary>
 	public class TerrainDriver : MonoBehaviour
 	{
 		public terraincomposer_save composer;
 		public bool objectsOnly;
-		private List<layer_class> layers;
 
 		public void Generate()
 		{
+			composer.settings.showTerrains = true;
 			Fit();
 			Begin(composer.generate_begin());
 		}
 
+		/// <summary>Repeats the last run's heightmap pass, on the buffers that run prepared.</summary>
 		public void GenerateHeightmap()
 		{
-			Outputs();
-			Begin(composer.GenerateHeightmapBegin());
-		}
-
-		private void Outputs()
-		{
+			if (composer.heights == null)
+			{
+				Debug.Log("GenerateHeightmap repeats a run: Generate with the heightmap output on first");
+				return;
+			}
 			composer.prelayer_stack.Clear();
-			prelayer_class root = composer.prelayers[0];
-			if (layers == null) layers = new List<layer_class>(root.layer);
-			bool[] on = { composer.heightmap_output, composer.color_output, composer.splat_output, composer.tree_output, composer.grass_output, composer.object_output };
-			root.layer = layers.FindAll(l => on[(int)l.output]);
+			Begin(composer.GenerateHeightmapBegin());
 		}
 
 		/// <summary>
@@ -42,7 +38,7 @@ namespace Example
 		/// </summary>
 		private void Fit()
 		{
-			Outputs();
+			composer.prelayer_stack.Clear();
 			foreach (terrain_class t in composer.terrains)
 			{
 				if (t.terrain && t.terrain.terrainData) t.prearea.area = new Rect(0f, 0f, t.terrain.terrainData.size.x, t.terrain.terrainData.size.z);
@@ -77,8 +73,31 @@ namespace Example
 			if (!composer.generate) return;
 			int code = 0;
 			while (composer.generate && code != 1 && code != 4)
+			{
+				// The next terrain's start makes new export bytes, so the finished terrain's are taken first.
+				byte[] bytes = composer.export_bytes;
 				code = objectsOnly ? composer.generate_object(composer.prelayer) : composer.generate_output(composer.prelayer);
+				if (composer.generate_export == 1) Export(bytes);
+			}
 			if (!composer.generate) Report();
+		}
+
+		/// <summary>The export step: the finished terrain's heights as &lt;export_name&gt;.raw and its texture as &lt;export_name&gt;.png.</summary>
+		private void Export(byte[] bytes)
+		{
+			if (composer.heightmap_output) System.IO.File.WriteAllBytes(composer.export_name + ".raw", bytes);
+			Texture2D texture = composer.export_texture;
+			byte[] rgb = new byte[texture.width * texture.height * 3];
+			for (int y = 0; y < texture.height; y++)
+				for (int x = 0; x < texture.width; x++)
+				{
+					Color c = texture.GetPixel(x, texture.height - 1 - y);
+					for (int i = 0; i < 3; i++) rgb[(y * texture.width + x) * 3 + i] = (byte)Mathf.RoundToInt(Mathf.Clamp01(c[i]) * 255f);
+				}
+			using (System.IO.FileStream png = System.IO.File.Create(composer.export_name + ".png"))
+				new StbImageWriteSharp.ImageWriter().WritePng(rgb, texture.width, texture.height, StbImageWriteSharp.ColorComponents.RedGreenBlue, png);
+			Debug.Log("Exported " + composer.export_name);
+			composer.generate_export = 0;
 		}
 
 		/// <summary>Prints what each terrain's data holds after the run, and the objects placed.</summary>

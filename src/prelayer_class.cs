@@ -12,6 +12,8 @@ public class prelayer_class
 	public int index;
 	public area_class prearea = new area_class();
 	public List<layer_class> layer = new List<layer_class>();
+	/// <summary>Every layer, kept once a run leaves out from layer those whose output is off.</summary>
+	public List<layer_class> layer_all;
 	public List<Vector3> objects_placed = new List<Vector3>();
 	public int count_terrain;
 	public float x;

@@ -56,6 +56,9 @@ public partial class terraincomposer_save : MonoBehaviour
 				{
 					prelayer_stack.RemoveAt(prelayer_stack.Count-1);
 					prelayer = prelayers[prelayer_stack[prelayer_stack.Count-1]];
+					// The child area looked up the terrain under each of its points; the parent
+					// goes on with its own.
+					if (!generate_world_mode && settings.showTerrains) preterrain = terrains[prelayer.count_terrain];
 					generate_error = false;
 					return 2;
 				}
@@ -1133,12 +1136,9 @@ public partial class terraincomposer_save : MonoBehaviour
 					else if (current_layer.output == layer_output_enum.height)
 					{
 						//Store in heightmap
-						if (!button_export)
-						{
-							// Heights from every height layer are summed. On export the stored
-							// height is left unchanged.
-							heights[heightmap_y, heightmap_x] =  heights[heightmap_y, heightmap_x] + filter_value * current_layer.strength;
-						}
+						// Heights from every height layer are summed, on export too (the terrain
+						// then keeps its own heights).
+						heights[heightmap_y, heightmap_x] =  heights[heightmap_y, heightmap_x] + filter_value * current_layer.strength;
 					}
 					
 					//
@@ -1209,16 +1209,16 @@ public partial class terraincomposer_save : MonoBehaviour
 					}
 					if (heightmap_output)
 					{
-						// A 16-bit height is stored as two bytes, high byte first, in rows 2049
-						// samples wide. For example x=1, y=2 goes to bytes 2+8196 and 2+8197.
+						// A 16-bit height is stored as two bytes, high byte first, in rows as wide
+						// as the heightmap. For example with 33, x=1, y=2 goes to bytes 2+132 and 2+133.
 						convert_16to8_bit(heights[heightmap_y, heightmap_x]);
 						color10[0] = 0;
 						color10[1] = ((byte_hi * 1.0f)/255.0f);
 						color10[2] = ((byte_lo * 1.0f)/255.0f);
 						color10[3] = 0;
 						
-						export_bytes[heightmap_x * 2 + heightmap_y * 2049 * 2] = (byte)byte_hi;
-						export_bytes[heightmap_x * 2 + 1 + heightmap_y * 2049 * 2] = (byte)byte_lo;
+						export_bytes[heightmap_x * 2 + heightmap_y * (int)preterrain.heightmap_resolution * 2] = (byte)byte_hi;
+						export_bytes[heightmap_x * 2 + 1 + heightmap_y * (int)preterrain.heightmap_resolution * 2] = (byte)byte_lo;
 					}
 					export_texture.SetPixel(map_x,map_y,color10);
 				}

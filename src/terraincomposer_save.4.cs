@@ -254,17 +254,26 @@ public partial class terraincomposer_save : MonoBehaviour
 	/// prelayers. The command codes are explained nowhere; each runs the step named here:
 	/// (slv) layer values: placed counts of the outputs back to 0;
 	/// (ocr) object count reset: each object's placed and placed-this-run counts back to 0;
-	/// (asr) area step reset: step_old from the step, a child area's template (area_old, taken once) and scan position;
+	/// (asr) area step reset: step_old from the step, and a child area's template (area_old and step_old, taken once) and scan position;
 	/// (cpo) clear placed objects: every spacing list, and the trees and objects of the last run;
 	/// (eho) enable heightmap output: heightmap_output_layer when some layer outputs heights;
-	/// (cmn) combine: one combine count and parent per material of each object.
-	/// (gfc), (ias), (st) and (ed) prepare nothing this generation reads, so they are left out.
+	/// (cmn) combine: one combine count and parent per material of each object;
+	/// (ed) enabled: only the layers whose output is on take part, the others wait in layer_all;
+	/// (gfc) filter conditions: measure_normal when a Direction filter of a layer that takes part (or of its trees) needs the normal.
+	/// (ias) and (st) prepare nothing this generation reads, so they are left out.
 	/// </summary>
 	public virtual void loop_prelayer(string command, int index, bool child)
 	{
 		prelayer_class p = prelayers[index];
 		p.index = index;
 		if (!child && command.Contains("(eho)")) heightmap_output_layer = false;
+		if (!child && command.Contains("(gfc)")) measure_normal = false;
+		if (command.Contains("(ed)"))
+		{
+			bool[] on = { heightmap_output, color_output, splat_output, tree_output, grass_output, object_output };
+			if (p.layer_all == null) p.layer_all = new List<layer_class>(p.layer);
+			p.layer = p.layer_all.FindAll(l => on[(int)l.output]);
+		}
 		if (!child && command.Contains("(cpo)"))
 		{
 			objects_placed.Clear();
@@ -274,7 +283,7 @@ public partial class terraincomposer_save : MonoBehaviour
 		}
 		if (command.Contains("(asr)"))
 		{
-			p.prearea.step_old = p.prearea.step;
+			if (!child || p.prearea.area_old.width == 0f) p.prearea.step_old = p.prearea.step;
 			if (child)
 			{
 				if (p.prearea.area_old.width == 0f) p.prearea.area_old = p.prearea.area;
@@ -286,6 +295,12 @@ public partial class terraincomposer_save : MonoBehaviour
 		foreach (layer_class layer in p.layer)
 		{
 			if (command.Contains("(eho)") && layer.output == layer_output_enum.height) heightmap_output_layer = true;
+			if (command.Contains("(gfc)"))
+			{
+				List<int> used = new List<int>(layer.prefilter.filter_index);
+				foreach (tree_class tree in layer.tree_output.tree) used.AddRange(tree.prefilter.filter_index);
+				if (used.Exists(i => filter[i].type == condition_type_enum.Direction || filter[i].subfilter.Exists(s => s.type == condition_type_enum.Direction))) measure_normal = true;
+			}
 			if (command.Contains("(slv)"))
 			{
 				layer.tree_output.placed = 0;
@@ -565,14 +580,14 @@ public partial class terraincomposer_save : MonoBehaviour
 
 	/// <summary>
 	/// Writes what the run made into the terrain's TerrainData: the heights (not on export), the
-	/// alphamaps from its splat textures, the grass layers and the trees. The grass and tree buffers
+	/// alphamaps from its splat textures (which the colour goes to as well), the grass layers and the trees. The grass and tree buffers
 	/// then start empty for the next terrain.
 	/// </summary>
 	public virtual void terrain_apply(terrain_class preterrain1)
 	{
 		TerrainData data = preterrain1.terrain.terrainData;
 		if (heightmap_output && !button_export) data.SetHeights(0, 0, heights);
-		if (splat_output)
+		if (splat_output || color_output)
 		{
 			int res = data.alphamapResolution;
 			float[,,] maps = new float[res, res, data.alphamapLayers];

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using Example;
 using UnityEngine;
@@ -8,11 +9,15 @@ using Xunit;
 
 namespace Tests
 {
-	/// <summary>Runs host commands against the registered scenes, with a temporary PlayerPrefs file and the output captured.</summary>
+	/// <summary>
+	/// Runs host commands against the registered scenes, with a temporary PlayerPrefs file and the
+	/// output captured. An exception that a script logs fails the test unless the test expects it.
+	/// </summary>
 	public abstract class Harness : IDisposable
 	{
 		private readonly StringWriter output = new StringWriter();
 		private readonly Host host = new Host();
+		protected readonly List<string> expectedExceptions = new List<string>();
 
 		static Harness() { Scenes.Register(); }
 
@@ -40,6 +45,8 @@ namespace Tests
 		{
 			File.Delete(PlayerPrefs.File);
 			Engine.Out = Console.Out;
+			foreach (string line in output.ToString().Split('\n'))
+				if (line.Contains("Exception:") && !expectedExceptions.Exists(line.Contains)) Assert.Fail(line);
 		}
 	}
 }

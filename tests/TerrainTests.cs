@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -10,13 +11,12 @@ namespace Tests
 
 		private static TerrainData Data(int terrain) { return Engine.FindAny("Terrain" + terrain).GetComponent<Terrain>().terrainData; }
 
-		/// <summary>The scene with one terrain (the first) unless both are asked for, and only the given layers.</summary>
+		/// <summary>The scene with one terrain (the first) unless both are asked for, and only the given outputs on.</summary>
 		private terraincomposer_save Open(bool bothTerrains, params layer_output_enum[] layers)
 		{
 			Run("load TerrainComposer");
 			terraincomposer_save c = Composer;
 			if (!bothTerrains) c.terrains.RemoveAt(1);
-			c.prelayers[0].layer.RemoveAll(l => !layers.Contains(l.output));
 			c.heightmap_output = layers.Contains(layer_output_enum.height);
 			c.splat_output = layers.Contains(layer_output_enum.splat);
 			c.color_output = layers.Contains(layer_output_enum.color);
@@ -51,7 +51,7 @@ namespace Tests
 			Assert.NotEmpty(c.placedObjects);
 			Assert.All(c.placedObjects, o => Assert.True(o.activeSelf && o.name.StartsWith("Rock_")));
 			Assert.All(c.placedObjects, o => Assert.InRange(o.transform.position.x, 0f, 100f));
-			Assert.Equal(c.placedObjects.Count, c.prelayers[0].layer[4].object_output.placed_reference.placed);
+			Assert.Equal(c.placedObjects.Count(o => o.transform.parent == null), c.prelayers[0].layer[4].object_output.placed_reference.placed);
 
 			TreeInstance[] trees = Data(1).treeInstances;
 			int objects = c.placedObjects.Count;
@@ -61,6 +61,13 @@ namespace Tests
 			c.seed = 11;
 			Generate();
 			Assert.NotEqual(trees.Select(t => t.position), Data(1).treeInstances.Select(t => t.position));
+
+			c.splat_output = c.tree_output = c.grass_output = c.object_output = false;
+			Generate();
+			Assert.Equal(0.6f, Data(1).GetAlphamaps(0, 0, 32, 32)[10, 10, 1], 3);
+			c.filter[2].type = condition_type_enum.Direction;
+			Generate();
+			Assert.Equal(0.6f * 0.75f, Data(1).GetAlphamaps(0, 0, 32, 32)[10, 10, 1], 3);
 		}
 
 		[Fact]
@@ -82,6 +89,7 @@ namespace Tests
 		public void HeightmapRunsAddTheirLayerToTheCurrentHeights()
 		{
 			terraincomposer_save c = Open(false, layer_output_enum.height);
+			Assert.Contains("GenerateHeightmap repeats a run", Generate("GenerateHeightmap"));
 			Generate();
 			Assert.Equal(0.1f, Data(1).GetHeights(0, 0, 33, 33)[5, 0], 3);
 			Assert.Equal(0.35f, Data(1).GetHeights(0, 0, 33, 33)[5, 32], 3);
@@ -94,19 +102,18 @@ namespace Tests
 		[Fact]
 		public void ObjectsStartTheirChildPrelayerAroundThemAndComeBack()
 		{
-			terraincomposer_save c = Open(false, layer_output_enum.@object);
-			c.prelayers[0].layer[0].object_output.@object[0].prelayer_created = true;
+			terraincomposer_save c = Open(true, layer_output_enum.tree, layer_output_enum.@object);
 			Generate();
+			Assert.All(Data(1).treeInstances, t => Assert.InRange(t.position.x, 0f, 1f));
 			GameObject[] rocks = c.placedObjects.Where(o => o.transform.parent == null).ToArray();
 			GameObject[] pebbles = c.placedObjects.Where(o => o.transform.parent != null).ToArray();
 			Assert.NotEmpty(rocks);
 			Assert.NotEmpty(pebbles);
-			Assert.All(pebbles, p => Assert.InRange(Vector3.Distance(p.transform.position, p.transform.parent.position), 0f, 10f));
+			Assert.All(pebbles, p => Assert.InRange(Vector3.Distance(Vector3.Scale(p.transform.position - p.transform.parent.position, new Vector3(1f, 0f, 1f)), Vector3.zero), 0f, 10f));
 			Assert.Single(c.prelayer_stack);
 			Assert.False(c.generate);
 
 			c = Open(false, layer_output_enum.@object);
-			c.prelayers[0].layer[0].object_output.@object[0].prelayer_created = true;
 			Get<Example.TerrainDriver>("Composer").objectsOnly = true;
 			Assert.Contains("Generate done", Generate("Generate", 200));
 			Assert.True(c.prelayers[0].layer[0].object_output.@object[0].placed > 0);
@@ -141,25 +148,33 @@ namespace Tests
 		}
 
 		[Fact]
-		public void ExportWritesTheTextureAndTheHeightBytesAndSignals()
+		public void ExportWritesEachTerrainsTextureAndTheHeightsItsLayersGive()
 		{
+			string dir = Directory.CreateTempSubdirectory().FullName;
 			terraincomposer_save c = Open(false, layer_output_enum.color);
 			c.button_export = true;
-			Generate();
-			Assert.Equal(1, c.generate_export);
-			Assert.Equal(32, c.export_texture.width);
-			Assert.Equal(0.6f, c.export_texture.GetPixel(10, 10).g, 3);
-			Assert.Equal(0f, c.terrains[0].splat_alpha[1].GetPixel(10, 10).g);
+			c.export_file = Path.Combine(dir, "colour");
+			Assert.Contains("Exported " + c.export_file, Generate());
+			Assert.Equal(0, c.generate_export);
+			Texture2D png = Texture2D.Decode(File.ReadAllBytes(c.export_file + ".png"));
+			Assert.Equal(32, png.width);
+			Assert.Equal(0.6f, png.GetPixel(10, 10).g, 2);
+			Assert.Equal(0f, c.terrains[0].splat_alpha[0].GetPixel(10, 10).g);
 
-			c = Open(false, layer_output_enum.height);
+			c = Open(true, layer_output_enum.height);
 			c.button_export = true;
-			float[,] before = Data(1).GetHeights(0, 0, 33, 33);
+			c.export_file = Path.Combine(dir, "heights");
+			float[][,] before = { Data(1).GetHeights(0, 0, 33, 33), Data(2).GetHeights(0, 0, 33, 33) };
 			Generate();
-			Assert.Equal(33 * 33 * 2, c.export_bytes.Length);
-			Assert.Equal(before, Data(1).GetHeights(0, 0, 33, 33));
-			c.convert_16to8_bit(0.5f);
-			Assert.Equal(128, c.byte_hi);
-			Assert.Equal(0, c.byte_lo);
+			for (int t = 0; t < 2; t++)
+			{
+				byte[] raw = File.ReadAllBytes(c.export_file + "_" + t + ".raw");
+				Assert.Equal(33 * 33 * 2, raw.Length);
+				for (int i = 0; i < 33 * 33; i++)
+					Assert.InRange(raw[i * 2] * 256 + raw[i * 2 + 1] - Mathf.Clamp01(before[t][i / 33, i % 33] + 0.1f) * 65535f, -1f, 1f);
+				Assert.Equal(before[t], Data(t + 1).GetHeights(0, 0, 33, 33));
+			}
+			Directory.Delete(dir, true);
 		}
 	
 		[Fact]
@@ -169,7 +184,7 @@ namespace Tests
 			{
 				terraincomposer_save c = Open(false, layer_output_enum.tree);
 				c.filter[3].curve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 1f));
-				tree_class tree = c.prelayers[0].layer[0].tree_output.tree[0];
+				tree_class tree = c.prelayers[0].layer[3].tree_output.tree[0];
 				tree.min_distance = new Vector3(10f, 0f, 10f);
 				tree.distance_mode = mode;
 				Generate();
@@ -205,7 +220,7 @@ namespace Tests
 		public void FilterOutputsCombineAndSubfiltersShapeThePlacementValue()
 		{
 			terraincomposer_save c = Open(false, layer_output_enum.tree);
-			c.current_layer = c.prelayers[0].layer[0];
+			c.current_layer = c.prelayers[0].layer[3];
 			filter_class half = new filter_class { type = condition_type_enum.Always, strength = 0.5f };
 			var expected = new (condition_output_enum output, float result)[] {
 				(condition_output_enum.add, 0.7f), (condition_output_enum.subtract, -0.3f), (condition_output_enum.change, 0.5f),

@@ -23,6 +23,9 @@ namespace Tests
 			Assert.Contains(c.placedObjects, o => o.transform.position.x > 360f);
 			Assert.All(c.placedObjects, o => Assert.Equal(o.transform.position.x < 350f ? 5f : 8f, o.transform.position.y, 3));
 
+			Assert.Contains("Terrain1:", Run("call Composer TerrainDriver.Generate", "frames 5"));
+			Assert.All(c.placedObjects, o => Assert.InRange(o.transform.position.x, 0f, 200f));
+
 			c.GetMeshHeightSlope(c.meshes[0], new Vector2(320f, 20f));
 			Assert.True(c.mesh_measure.hit);
 			Assert.Equal(0f, c.mesh_measure.degree, 3);

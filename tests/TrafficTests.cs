@@ -62,7 +62,6 @@ namespace Tests
 			string run = "";
 			Random.seed = 5;
 			for (int i = 0; i < 30; i++) run += Run("set Traffic LigtoFastTraffic.randomSpawn true", "set Traffic LigtoFastTraffic.testSpawn true", "frames 1");
-			Assert.DoesNotContain("Exception", run);
 			Assert.Equal(31, Traffic.countCars);
 			Assert.Contains(Cars, c => c.GetComponent<InstDestroyTraffic>().SP.name == "WP1_1");
 		}
