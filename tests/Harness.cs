@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using Example;
 using UnityEngine;
@@ -11,13 +10,12 @@ namespace Tests
 {
 	/// <summary>
 	/// Runs host commands against the registered scenes, with a temporary PlayerPrefs file and the
-	/// output captured. An exception that a script logs fails the test unless the test expects it.
+	/// output captured. An exception that a script logs fails the test.
 	/// </summary>
 	public abstract class Harness : IDisposable
 	{
 		private readonly StringWriter output = new StringWriter();
 		private readonly Host host = new Host();
-		protected readonly List<string> expectedExceptions = new List<string>();
 
 		static Harness() { Scenes.Register(); }
 
@@ -46,7 +44,7 @@ namespace Tests
 			File.Delete(PlayerPrefs.File);
 			Engine.Out = Console.Out;
 			foreach (string line in output.ToString().Split('\n'))
-				if (line.Contains("Exception:") && !expectedExceptions.Exists(line.Contains)) Assert.Fail(line);
+				if (line.Contains("Exception:")) Assert.Fail(line);
 		}
 	}
 }

@@ -109,7 +109,7 @@ namespace Tests
 			GameObject[] pebbles = c.placedObjects.Where(o => o.transform.parent != null).ToArray();
 			Assert.NotEmpty(rocks);
 			Assert.NotEmpty(pebbles);
-			Assert.All(pebbles, p => Assert.InRange(Vector3.Distance(Vector3.Scale(p.transform.position - p.transform.parent.position, new Vector3(1f, 0f, 1f)), Vector3.zero), 0f, 10f));
+			Assert.All(pebbles, p => Assert.InRange(new Vector2(p.transform.position.x - p.transform.parent.position.x, p.transform.position.z - p.transform.parent.position.z).magnitude, 0f, 10f));
 			Assert.Single(c.prelayer_stack);
 			Assert.False(c.generate);
 
