@@ -126,6 +126,11 @@ namespace Example
 			{
 				target = w[2].Split('.');
 				owner = Script(Object(w[1]), target[0]);
+				if (owner is CarInfo)
+				{
+					Engine.Print("Refused: a model's CarInfo is the game's own data");
+					return;
+				}
 				f = owner.GetType().GetField(target[1], BindingFlags.Public | BindingFlags.Instance);
 				value = w[3];
 			}

@@ -75,8 +75,6 @@ public class Menu46 : MonoBehaviour
 		AndroidJavaObject Androidjs = new AndroidJavaObject("com.jym.fjjymnq.vivo.PString");
 		Androidjs.CallStatic("se2");
 
-		PlayerPrefs.DeleteAll (); // DEBUG BORDEL CA PERMET DE RELANCER LE JEU DE ZER
-
 		KMtext.text = FPLocalization.Instance.GetTS("total_dist") + " " + FPLocalization.Instance.NumberToLocalizedString(Config.DistanceKM.ToString("F1")) + " " + FPLocalization.Instance.GetTS("km");
 		Speedtext.text = FPLocalization.Instance.GetTS("max_speed_tips") + " " + FPLocalization.Instance.NumberToLocalizedString((Config.MaxSpeed*Config.SpeedAdjust).ToString("F0")) + " " + FPLocalization.Instance.GetTS("km/h");
 		StarNbLabel.text = ": " + FPLocalization.Instance.NumberToLocalizedString(Config.STARS.ToString());

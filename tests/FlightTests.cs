@@ -66,11 +66,7 @@ namespace Tests
 		[Fact]
 		public void ControlModesAndQualityThirdsAreAppliedAndSaved()
 		{
-			Config.PadMode = 2;
 			Fly(1, 0, 0);
-			Assert.False(Get<ManageGUI>("GuiControl").guiRightPad.gameObject.activeSelf);
-			Config.PadMode = 0;
-			Run("load FreeFlight1", "frames 1");
 			Get<InputGyro>("Player").tilt = 0.3f;
 			Run("call GUI/Pause PauseGui.askForPause", "call GUI/Pause PauseGui.onClick_ControlGYRO");
 			Assert.Same(Pause.ctrlGYRO1, Pause.imgCtrlGyro.sprite);
@@ -78,7 +74,9 @@ namespace Tests
 			Assert.True(Active("GUI/Pause/buttonResetGyro"));
 			Assert.Equal(2, PlayerPrefs.GetInt("pad"));
 			Assert.Equal(0f, Get<InputGyro>("Player").roll);
-			Run("call GUI/Pause PauseGui.onClick_ControlHARD");
+			Fly(1, 0, 0);
+			Assert.False(Get<ManageGUI>("GuiControl").guiRightPad.gameObject.activeSelf);
+			Run("call GUI/Pause PauseGui.askForPause", "call GUI/Pause PauseGui.onClick_ControlHARD");
 			Assert.Equal("Control : Mode 2-3", Pause.textControl.text);
 			Assert.True(Get<ManageGUI>("GuiControl").guiRightPad.gameObject.activeSelf);
 			Assert.Equal(1, Config.PadMode);
@@ -166,6 +164,9 @@ namespace Tests
 			Run("call GUI/Win WinGui.showWin false");
 			Assert.False(Active("GUI/Canvas") || Active("GUI/Win/IASi6"));
 			Assert.Equal(0, Config.menHangar);
+			Run("load Menu", "frames 1");
+			Assert.Equal(3, PlayerPrefs.GetInt("mission_1"));
+			Assert.Equal(14, PlayerPrefs.GetInt("stars"));
 		}
 
 		[Fact]

@@ -78,35 +78,43 @@ namespace Tests
 		[Fact]
 		public void UnlockRulesGoMapThenTimeThenDateThenStars()
 		{
+			CultureInfo culture = CultureInfo.CurrentCulture;
 			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-			Open();
-			Assert.Equal(1, PlayerPrefs.GetInt("car"));
-			GoTo(2);
-			Assert.True(Active("Garage/gameobjectLock") && Active("Garage/starUnlock"));
-			Assert.Equal("or 10", Garage.txtStarU.text);
-			Assert.Equal(1, Config.CAR);
+			try
+			{
+				Run("load Menu", "frames 1");
+				Open();
+				Assert.Equal(1, PlayerPrefs.GetInt("car"));
+				GoTo(2);
+				Assert.True(Active("Garage/gameobjectLock") && Active("Garage/starUnlock"));
+				Assert.Equal("or 10", Garage.txtStarU.text);
+				Assert.Equal(1, Config.CAR);
 
-			GoTo(3);
-			Assert.True(Active("Garage/gameobjectLockTime"));
-			Assert.StartsWith("47 : 59 : 5", Garage.txtTimeUnlock.text);
-			GoTo(4);
-			Assert.True(Active("Garage/gameObjectLockMap"));
-			Assert.False(Active("Garage/starUnlock"));
-			Assert.Equal("Win every mission of map 1", Garage.txtMapUnlock.text);
-			GoTo(5);
-			Assert.True(Active("Garage/gameobjectLockDate"));
-			Assert.Equal(1, Config.CAR);
+				GoTo(3);
+				Assert.True(Active("Garage/gameobjectLockTime"));
+				Assert.StartsWith("47 : 59 : 5", Garage.txtTimeUnlock.text);
+				GoTo(4);
+				Assert.True(Active("Garage/gameObjectLockMap"));
+				Assert.False(Active("Garage/starUnlock"));
+				Assert.Equal("Win every mission of map 1", Garage.txtMapUnlock.text);
+				GoTo(5);
+				Assert.True(Active("Garage/gameobjectLockDate"));
+				Assert.Equal(1, Config.CAR);
 
-			Open(2.5);
-			GoTo(3);
-			Assert.False(Active("Garage/gameobjectLockTime"));
-			Assert.Equal(3, Config.CAR);
-			Assert.Equal(3, PlayerPrefs.GetInt("car"));
-			foreach (Mission m in Config.AllMissions) if (m.Id != 41) PlayerPrefs.SetInt("mission_" + m.Id, 1);
-			GoTo(4);
-			Assert.Equal(4, Config.CAR);
-			Assert.Equal(Get<CarInfo>("Heli4").MainTexture.color.r, PlayerPrefs.GetFloat("color-r"));
-			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+				Open(2.5);
+				GoTo(3);
+				Assert.False(Active("Garage/gameobjectLockTime"));
+				Assert.Equal(3, Config.CAR);
+				Assert.Equal(3, PlayerPrefs.GetInt("car"));
+				foreach (Mission m in Config.AllMissions) if (m.Id != 41) PlayerPrefs.SetInt("mission_" + m.Id, 1);
+				GoTo(4);
+				Assert.Equal(4, Config.CAR);
+				Assert.Equal(Get<CarInfo>("Heli4").MainTexture.color.r, PlayerPrefs.GetFloat("color-r"));
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
 		}
 
 		[Fact]
@@ -134,7 +142,13 @@ namespace Tests
 			Assert.False(Active("Garage/gameobjectLock"));
 			Assert.Contains("Refused", Run("call Garage CamGarage.BuyAllCallBack"));
 			Run("call Garage CamGarage.Invoke BuyAllCallBack 0", "call Garage CamGarage.SendMessage BuyBuyCallBack", "frames 1");
+			Assert.Contains("Refused", Run("set Heli5 CarInfo.StarToUnlock 0"));
+			GoTo(5);
+			Run("call Garage CamGarage.clickStarCar");
 			Assert.Equal(new[] { "iap-ranger" }, PlayerPrefs.All.Select(p => p.Key).Where(k => k.StartsWith("iap-")));
+			Run("load Menu", "frames 1");
+			Assert.Equal(1, PlayerPrefs.GetInt("iap-ranger"));
+			Assert.Equal(2, PlayerPrefs.GetInt("stars"));
 		}
 
 		[Fact]

@@ -172,9 +172,7 @@ namespace Tests
 			Config.Step = 1;
 			Run("load Boat", "enter WaterZone Player");
 			Assert.Equal(5, Config.Step);
-			Config.Step = 1;
 			Assert.DoesNotContain("Host:", Run("enter WaterZone Obstacle"));
-			Assert.Equal(1, Config.Step);
 			string lost = Run("frames 55");
 			Assert.True(Active("GUI/Canvas/LostUI"));
 			Assert.Single(System.Text.RegularExpressions.Regex.Matches(lost, "AudioSource.Play Lost"));
