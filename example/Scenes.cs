@@ -276,7 +276,7 @@ namespace Example
 			child.prearea.step = new Vector2(2f, 2f);
 			layer_class pebbles = new layer_class { output = layer_output_enum.@object };
 			pebbles.prefilter.filter_index.Add(7);
-			pebbles.object_output.@object.Add(new object_class { object1 = rock, terrain_height = false });
+			pebbles.object_output.@object.Add(new object_class { object1 = rock });
 			child.layer.Add(pebbles);
 			composer.prelayers.Add(child);
 

@@ -15,6 +15,11 @@ namespace Example
 
 		public void Generate()
 		{
+			if (composer.heightmap_output && (composer.color_output || composer.splat_output || composer.tree_output || composer.grass_output || composer.object_output))
+			{
+				Debug.Log("The heightmap is generated in a pass of its own: Generate with only the heightmap output on first");
+				return;
+			}
 			composer.settings.showTerrains = true;
 			Fit();
 			Begin(composer.generate_begin());
@@ -34,14 +39,17 @@ namespace Example
 
 		/// <summary>
 		/// A full run starts with every terrain's area fitted to the terrain (the run moves it into
-		/// world space).
+		/// world space) and its step picked afresh, and reads the terrains' heights unless
+		/// generate_begin finds it heightmap-only.
 		/// </summary>
 		private void Fit()
 		{
 			composer.prelayer_stack.Clear();
+			composer.only_heightmap = false;
 			foreach (terrain_class t in composer.terrains)
 			{
 				if (t.terrain && t.terrain.terrainData) t.prearea.area = new Rect(0f, 0f, t.terrain.terrainData.size.x, t.terrain.terrainData.size.z);
+				t.prearea.resolution_mode = resolution_mode_enum.Automatic;
 			}
 		}
 
@@ -85,6 +93,7 @@ namespace Example
 		/// <summary>The export step: the finished terrain's heights as &lt;export_name&gt;.raw and its texture as &lt;export_name&gt;.png.</summary>
 		private void Export(byte[] bytes)
 		{
+			composer.generate_export = 0;
 			if (composer.heightmap_output) System.IO.File.WriteAllBytes(composer.export_name + ".raw", bytes);
 			Texture2D texture = composer.export_texture;
 			byte[] rgb = new byte[texture.width * texture.height * 3];
@@ -97,7 +106,6 @@ namespace Example
 			using (System.IO.FileStream png = System.IO.File.Create(composer.export_name + ".png"))
 				new StbImageWriteSharp.ImageWriter().WritePng(rgb, texture.width, texture.height, StbImageWriteSharp.ColorComponents.RedGreenBlue, png);
 			Debug.Log("Exported " + composer.export_name);
-			composer.generate_export = 0;
 		}
 
 		/// <summary>Prints what each terrain's data holds after the run, and the objects placed.</summary>

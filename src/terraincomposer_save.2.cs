@@ -58,7 +58,10 @@ public partial class terraincomposer_save : MonoBehaviour
 					prelayer = prelayers[prelayer_stack[prelayer_stack.Count-1]];
 					// The child area looked up the terrain under each of its points; the parent
 					// goes on with its own.
-					if (!generate_world_mode && settings.showTerrains) preterrain = terrains[prelayer.count_terrain];
+					if (!generate_world_mode && settings.showTerrains)
+					{
+						preterrain = terrains[prelayer.count_terrain];
+					}
 					generate_error = false;
 					return 2;
 				}
@@ -1085,6 +1088,7 @@ public partial class terraincomposer_save : MonoBehaviour
 								//Start generate other layout if it exists
 								if ((random_object.prelayer_created) && (prelayers[random_object.prelayer_index].prearea.active))
 								{
+									apply_point_output (prelayer3);
 									set_object_child (random_object, vector_y.eulerAngles);
 									
 									//Store old values
@@ -1181,110 +1185,7 @@ public partial class terraincomposer_save : MonoBehaviour
 					layer3 += 1;
 				}
 				
-				if (button_export)
-				{
-					Color color10 = new Color();
-					//Apply data buffer to textures
-					if (color_output)
-					{
-						count_value = 0;
-						while (count_value < 3)
-						{
-							// Only RGB are copied. With both color and splat output, splat
-							// overwrites color.
-							color10[count_value] = preterrain.color_layer[count_value];
-							preterrain.color_layer[count_value] = 0;
-							count_value++;
-						}
-					}
-					if (splat_output)
-					{
-						count_value = 0;
-						while (count_value < 3)
-						{
-							color10[count_value] = preterrain.splat_layer[count_value];
-							preterrain.splat_layer[count_value] = 0;
-							count_value++;
-						}
-					}
-					if (heightmap_output)
-					{
-						// A 16-bit height is stored as two bytes, high byte first, in rows as wide
-						// as the heightmap. For example with 33, x=1, y=2 goes to bytes 2+132 and 2+133.
-						convert_16to8_bit(heights[heightmap_y, heightmap_x]);
-						color10[0] = 0;
-						color10[1] = ((byte_hi * 1.0f)/255.0f);
-						color10[2] = ((byte_lo * 1.0f)/255.0f);
-						color10[3] = 0;
-						
-						export_bytes[heightmap_x * 2 + heightmap_y * (int)preterrain.heightmap_resolution * 2] = (byte)byte_hi;
-						export_bytes[heightmap_x * 2 + 1 + heightmap_y * (int)preterrain.heightmap_resolution * 2] = (byte)byte_lo;
-					}
-					export_texture.SetPixel(map_x,map_y,color10);
-				}
-				else
-				{
-					Color color11 = new Color();
-					int layer = 0;
-					//Write in textures or monobehaviour components
-					if (splat_output)
-					{
-						var color_black = 0f;
-						var count2 = preterrain.splat_layer.Length / 4;
-						color_black = 0;
-						count_value = 0;
-						// Splat weights are divided by their sum so each pixel's channels add up
-						// to 1. An all-zero sum divides by zero.
-						while (count_value < preterrain.splat_layer.Length)
-						{
-							color_black += preterrain.splat_layer[count_value];
-							count_value++;
-						}
-						layer = 0;
-						// Each alphamap holds four splats in RGBA.
-						while (layer < count2)
-						{
-							count_value = 0;
-							while (count_value < 4)
-							{
-								color11[count_value] = preterrain.splat_layer[layer * 4 + count_value] / color_black;
-								preterrain.splat_layer[layer * 4 + count_value] = 0;
-								count_value++;
-							}
-							preterrain.splat_alpha[layer].SetPixel(map_x,map_y,color11);
-							layer++;
-						}
-					}
-					if (color_output)
-					{
-						if (!settings.direct_colormap)
-						{
-							color11[3] = 0;
-							count_value = 0;
-							while (count_value < 3)
-							{
-								color11[count_value] = preterrain.color_layer[count_value];
-								preterrain.color_layer[count_value] = 0;
-								count_value++;
-							}
-							// Here layer equals the number of splat textures after the splat loop,
-							// or 0 without splat output, so the colour goes to the next texture.
-							preterrain.splat_alpha[layer].SetPixel(map_x,map_y,color11);
-						}
-						else
-						{
-							color11[3] = 1;
-							count_value = 0;
-							while (count_value < 3)
-							{
-								color11[count_value] = preterrain.color_layer[count_value];
-								preterrain.color_layer[count_value] = 0;
-								count_value++;
-							}
-							preterrain.ColorGlobal.SetPixel(map_x,map_y,color11);
-						}
-					}
-				}
+				apply_point_output (prelayer3);
 				//
 				//Layer Post Filter End ==============================================================================
 				//
@@ -1314,5 +1215,122 @@ public partial class terraincomposer_save : MonoBehaviour
 		generate_time = Time.realtimeSinceStartup - generate_time_start;
 		generate_error = false;
 		return 1;
+	}
+
+	/// <summary>
+	/// Writes one point's buffered output: the splat and colour into their textures, or with
+	/// button_export into the export texture and bytes. It runs at the end of each point, and
+	/// before the child prelayer that a point starts.
+	/// </summary>
+	public virtual void apply_point_output (prelayer_class prelayer3)
+	{
+		if (button_export)
+		{
+			Color color10 = new Color();
+			//Apply data buffer to textures
+			if (color_output)
+			{
+				count_value = 0;
+				while (count_value < 3)
+				{
+					// Only RGB are copied. With both color and splat output, splat
+					// overwrites color.
+					color10[count_value] = preterrain.color_layer[count_value];
+					preterrain.color_layer[count_value] = 0;
+					count_value++;
+				}
+			}
+			if (splat_output)
+			{
+				count_value = 0;
+				while (count_value < 3)
+				{
+					color10[count_value] = preterrain.splat_layer[count_value];
+					preterrain.splat_layer[count_value] = 0;
+					count_value++;
+				}
+			}
+			if (heightmap_output)
+			{
+				// A 16-bit height is stored as two bytes, high byte first, in rows as wide
+				// as the heightmap. For example with 33, x=1, y=2 goes to bytes 2+132 and 2+133.
+				convert_16to8_bit(heights[heightmap_y, heightmap_x]);
+				color10[0] = 0;
+				color10[1] = ((byte_hi * 1.0f)/255.0f);
+				color10[2] = ((byte_lo * 1.0f)/255.0f);
+				color10[3] = 0;
+				
+				export_bytes[heightmap_x * 2 + heightmap_y * (int)preterrain.heightmap_resolution * 2] = (byte)byte_hi;
+				export_bytes[heightmap_x * 2 + 1 + heightmap_y * (int)preterrain.heightmap_resolution * 2] = (byte)byte_lo;
+			}
+			export_texture.SetPixel(heightmap_output ? heightmap_x : map_x, heightmap_output ? heightmap_y : map_y, color10);
+		}
+		else
+		{
+			Color color11 = new Color();
+			int layer = 0;
+			//Write in textures or monobehaviour components
+			if (splat_output)
+			{
+				var color_black = 0f;
+				var count2 = preterrain.splat_layer.Length / 4;
+				color_black = 0;
+				count_value = 0;
+				// Splat weights are divided by their sum so each pixel's channels add up
+				// to 1. A point whose sum is zero (no splat layer ran there) writes no splat.
+				while (count_value < preterrain.splat_layer.Length)
+				{
+					color_black += preterrain.splat_layer[count_value];
+					count_value++;
+				}
+				layer = 0;
+				// Each alphamap holds four splats in RGBA.
+				while (layer < count2)
+				{
+					count_value = 0;
+					while (count_value < 4)
+					{
+						color11[count_value] = preterrain.splat_layer[layer * 4 + count_value] / color_black;
+						preterrain.splat_layer[layer * 4 + count_value] = 0;
+						count_value++;
+					}
+					if (color_black != 0)
+					{
+						preterrain.splat_alpha[layer].SetPixel(map_x,map_y,color11);
+					}
+					layer++;
+				}
+			}
+			// A point of a prelayer without a colour layer (a child area's) writes no colour.
+			if (color_output && prelayer3.layer.Exists(l => l.output == layer_output_enum.color))
+			{
+				if (!settings.direct_colormap)
+				{
+					color11[3] = 0;
+					count_value = 0;
+					while (count_value < 3)
+					{
+						color11[count_value] = preterrain.color_layer[count_value];
+						preterrain.color_layer[count_value] = 0;
+						count_value++;
+					}
+					// Here layer equals the number of splat textures after the splat loop,
+					// or 0 without splat output, so the colour goes to the next texture.
+					preterrain.splat_alpha[layer].SetPixel(map_x,map_y,color11);
+				}
+				else
+				{
+					color11[3] = 1;
+					count_value = 0;
+					while (count_value < 3)
+					{
+						color11[count_value] = preterrain.color_layer[count_value];
+						preterrain.color_layer[count_value] = 0;
+						count_value++;
+					}
+					preterrain.ColorGlobal.SetPixel(map_x,map_y,color11);
+				}
+			}
+		}
 	}
 }

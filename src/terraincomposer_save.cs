@@ -121,7 +121,7 @@ public partial class terraincomposer_save : MonoBehaviour
 				terrains[i].splat_layer = new float[(int)(Mathf.Ceil(terrains[i].splat_length / 4f) * 4f)];
 			}
 
-			if (button_export && !export_texture)
+			if (button_export)
 				export_texture = new Texture2D((int)terrains[0].prearea.resolution, (int)terrains[0].prearea.resolution, TextureFormat.RGB24, false);
 			
 			if (grass_output)

@@ -10,12 +10,14 @@ namespace Tests
 {
 	/// <summary>
 	/// Runs host commands against the registered scenes, with a temporary PlayerPrefs file and the
-	/// output captured. An exception that a script logs fails the test.
+	/// output captured. An exception that a script logs fails the test, unless it is of the type
+	/// the test expects.
 	/// </summary>
 	public abstract class Harness : IDisposable
 	{
 		private readonly StringWriter output = new StringWriter();
 		private readonly Host host = new Host();
+		protected string expectedException;
 
 		static Harness() { Scenes.Register(); }
 
@@ -44,7 +46,7 @@ namespace Tests
 			File.Delete(PlayerPrefs.File);
 			Engine.Out = Console.Out;
 			foreach (string line in output.ToString().Split('\n'))
-				if (line.Contains("Exception:")) Assert.Fail(line);
+				if (line.Contains("Exception:") && (expectedException == null || !line.Contains(expectedException + ":"))) Assert.Fail(line);
 		}
 	}
 }

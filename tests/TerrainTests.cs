@@ -68,6 +68,10 @@ namespace Tests
 			c.filter[2].type = condition_type_enum.Direction;
 			Generate();
 			Assert.Equal(0.6f * 0.75f, Data(1).GetAlphamaps(0, 0, 32, 32)[10, 10, 1], 3);
+			Data(1).SetAlphamaps(0, 0, new float[32, 32, 2]);
+			c.splat_output = true;
+			Generate();
+			Assert.InRange(Data(1).GetAlphamaps(0, 0, 32, 32)[10, 30, 0], 0.65f, 0.7f);
 		}
 
 		[Fact]
@@ -97,12 +101,20 @@ namespace Tests
 			c.filter[7].strength = 0.2f;
 			Assert.Contains("Generate done", Generate("GenerateHeightmap"));
 			Assert.Equal(0.3f, Data(1).GetHeights(0, 0, 33, 33)[5, 0], 3);
+
+			c.splat_output = true;
+			Assert.Contains("The heightmap is generated in a pass of its own", Generate());
+			Assert.Equal(0.3f, Data(1).GetHeights(0, 0, 33, 33)[5, 0], 3);
+			c.heightmap_output = false;
+			Generate();
+			Assert.InRange(Data(1).GetAlphamaps(0, 0, 32, 32)[10, 1, 0], 0.5f, 0.6f);
 		}
 
 		[Fact]
 		public void ObjectsStartTheirChildPrelayerAroundThemAndComeBack()
 		{
-			terraincomposer_save c = Open(true, layer_output_enum.tree, layer_output_enum.@object);
+			terraincomposer_save c = Open(true, layer_output_enum.splat, layer_output_enum.color, layer_output_enum.tree, layer_output_enum.@object);
+			float[][,,] before = { Data(1).GetAlphamaps(0, 0, 32, 32), Data(2).GetAlphamaps(0, 0, 32, 32) };
 			Generate();
 			Assert.All(Data(1).treeInstances, t => Assert.InRange(t.position.x, 0f, 1f));
 			GameObject[] rocks = c.placedObjects.Where(o => o.transform.parent == null).ToArray();
@@ -110,8 +122,25 @@ namespace Tests
 			Assert.NotEmpty(rocks);
 			Assert.NotEmpty(pebbles);
 			Assert.All(pebbles, p => Assert.InRange(new Vector2(p.transform.position.x - p.transform.parent.position.x, p.transform.position.z - p.transform.parent.position.z).magnitude, 0f, 10f));
+			Assert.All(pebbles, p => Assert.Equal(Data(p.transform.position.x < 100f ? 1 : 2).GetInterpolatedHeight(p.transform.position.x % 100f / 100f, p.transform.position.z / 100f), p.transform.position.y, 3));
 			Assert.Single(c.prelayer_stack);
 			Assert.False(c.generate);
+
+			// Each pixel that the run wrote holds the splat and colour of a splat and colour run.
+			float[][,,] maps = { Data(1).GetAlphamaps(0, 0, 32, 32), Data(2).GetAlphamaps(0, 0, 32, 32) };
+			Texture2D[] colour = { c.terrains[0].splat_alpha[1], c.terrains[1].splat_alpha[1] };
+			Open(true, layer_output_enum.splat);
+			Generate();
+			for (int t = 0; t < 2; t++)
+			{
+				float[,,] splat = Data(t + 1).GetAlphamaps(0, 0, 32, 32);
+				for (int i = 0; i < 32 * 32 * 2; i++)
+				{
+					int y = i / 64, x = i / 2 % 32, s = i % 2;
+					Assert.True(maps[t][y, x, s] == splat[y, x, s] || maps[t][y, x, s] == before[t][y, x, s], "splat " + maps[t][y, x, s] + " at " + x + ", " + y);
+					if (splat[y, x, s] != before[t][y, x, s] && maps[t][y, x, s] == splat[y, x, s]) Assert.Equal(0.6f, colour[t].GetPixel(x, y).g, 3);
+				}
+			}
 
 			c = Open(false, layer_output_enum.@object);
 			Get<Example.TerrainDriver>("Composer").objectsOnly = true;
@@ -151,18 +180,18 @@ namespace Tests
 		public void ExportWritesEachTerrainsTextureAndTheHeightsItsLayersGive()
 		{
 			string dir = Directory.CreateTempSubdirectory().FullName;
-			terraincomposer_save c = Open(false, layer_output_enum.color);
+			terraincomposer_save c = Open(true, layer_output_enum.color);
 			c.button_export = true;
 			c.export_file = Path.Combine(dir, "colour");
 			Assert.Contains("Exported " + c.export_file, Generate());
 			Assert.Equal(0, c.generate_export);
-			Texture2D png = Texture2D.Decode(File.ReadAllBytes(c.export_file + ".png"));
+			Texture2D png = Texture2D.Decode(File.ReadAllBytes(c.export_file + "_0.png"));
 			Assert.Equal(32, png.width);
 			Assert.Equal(0.6f, png.GetPixel(10, 10).g, 2);
 			Assert.Equal(0f, c.terrains[0].splat_alpha[0].GetPixel(10, 10).g);
 
-			c = Open(true, layer_output_enum.height);
-			c.button_export = true;
+			c.color_output = false;
+			c.heightmap_output = true;
 			c.export_file = Path.Combine(dir, "heights");
 			float[][,] before = { Data(1).GetHeights(0, 0, 33, 33), Data(2).GetHeights(0, 0, 33, 33) };
 			Generate();
@@ -170,10 +199,22 @@ namespace Tests
 			{
 				byte[] raw = File.ReadAllBytes(c.export_file + "_" + t + ".raw");
 				Assert.Equal(33 * 33 * 2, raw.Length);
+				png = Texture2D.Decode(File.ReadAllBytes(c.export_file + "_" + t + ".png"));
+				Assert.Equal(33, png.width);
 				for (int i = 0; i < 33 * 33; i++)
+				{
 					Assert.InRange(raw[i * 2] * 256 + raw[i * 2 + 1] - Mathf.Clamp01(before[t][i / 33, i % 33] + 0.1f) * 65535f, -1f, 1f);
+					Color pixel = png.GetPixel(i % 33, i / 33);
+					Assert.Equal(new[] { raw[i * 2], raw[i * 2 + 1] }, new[] { (byte)Mathf.RoundToInt(pixel.g * 255f), (byte)Mathf.RoundToInt(pixel.b * 255f) });
+				}
 				Assert.Equal(before[t], Data(t + 1).GetHeights(0, 0, 33, 33));
 			}
+
+			expectedException = "DirectoryNotFoundException";
+			c.export_file = Path.Combine(dir, "missing", "heights");
+			Assert.Equal(2, Generate().Split(expectedException).Length - 1);
+			c.export_file = Path.Combine(dir, "heights");
+			Assert.DoesNotContain(expectedException, Generate());
 			Directory.Delete(dir, true);
 		}
 	

@@ -23,6 +23,7 @@ namespace Tests
 			Assert.Contains(c.placedObjects, o => o.transform.position.x > 360f);
 			Assert.All(c.placedObjects, o => Assert.Equal(o.transform.position.x < 350f ? 5f : 8f, o.transform.position.y, 3));
 
+			c.splat_output = c.color_output = c.tree_output = c.grass_output = true;
 			Assert.Contains("Terrain1:", Run("call Composer TerrainDriver.Generate", "frames 5"));
 			Assert.All(c.placedObjects, o => Assert.InRange(o.transform.position.x, 0f, 200f));
 
@@ -32,6 +33,11 @@ namespace Tests
 			Assert.Same(c.meshes[0].transform, c.mesh_measure.transform);
 			c.GetMeshHeightSlope(c.meshes[0], new Vector2(350f, 20f));
 			Assert.False(c.mesh_measure.hit);
+
+			// The same run on a freshly loaded scene places the same trees.
+			TreeInstance[] trees = c.terrains[0].terrain.terrainData.treeInstances;
+			Run("load TerrainComposer", "call Composer TerrainDriver.Generate", "frames 5");
+			Assert.Equal(Composer.terrains[0].terrain.terrainData.treeInstances.Select(t => t.position), trees.Select(t => t.position));
 		}
 
 		[Fact]
