@@ -126,7 +126,7 @@ namespace Tests
 			Assert.Single(c.prelayer_stack);
 			Assert.False(c.generate);
 
-			// Each pixel that the run wrote holds the splat and colour of a splat and colour run.
+			// Each pixel that the run wrote holds the splat of a splat-only run and the colour layer's green.
 			float[][,,] maps = { Data(1).GetAlphamaps(0, 0, 32, 32), Data(2).GetAlphamaps(0, 0, 32, 32) };
 			Texture2D[] colour = { c.terrains[0].splat_alpha[1], c.terrains[1].splat_alpha[1] };
 			Open(true, layer_output_enum.splat);
