@@ -90,6 +90,11 @@ namespace Example
 			}
 			Engine.Starts();
 			Component c = Script(Object(w[1]), target[0]);
+			if (c is CamGarage garage && target[1] == "clickStarCar" && !garage.starUnlock.activeInHierarchy)
+			{
+				Engine.Print("Refused: clickStarCar is reached only by the star button, which is not shown");
+				return;
+			}
 			string[] args = w.Skip(3).ToArray();
 			MethodInfo m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly).FirstOrDefault(x => x.Name == target[1] && x.GetParameters().Length == args.Length)
 				?? throw new ArgumentException(target[0] + " declares no public " + target[1] + " with " + args.Length + " arguments");
@@ -133,6 +138,11 @@ namespace Example
 				}
 				f = owner.GetType().GetField(target[1], BindingFlags.Public | BindingFlags.Instance);
 				value = w[3];
+			}
+			if (f == null && owner?.GetType().GetProperty(target[1]) is PropertyInfo p && p.DeclaringType.Assembly == typeof(GameObject).Assembly)
+			{
+				p.SetValue(owner, Convert(value, p.PropertyType));
+				return;
 			}
 			if (f == null) throw new ArgumentException("no public field " + string.Join(".", target));
 			f.SetValue(owner, Convert(value, f.FieldType));

@@ -53,7 +53,7 @@ namespace Example
 			return asset;
 		}
 
-		/// <summary>The main menu: its panels, the menu model "Player", the click sound and the consent panel.</summary>
+		/// <summary>The main menu: its panels, the option toggles wired to their handlers, the menu model "Player", the click sound and the consent panel.</summary>
 		private static void Menu()
 		{
 			GameObject menu = Make("Menu", null, typeof(AudioSource), typeof(menuawake), typeof(Menu46));
@@ -62,6 +62,8 @@ namespace Example
 			Fill(script);
 			script.selectlevelPanel.SetActive(false);
 			script.chooseUI.SetActive(false);
+			script.optSound.onValueChanged.AddListener(on => script.onClickOptionSound());
+			script.optLefthand.onValueChanged.AddListener(on => script.onClickOptionLefthand());
 			Make("Player");
 			Make("ClicButton", null, typeof(AudioSource));
 			PersonalisationManager consent = Fill(Make("Personalisation", null, typeof(PersonalisationManager)).GetComponent<PersonalisationManager>());
@@ -73,7 +75,7 @@ namespace Example
 		/// <summary>
 		/// The garage: the orbiting camera with CamGarage, five models with their unlock rules (free,
 		/// 10 stars, one time-lock day, map 1 complete, a date), their page dots, the stat bars, the
-		/// colour wheel (a blank placeholder texture) and the toast.
+		/// colour wheel (a blank placeholder texture), the star button inside the lock panel and the toast.
 		/// </summary>
 		private static void Garage()
 		{
@@ -106,6 +108,8 @@ namespace Example
 			garage.progressSpeed = Bar("progressSpeed", garage.transform);
 			garage.progressHand = Bar("progressHand", garage.transform);
 			garage.txtColorPick = new Texture2D(281, 281) { name = "ColorWheel" };
+			garage.gameobjectLock = Make("gameobjectLock", garage.transform);
+			garage.starUnlock = Make("starUnlock", garage.gameobjectLock.transform);
 			Fill(garage);
 			Fill(Make("Toast", null, typeof(Toast)).GetComponent<Toast>());
 		}

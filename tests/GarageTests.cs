@@ -86,7 +86,7 @@ namespace Tests
 				Open();
 				Assert.Equal(1, PlayerPrefs.GetInt("car"));
 				GoTo(2);
-				Assert.True(Active("Garage/gameobjectLock") && Active("Garage/starUnlock"));
+				Assert.True(Active("Garage/gameobjectLock") && Active("Garage/gameobjectLock/starUnlock"));
 				Assert.Equal("or 10", Garage.txtStarU.text);
 				Assert.Equal(1, Config.CAR);
 
@@ -95,7 +95,7 @@ namespace Tests
 				Assert.StartsWith("47 : 59 : 5", Garage.txtTimeUnlock.text);
 				GoTo(4);
 				Assert.True(Active("Garage/gameObjectLockMap"));
-				Assert.False(Active("Garage/starUnlock"));
+				Assert.False(Active("Garage/gameobjectLock/starUnlock"));
 				Assert.Equal("Win every mission of map 1", Garage.txtMapUnlock.text);
 				GoTo(5);
 				Assert.True(Active("Garage/gameobjectLockDate"));
@@ -143,6 +143,10 @@ namespace Tests
 			Assert.Contains("Refused", Run("call Garage CamGarage.BuyAllCallBack"));
 			Run("call Garage CamGarage.Invoke BuyAllCallBack 0", "call Garage CamGarage.SendMessage BuyBuyCallBack", "frames 1");
 			Assert.Contains("Refused", Run("set Heli5 CarInfo.StarToUnlock 0"));
+			Config.STARS = 25;
+			GoTo(3);
+			Assert.Contains("Refused", Run("call Garage CamGarage.clickStarCar"));
+			Assert.Equal(25, Config.STARS);
 			GoTo(5);
 			Run("call Garage CamGarage.clickStarCar");
 			Assert.Equal(new[] { "iap-ranger" }, PlayerPrefs.All.Select(p => p.Key).Where(k => k.StartsWith("iap-")));

@@ -74,19 +74,21 @@ namespace Tests
 		public void SoundAndLeftHandTogglesSetConfigAndTheirKeys()
 		{
 			LoadMenu();
-			Menu.optSound.isOn = true;
-			Run("call Menu Menu46.onClickOptionSound");
+			Run("set Menu/optSound Toggle.isOn true");
 			Assert.True(Config.muteAll && AudioListener.pause);
 			Assert.Equal(1, PlayerPrefs.GetInt("muteall"));
-			Menu.optSound.isOn = false;
-			Run("call Menu Menu46.onClickOptionSound");
+			Run("set Menu/optSound Toggle.isOn false");
 			Assert.False(Config.muteAll || AudioListener.pause);
 			Assert.Equal(0, PlayerPrefs.GetInt("muteall"));
 
-			Menu.optLefthand.isOn = true;
-			Run("call Menu Menu46.onClickOptionLefthand");
+			Run("set Menu/optLefthand Toggle.isOn true");
 			Assert.True(Config.leftHand);
 			Assert.Equal(1, PlayerPrefs.GetInt("lefthand"));
+
+			Run("set Menu/optSound Toggle.isOn true");
+			AudioListener.pause = false;
+			LoadMenu();
+			Assert.True(Menu.optSound.isOn && AudioListener.pause);
 		}
 
 		[Fact]

@@ -360,7 +360,11 @@ namespace UnityEngine.UI
 
 	public class Toggle : MonoBehaviour
 	{
-		public bool isOn;
+		public UnityEngine.Events.UnityEvent<bool> onValueChanged = new UnityEngine.Events.UnityEvent<bool>();
+		private bool on;
+
+		/// <summary>A change, from a tap or a script, calls the onValueChanged listeners.</summary>
+		public bool isOn { get { return on; } set { if (on == value) return; on = value; onValueChanged.Invoke(value); } }
 	}
 
 	public class Slider : MonoBehaviour
