@@ -244,7 +244,7 @@ namespace Example
 				float[,] ramp = new float[33, 33];
 				for (int y = 0; y < 33; y++) for (int x = 0; x < 33; x++) ramp[y, x] = (x + 32f * i) / 64f * 0.5f;
 				data.SetHeights(0, 0, ramp);
-				composer.terrains.Add(new terrain_class { terrain = terrain });
+				composer.terrains.Add(new terrain_class { terrain = terrain, name = terrain.name });
 				composer.terrains[i].prearea.area = new Rect(0f, 0f, 100f, 100f);
 			}
 			GameObject rock = Make("Rock", null, typeof(MeshRenderer));

@@ -15,7 +15,7 @@ namespace Example
 
 		public void Generate()
 		{
-			if (composer.heightmap_output && (composer.color_output || composer.splat_output || composer.tree_output || composer.grass_output || composer.object_output))
+			if (composer.heightmap_output && OtherOutputs)
 			{
 				Debug.Log("The heightmap is generated in a pass of its own: Generate with only the heightmap output on first");
 				return;
@@ -25,12 +25,14 @@ namespace Example
 			Begin(composer.generate_begin());
 		}
 
-		/// <summary>Repeats the last run's heightmap pass, on the buffers that run prepared.</summary>
+		private bool OtherOutputs { get { return composer.color_output || composer.splat_output || composer.tree_output || composer.grass_output || composer.object_output; } }
+
+		/// <summary>Repeats the last run's heightmap pass, on the buffers that run prepared, when that run was heightmap-only and only the heightmap output is on.</summary>
 		public void GenerateHeightmap()
 		{
-			if (composer.heights == null)
+			if (composer.heights == null || !composer.only_heightmap || !composer.heightmap_output || OtherOutputs)
 			{
-				Debug.Log("GenerateHeightmap repeats a run: Generate with the heightmap output on first");
+				Debug.Log("GenerateHeightmap repeats a heightmap-only run: Generate with only the heightmap output on first, and keep it the only one on");
 				return;
 			}
 			composer.prelayer_stack.Clear();

@@ -1227,8 +1227,11 @@ public partial class terraincomposer_save : MonoBehaviour
 		if (button_export)
 		{
 			Color color10 = new Color();
+			// A point writes only what its prelayer's layers give, so a child area's point writes nothing.
+			bool colour = color_output && prelayer3.layer.Exists(l => l.output == layer_output_enum.color);
+			bool splat = splat_output && prelayer3.layer.Exists(l => l.output == layer_output_enum.splat);
 			//Apply data buffer to textures
-			if (color_output)
+			if (colour)
 			{
 				count_value = 0;
 				while (count_value < 3)
@@ -1240,7 +1243,7 @@ public partial class terraincomposer_save : MonoBehaviour
 					count_value++;
 				}
 			}
-			if (splat_output)
+			if (splat)
 			{
 				count_value = 0;
 				while (count_value < 3)
@@ -1263,7 +1266,10 @@ public partial class terraincomposer_save : MonoBehaviour
 				export_bytes[heightmap_x * 2 + heightmap_y * (int)preterrain.heightmap_resolution * 2] = (byte)byte_hi;
 				export_bytes[heightmap_x * 2 + 1 + heightmap_y * (int)preterrain.heightmap_resolution * 2] = (byte)byte_lo;
 			}
-			export_texture.SetPixel(heightmap_output ? heightmap_x : map_x, heightmap_output ? heightmap_y : map_y, color10);
+			if (colour || splat || heightmap_output)
+			{
+				export_texture.SetPixel(heightmap_output ? heightmap_x : map_x, heightmap_output ? heightmap_y : map_y, color10);
+			}
 		}
 		else
 		{

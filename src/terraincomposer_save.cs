@@ -122,7 +122,11 @@ public partial class terraincomposer_save : MonoBehaviour
 			}
 
 			if (button_export)
-				export_texture = new Texture2D((int)terrains[0].prearea.resolution, (int)terrains[0].prearea.resolution, TextureFormat.RGB24, false);
+			{
+				// Without heightmap output the pixels are written at the alphamap's map_x/map_y.
+				int export_resolution = heightmap_output ? (int)terrains[0].prearea.resolution : (int)terrains[0].splatmap_resolution;
+				export_texture = new Texture2D(export_resolution, export_resolution, TextureFormat.RGB24, false);
+			}
 			
 			if (grass_output)
 			{

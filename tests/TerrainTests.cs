@@ -93,7 +93,7 @@ namespace Tests
 		public void HeightmapRunsAddTheirLayerToTheCurrentHeights()
 		{
 			terraincomposer_save c = Open(false, layer_output_enum.height);
-			Assert.Contains("GenerateHeightmap repeats a run", Generate("GenerateHeightmap"));
+			Assert.Contains("GenerateHeightmap repeats a heightmap-only run", Generate("GenerateHeightmap"));
 			Generate();
 			Assert.Equal(0.1f, Data(1).GetHeights(0, 0, 33, 33)[5, 0], 3);
 			Assert.Equal(0.35f, Data(1).GetHeights(0, 0, 33, 33)[5, 32], 3);
@@ -104,10 +104,15 @@ namespace Tests
 
 			c.splat_output = true;
 			Assert.Contains("The heightmap is generated in a pass of its own", Generate());
+			Assert.Contains("GenerateHeightmap repeats a heightmap-only run", Generate("GenerateHeightmap"));
 			Assert.Equal(0.3f, Data(1).GetHeights(0, 0, 33, 33)[5, 0], 3);
 			c.heightmap_output = false;
 			Generate();
 			Assert.InRange(Data(1).GetAlphamaps(0, 0, 32, 32)[10, 1, 0], 0.5f, 0.6f);
+			c.heightmap_output = true;
+			c.splat_output = false;
+			Assert.Contains("GenerateHeightmap repeats a heightmap-only run", Generate("GenerateHeightmap"));
+			Assert.Equal(0.3f, Data(1).GetHeights(0, 0, 33, 33)[5, 0], 3);
 		}
 
 		[Fact]
@@ -180,17 +185,17 @@ namespace Tests
 		public void ExportWritesEachTerrainsTextureAndTheHeightsItsLayersGive()
 		{
 			string dir = Directory.CreateTempSubdirectory().FullName;
-			terraincomposer_save c = Open(true, layer_output_enum.color);
+			terraincomposer_save c = Open(true, layer_output_enum.color, layer_output_enum.@object);
 			c.button_export = true;
 			c.export_file = Path.Combine(dir, "colour");
 			Assert.Contains("Exported " + c.export_file, Generate());
 			Assert.Equal(0, c.generate_export);
 			Texture2D png = Texture2D.Decode(File.ReadAllBytes(c.export_file + "_0.png"));
 			Assert.Equal(32, png.width);
-			Assert.Equal(0.6f, png.GetPixel(10, 10).g, 2);
+			for (int i = 0; i < 32 * 32; i++) Assert.Equal(0.6f, png.GetPixel(i % 32, i / 32).g, 2);
 			Assert.Equal(0f, c.terrains[0].splat_alpha[0].GetPixel(10, 10).g);
 
-			c.color_output = false;
+			c.color_output = c.object_output = false;
 			c.heightmap_output = true;
 			c.export_file = Path.Combine(dir, "heights");
 			float[][,] before = { Data(1).GetHeights(0, 0, 33, 33), Data(2).GetHeights(0, 0, 33, 33) };

@@ -43,9 +43,10 @@ namespace Tests
 		[Fact]
 		public void TerrainsConvertToMeshesOnlyWhenAllAreFit()
 		{
+			Run("load TerrainComposer", "call Composer terraincomposer_save.convert_terrains_to_mesh");
+			Assert.Equal(new[] { "Terrain1", "Terrain2" }, Engine.FindAny("Terrains Mesh").transform.Cast<Transform>().Select(t => t.name));
 			Run("load TerrainComposer");
 			terraincomposer_save c = Composer;
-			c.get_terrains_position();
 			c.terrains[0].active = false;
 			Assert.Equal("Converting 1 terrains to meshes done", c.convert_terrains_to_mesh());
 			Assert.Null(Engine.FindAny("Terrains Mesh/Terrain1"));
