@@ -377,9 +377,8 @@ public class CamGarage : MonoBehaviour
 			tmpCountSec += Time.deltaTime;
 			if (tmpCountSec >= 1f)
 			{
-				// This keeps the seconds counter negative by the overshoot, so the next tick takes
-				// slightly longer than one second; TimeLeft drops by whole seconds.
-				tmpCountSec = 1f - tmpCountSec;
+				// The overshoot is kept for the next second; TimeLeft drops by whole seconds.
+				tmpCountSec -= 1f;
 				TimeLeft -= 1.0;
 			}
 			TimeSpan timeSpan = TimeSpan.FromSeconds(TimeLeft);

@@ -565,6 +565,8 @@ public class Menu46 : MonoBehaviour
 				onClickPlayAbort();
 			}else{
 				audioClic.Play();
+				// Back from the ad screen cancels its pending return to the menu.
+				CancelInvoke("SelectUiMenu");
 				SelectUi("Menu");
 			}
 		}

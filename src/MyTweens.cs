@@ -181,7 +181,7 @@ public class MyTweens : MonoBehaviour {
 
 
         while (!www.isDone)
-        { }
+        { yield return null; }
         yield return www;
 
         tex_exit = www.texture;

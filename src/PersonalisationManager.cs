@@ -28,7 +28,7 @@ public class PersonalisationManager : MonoBehaviour {
         Config.hasOptedIntoPersonalisedAds = isAgreeActive;
 
         int declineCount = PlayerPrefs.GetInt("person_decline_count", 0);
-                this.menuObjects.SetActive(true);
+                this.menuObjects.SetActive(false);
     }
 
     public void OnToggleClicked()

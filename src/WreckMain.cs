@@ -106,6 +106,8 @@ public class WreckMain : MonoBehaviour {
  	}
 	
 	public void missionPREOK(){
+		// A slow zone's cap is lifted here, since its exit is ignored once finished.
+		ExitSlowMode();
 		isFinnished=true;
 		myWrite.ecrireTopLeft(FPLocalization.Instance.GetTS("msg_land_pad"),2,true);
  		

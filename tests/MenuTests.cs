@@ -186,7 +186,10 @@ namespace Tests
 			Assert.False(Config.hasOptedIntoPersonalisedAds);
 			Assert.Equal(1, PlayerPrefs.GetInt("person"));
 			Assert.True(Active("Personalisation/toggleDisabledLabel") && Active("Personalisation/continueDeclineLabel"));
-			Run("call Personalisation PersonalisationManager.OnToggleClicked", "call Personalisation PersonalisationManager.OnContinueClicked");
+			Assert.False(Active("Personalisation/menuObjects"));
+			LoadMenu();
+			Assert.True(Active("Personalisation/menuObjects"));
+			Run("call Personalisation PersonalisationManager.OnContinueClicked");
 			Assert.True(Config.hasOptedIntoPersonalisedAds);
 			Assert.Equal(0, PlayerPrefs.GetInt("person"));
 		}

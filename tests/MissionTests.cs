@@ -48,7 +48,8 @@ namespace Tests
 			Run("enter Mission/Yard Wreck1", "enter Mission/Yard Wreck1");
 			Assert.Null(Get<Aimant>("Player/Magnet").held);
 			Assert.Equal(1f, Config.currentScore2);
-			Run("enter Player/Magnet Wreck2", "enter Mission/Yard Wreck2", "enter Mission/Yard Player");
+			Run("enter Mission/SlowYard Player", "enter Player/Magnet Wreck2", "enter Mission/Yard Wreck2", "exit Mission/SlowYard Player", "enter Mission/Yard Player");
+			Assert.Equal(40f, heli.FORWARD_MAXSPEED);
 			Assert.Equal("Land on the pad", write.textTopLeft.text);
 			Assert.Same(Engine.FindAny("EndMission").transform, write.beaconTarget);
 			Assert.True(Get<Clignote>("EndMission").warning);

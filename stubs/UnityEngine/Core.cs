@@ -188,6 +188,7 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Pending { target = this, method = methodName, at = Time.time + time }); }
 
 		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == this); }
+		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
