@@ -296,6 +296,7 @@ namespace Example
 				o.GetComponent<MeshFilter>().mesh = o.GetComponent<MeshCollider>().sharedMesh = plane;
 				composer.meshes.Add(new mesh_class { gameObject = o, transform = o.transform, meshFilter = o.GetComponent<MeshFilter>(), mesh = plane, collider = o.GetComponent<MeshCollider>() });
 			}
+			composer.meshes_layer = 1;
 			Make("_RTP_LODmanager", null, typeof(RTP_LODmanager));
 		}
 

@@ -44,9 +44,8 @@ public partial class terraincomposer_save : MonoBehaviour
 			//Generate Output End ==================================================================================
 			//
 			generate_call_time = Time.realtimeSinceStartup;
-			// Holds the row where this call resumed, not counter_y, so the on_row flags below
-			// describe that starting row on every pass of this loop.
-			var counter_y_old = prelayer3.y;
+			// The current row, for the on_row flags below.
+			var counter_y_old = prelayer3.counter_y;
 			var ran = 0;
 			// Rows run downward, so passing yMin means the whole area is done.
 			if (prelayer3.counter_y < prelayer3.prearea.area.yMin)
@@ -450,8 +449,8 @@ public partial class terraincomposer_save : MonoBehaviour
 							var height_calc = prefilter_delta * filter_value;
 							var scale_y = height_calc + tree_object.height_start;
 							var inverse_prefilter_lerp1 = 0f;
-							// Divides by zero when height_start equals height_end.
-							inverse_prefilter_lerp1 = height_calc/ prefilter_delta;
+							// 0 when height_start equals height_end.
+							inverse_prefilter_lerp1 = prefilter_delta == 0 ? 0 : height_calc/ prefilter_delta;
 							var scale_delta = tree_object.width_end - tree_object.width_start;
 							var scale_x = scale_delta * inverse_prefilter_lerp1 - tree_object.unlink * height_calc + tree_object.width_start;
 							
@@ -569,11 +568,15 @@ public partial class terraincomposer_save : MonoBehaviour
 								if (tree_object.precolor_range.color_range.Count != 0)
 								{
 									// The subfilter value picks a colour range. The index is
-									// clamped only at the top.
+									// clamped at both ends.
 									var p2 = Mathf.FloorToInt(tree_object.precolor_range.color_range_value.curve.Evaluate(subfilter_value) * tree_object.precolor_range.color_range.Count);
 									if (p2 > tree_object.precolor_range.color_range.Count-1)
 									{
 										p2 = tree_object.precolor_range.color_range.Count-1;
+									}
+									if (p2 < 0)
+									{
+										p2 = 0;
 									}
 									var color_range = tree_object.precolor_range.color_range[p2];
 									tree_color = random_color_from_range(color_range.color_start,color_range.color_end);
@@ -759,9 +762,9 @@ public partial class terraincomposer_save : MonoBehaviour
 								look_position = prelayer3.prearea.area.center;
 								var vector14 = new Vector3(look_position.x, 0, prelayer3.prearea.area.center.y);
 								vector14 = Quaternion.LookRotation(vector14 - position).eulerAngles;
-								// Only the Y part of the rotation is replaced, so the object faces
+								// Only the Y angle of the rotation is replaced, so the object faces
 								// the area centre.
-								vector_y.y = vector14.y;
+								vector_y.eulerAngles = new Vector3(vector_y.eulerAngles.x, vector14.y, vector_y.eulerAngles.z);
 							}
 							if (random_object.rotation_steps)
 							{
@@ -797,15 +800,15 @@ public partial class terraincomposer_save : MonoBehaviour
 									{
 										if (current_layer.object_output.group_rotation_step.x != 0)
 										{
-											vector_y.x = vector_y.x + ((Mathf.Round(UnityEngine.Random.Range(0, 360 / current_layer.object_output.group_rotation_step.x))) * current_layer.object_output.group_rotation_step.x);
+											vector_y.eulerAngles += new Vector3((Mathf.Round(UnityEngine.Random.Range(0, 360 / current_layer.object_output.group_rotation_step.x))) * current_layer.object_output.group_rotation_step.x, 0, 0);
 										}
 										if (current_layer.object_output.group_rotation_step.y != 0)
 										{
-											vector_y.y = vector_y.y + ((Mathf.Round(UnityEngine.Random.Range(0, 360 / current_layer.object_output.group_rotation_step.y))) * current_layer.object_output.group_rotation_step.y);
+											vector_y.eulerAngles += new Vector3(0, (Mathf.Round(UnityEngine.Random.Range(0, 360 / current_layer.object_output.group_rotation_step.y))) * current_layer.object_output.group_rotation_step.y, 0);
 										}
 										if (current_layer.object_output.group_rotation_step.z != 0)
 										{
-											vector_y.z = vector_y.z + ((Mathf.Round(UnityEngine.Random.Range(0, 360 / current_layer.object_output.group_rotation_step.z))) * current_layer.object_output.group_rotation_step.z);
+											vector_y.eulerAngles += new Vector3(0, 0, (Mathf.Round(UnityEngine.Random.Range(0, 360 / current_layer.object_output.group_rotation_step.z))) * current_layer.object_output.group_rotation_step.z);
 										}
 									}
 								}
@@ -826,7 +829,7 @@ public partial class terraincomposer_save : MonoBehaviour
 										continue;
 									}
 									height_interpolated = mesh_measure.height;
-									degree = mesh_measure.degree;
+									degree = mesh_measure.degree * 90;
 									position.y = height_interpolated + position_offset.y;
 								}
 							}
@@ -840,7 +843,7 @@ public partial class terraincomposer_save : MonoBehaviour
 							
 							// Sinks the object by slope times slopeY. On terrain, degree comes
 							// from the slope sampled above; on mesh with terrain_height, it is
-							// mesh_measure.degree without the *90.
+							// mesh_measure.degree * 90, as there.
 							position.y = position.y - degree * random_object.slopeY;
 							
 							// X scale is random; Y and Z follow the same fraction of their range,
@@ -850,8 +853,8 @@ public partial class terraincomposer_save : MonoBehaviour
 							scale.x = UnityEngine.Random.Range (random_object.scale_start.x, random_object.scale_end.x);
 							var inverse_prefilter_lerp3 = 0f;
 							var prefilter_delta2 = scale.x - random_object.scale_start.x;
-							// Divides by zero when scale_start.x equals scale_end.x.
-							inverse_prefilter_lerp3 = prefilter_delta2 / scale_delta2;
+							// 0 when scale_start.x equals scale_end.x.
+							inverse_prefilter_lerp3 = scale_delta2 == 0 ? 0 : prefilter_delta2 / scale_delta2;
 							var scale_delta3 = random_object.scale_end.y - random_object.scale_start.y;
 							var scale_y2 = scale_delta3 * inverse_prefilter_lerp3 - random_object.unlink_y * prefilter_delta2 + random_object.scale_start.y;
 							if (scale_y2 < random_object.scale_start.y)

@@ -54,6 +54,7 @@ public partial class terraincomposer_save : MonoBehaviour
             if (!(preterrain1.neighbors[3] is null))
             {
                 pT1 = preterrain1.neighbors[3];
+                pT3 = pT1;
                 // Wraps a negative index into the neighbour. Example: resolution 513 and fsx1 = -2
                 // gives 510.
                 fsx1 = (Int16)(fResolution - 1f + fsx1);
@@ -77,6 +78,7 @@ public partial class terraincomposer_save : MonoBehaviour
                 // Index 1 is used as the right-hand neighbour; subtracting resolution - 1 maps the
                 // overshoot onto its columns.
                 pT2 = preterrain1.neighbors[1];
+                pT4 = pT2;
                 fsx2 -= (Int16)(fResolution - 1f);
                 fsx4 = fsx2;
                 border = true;
@@ -98,9 +100,10 @@ public partial class terraincomposer_save : MonoBehaviour
         {
             if (!(pT1.neighbors[0] is null))
             {
-                // Only pT3 moves to the lower neighbour, while corner 4 keeps pT4, which still
-                // points at this terrain.
+                // Corners 3 and 4 move to the lower neighbours of corners 1 and 2; without a
+                // diagonal tile corner 4 stays where it is.
                 pT3 = pT1.neighbors[0];
+                pT4 = pT2.neighbors[0] ?? pT4;
                 fsy3 = (Int16)(fResolution - 1f + fsy3);
                 fsy4 = fsy3;
                 border = true;
@@ -115,11 +118,12 @@ public partial class terraincomposer_save : MonoBehaviour
         }
         else if (fsy1 > fResolution - 1f)
         {
-            // Only pT4 moves to the upper neighbour here, although it is corners 1 and 2 whose y
-            // indices are shifted.
+            // Corners 1 and 2, whose y indices are shifted, move to the upper neighbours; without
+            // a diagonal tile corner 1 stays where it is.
             if (!(pT2.neighbors[2] is null))
             {
-                pT4 = pT2.neighbors[2];
+                pT1 = pT1.neighbors[2] ?? pT1;
+                pT2 = pT2.neighbors[2];
                 fsy1 -= (Int16)(fResolution - 1f);
                 fsy2 = fsy1;
                 border = true;
@@ -377,7 +381,7 @@ public partial class terraincomposer_save : MonoBehaviour
         while (prelayer3.counter_y >= prelayer3.y - (generate_speed * prelayer.prearea.step.y))
         {
             generate_call_time = Time.realtimeSinceStartup;
-            float fY = prelayer3.y;
+            float fY = prelayer3.counter_y;
 
             int ii = 0;
 
@@ -389,9 +393,8 @@ public partial class terraincomposer_save : MonoBehaviour
                 {
                     for (ii = 0; ii < terrains.Count; ii++)
                     {
-                        // The row test checks the passed area x together with fY, which is
-                        // prelayer3.y and not counter_y, so every row in the slice is flagged
-                        // against the same y.
+                        // The row test checks the passed area x together with fY, the current
+                        // row.
                         if (terrains[ii].rect.Contains(new Vector2(terrains[ii].prearea.area.x, fY)))
                         {
                             terrains[ii].on_row = true;
@@ -466,17 +469,17 @@ public partial class terraincomposer_save : MonoBehaviour
 
                     random_range = UnityEngine.Random.Range(0f, 1000f);
 
-                    // Only the last layer is kept after this loop, so current_layer and the seed
-                    // offset ii always refer to the final layer.
+                    // Each object layer filters and places in turn; ii also offsets the position
+                    // seed. The loop closes after the placement below.
                     for (ii = 0; ii < prelayer3.layer.Count; ii++)
                     {
                         current_layer = prelayer3.layer[ii];
+                        if (current_layer.output != layer_output_enum.@object) continue;
                         filter_value = 0f;
                         filter_strength = 1f;
 
                         layer_x = local_x_rot;
                         layer_y = local_y_rot;
-                    }
 
                     int i;
                     for (i = 0; i < current_layer.prefilter.filter_index.Count; i++)
@@ -488,14 +491,12 @@ public partial class terraincomposer_save : MonoBehaviour
                     // filters last wrote.
                     if (subfilter_value * current_layer.strength * filter_strength <= 0)
                     {
-                        prelayer3.x += prelayer3.prearea.step.x;
                         continue;
                     }
 
-                    // The curve value must stay below 1; a result of 1 would index one past the
-                    // end of the object list.
+                    // Clamp keeps a curve value of 1 on the last object.
                     int random_brush = (int)(current_layer.object_output.object_value.curve.Evaluate(filter_value) * current_layer.object_output.@object.Count);
-                    object_class @object = current_layer.object_output.@object[random_brush];
+                    object_class @object = current_layer.object_output.@object[Mathf.Clamp(random_brush, 0, current_layer.object_output.@object.Count - 1)];
 
                     // set a position seed
                     if (current_layer.positionSeed)
@@ -519,7 +520,6 @@ public partial class terraincomposer_save : MonoBehaviour
                     // uniform roll in 0..1.
                     if (random_range2 > subfilter_value * current_layer.strength * filter_strength)
                     {
-                        prelayer3.x += prelayer3.prearea.step.x;
                         continue;
                     }
 
@@ -547,9 +547,8 @@ public partial class terraincomposer_save : MonoBehaviour
 
                     if (@object.terrain_rotate)
                     {
-                        // The normal sample uses random.y for the z offset, unlike the height
-                        // sample below, which uses random.z.
-                        Vector3 normal = preterrain.terrain.terrainData.GetInterpolatedNormal((local_x_rot + @random.x) / preterrain.size.x, (local_y_rot + @random.y) / preterrain.size.z);
+                        // The normal is sampled where the height is, at the random x and z offset.
+                        Vector3 normal = preterrain.terrain.terrainData.GetInterpolatedNormal((local_x_rot + @random.x) / preterrain.size.x, (local_y_rot + @random.z) / preterrain.size.z);
                         // Scaling x and z by 2/3 pulls the alignment partway toward vertical
                         // before the rotation is built.
                         normal.x = (normal.x / 3f) * 2f;
@@ -571,12 +570,11 @@ public partial class terraincomposer_save : MonoBehaviour
                     }
 
                     // The width and length ranges are tied to the height fraction and widened by
-                    // unlink_y and unlink_z. When scale_end.x equals scale_start.x, pre is 0/0 =
-                    // NaN.
+                    // unlink_y and unlink_z. When scale_end.x equals scale_start.x, pre is 0.
                     float scale_value_height = @object.scale_end.x - @object.scale_start.x;
                     scale.x = UnityEngine.Random.Range(@object.scale_start.x, @object.scale_end.x);
                     float scale_diff_height = scale.x - @object.scale_start.x;
-                    float scale_diff_height_pre = scale_diff_height / scale_value_height;
+                    float scale_diff_height_pre = scale_value_height == 0 ? 0 : scale_diff_height / scale_value_height;
 
                     float scale_value_width = @object.scale_end.y - @object.scale_start.y;
                     // Example: scales from 1 to 2, a height roll of 1.5 and unlink 0 give pre 0.5,
@@ -697,6 +695,7 @@ public partial class terraincomposer_save : MonoBehaviour
                             return 3; // jump back with continue
                         }
                     }
+                    } // layer loop
                     prelayer3.x += prelayer3.prearea.step.x;
                 }
 

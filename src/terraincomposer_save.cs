@@ -365,9 +365,8 @@ public partial class terraincomposer_save : MonoBehaviour
 
 		RaycastHit hit = new RaycastHit ();
 
-		// A hit counts only when the layer test against meshes_layer matches every bit of
-		// meshes_layer.
-		if (Physics.Raycast(ray, out hit, 2000) && (hit.collider.gameObject.layer & meshes_layer) == meshes_layer)
+		// A hit counts only when its layer is in the meshes_layer mask.
+		if (Physics.Raycast(ray, out hit, 2000) && ((1 << hit.collider.gameObject.layer) & meshes_layer) != 0)
 		{
 			mesh_measure.hit = true;
 			mesh_measure.height = hit.point.y;

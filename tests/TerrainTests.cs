@@ -62,6 +62,22 @@ namespace Tests
 			Generate();
 			Assert.NotEqual(trees.Select(t => t.position), Data(1).treeInstances.Select(t => t.position));
 
+			// A fixed object or tree scale keeps its other axes in range, and look_at_parent turns each object to the area's centre.
+			object_class rock = c.prelayers[0].layer_all[5].object_output.@object[0];
+			rock.scale_end.x = rock.scale_start.x;
+			rock.look_at_parent = true;
+			tree_class tree = c.prelayers[0].layer_all[3].tree_output.tree[0];
+			tree.height_end = tree.height_start;
+			Generate();
+			Vector2 centre = c.terrains[0].prearea.area.center;
+			Assert.All(Data(1).treeInstances, t => Assert.InRange(t.widthScale, 1f, 2f));
+			Assert.All(c.placedObjects.Where(o => o.transform.parent == null), o =>
+			{
+				Assert.InRange(o.transform.localScale.y, 1f, 2f);
+				Vector3 facing = Quaternion.Euler(0f, o.transform.eulerAngles.y, 0f) * Vector3.forward;
+				Assert.InRange(Vector3.Distance(facing, new Vector3(centre.x - o.transform.position.x, 0f, centre.y - o.transform.position.z).normalized), 0f, 0.01f);
+			});
+
 			c.splat_output = c.tree_output = c.grass_output = c.object_output = false;
 			Generate();
 			Assert.Equal(0.6f, Data(1).GetAlphamaps(0, 0, 32, 32)[10, 10, 1], 3);
@@ -147,10 +163,18 @@ namespace Tests
 				}
 			}
 
-			c = Open(false, layer_output_enum.@object);
+			// Every object layer places, not only the last, and no other layer does; an object curve at 1 takes the last object, and a fixed scale still starts the child.
+			c = Open(false, layer_output_enum.splat, layer_output_enum.@object);
 			Get<Example.TerrainDriver>("Composer").objectsOnly = true;
+			layer_class last = new layer_class { output = layer_output_enum.@object };
+			last.prefilter.filter_index.Add(5);
+			last.object_output.object_value.curve = new AnimationCurve(new Keyframe(0f, 1f), new Keyframe(1f, 1f));
+			last.object_output.@object.Add(new object_class());
+			c.prelayers[0].layer.Add(last);
+			c.prelayers[0].layer[5].object_output.@object[0].scale_end.x = 1f;
 			Assert.Contains("Generate done", Generate("Generate", 200));
-			Assert.True(c.prelayers[0].layer[0].object_output.@object[0].placed > 0);
+			Assert.True(c.prelayers[0].layer_all[5].object_output.@object[0].placed > 0);
+			Assert.True(last.object_output.@object[0].placed > 0);
 			Assert.True(c.prelayers[1].layer[0].object_output.@object[0].placed > 0);
 			Assert.Single(c.prelayer_stack);
 		}

@@ -33,6 +33,10 @@ namespace Tests
 			Assert.Same(c.meshes[0].transform, c.mesh_measure.transform);
 			c.GetMeshHeightSlope(c.meshes[0], new Vector2(350f, 20f));
 			Assert.False(c.mesh_measure.hit);
+			c.meshes[0].gameObject.layer = 3;
+			c.meshes_layer = 1 << 3;
+			c.GetMeshHeightSlope(c.meshes[0], new Vector2(320f, 20f));
+			Assert.True(c.mesh_measure.hit);
 
 			// The same run on a freshly loaded scene places the same trees.
 			TreeInstance[] trees = c.terrains[0].terrain.terrainData.treeInstances;
