@@ -1,11 +1,9 @@
 using System;
 using UnityEngine;
 
-// Token: 0x0200011E RID: 286
 [Serializable]
 public class LightningStrike : MonoBehaviour
 {
-	// Token: 0x06000A1B RID: 2587 RVA: 0x000A83C0 File Offset: 0x000A65C0
 	public virtual void Start()
 	{
 		// The first strike lands 2 to 5 seconds after start; a timer at zero or below stays idle
@@ -14,7 +12,6 @@ public class LightningStrike : MonoBehaviour
 		this.playerObj = GameObject.Find("Player");
 	}
 
-	// Token: 0x06000A1C RID: 2588 RVA: 0x000A83FC File Offset: 0x000A65FC
 	public virtual void Update()
 	{
 		if (this.nextStrikeTimer > 0f)
@@ -38,7 +35,6 @@ public class LightningStrike : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000A1D RID: 2589 RVA: 0x000A849C File Offset: 0x000A669C
 	public virtual void CreateNewLighting()
 	{
 		base.transform.rotation = this.playerObj.transform.rotation;
@@ -90,35 +86,25 @@ public class LightningStrike : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000A1F RID: 2591 RVA: 0x00002074 File Offset: 0x00000274
 	public virtual void Main()
 	{
 	}
 
-	// Token: 0x04000E3F RID: 3647
 	private GameObject playerObj;
 
-	// Token: 0x04000E40 RID: 3648
 	public GameObject mainLight;
 
-	// Token: 0x04000E41 RID: 3649
 	public AudioClip storm1;
 
-	// Token: 0x04000E42 RID: 3650
 	public AudioClip storm2;
 
-	// Token: 0x04000E43 RID: 3651
 	public AudioClip storm3;
 
-	// Token: 0x04000E44 RID: 3652
 	public AudioClip storm4;
 
-	// Token: 0x04000E45 RID: 3653
 	private float nextStrikeTimer;
 
-	// Token: 0x04000E46 RID: 3654
 	private float skyboxLightTimer;
 
-	// Token: 0x04000E47 RID: 3655
 	public int dontPlay;
 }

@@ -1,10 +1,8 @@
 using System;
 using UnityEngine;
 
-// Token: 0x02000132 RID: 306
 public class LigtoFastTraffic : MonoBehaviour
 {
-	// Token: 0x06000AB6 RID: 2742 RVA: 0x000B88D4 File Offset: 0x000B6AD4
 	public void spawnAi()
 	{
 		// Spawning runs once per checker move: canSpawn is set by moveChecker and cleared after
@@ -38,7 +36,6 @@ public class LigtoFastTraffic : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000AB7 RID: 2743 RVA: 0x000B899C File Offset: 0x000B6B9C
 	public void moveChecker()
 	{
 		if (!LigtoFastTraffic.desibleSpawn)
@@ -76,7 +73,6 @@ public class LigtoFastTraffic : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000AB8 RID: 2744 RVA: 0x000B8AD4 File Offset: 0x000B6CD4
 	public void TestSpawn()
 	{
 		if (this.testSpawn)
@@ -92,7 +88,6 @@ public class LigtoFastTraffic : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000AB9 RID: 2745 RVA: 0x000B8B5C File Offset: 0x000B6D5C
 	private void Awake()
 	{
 		// These statics outlive scene loads, so each new instance resets them.
@@ -106,7 +101,6 @@ public class LigtoFastTraffic : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000ABA RID: 2746 RVA: 0x000B8BC8 File Offset: 0x000B6DC8
 	public void InstantiateAiCar(int idCar, int wayHoldID, int IDWay)
 	{
 		// countCars only grows here; keeping it below maxCount depends on other code decrementing
@@ -129,7 +123,6 @@ public class LigtoFastTraffic : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000ABB RID: 2747 RVA: 0x000B8C7C File Offset: 0x000B6E7C
 	private void Update()
 	{
 		// The order matters: spawnAi consumes canSpawn before moveChecker can set it again in the
@@ -139,69 +132,47 @@ public class LigtoFastTraffic : MonoBehaviour
 		this.TestSpawn();
 	}
 
-	// Token: 0x04000F4C RID: 3916
 	public static bool desibleSpawn;
 
-	// Token: 0x04000F4D RID: 3917
 	public static bool inMission;
 
-	// Token: 0x04000F4E RID: 3918
 	public Transform PlayerCamera;
 
-	// Token: 0x04000F4F RID: 3919
 	public float hideDistance;
 
-	// Token: 0x04000F50 RID: 3920
 	public Waypoints_Holder[] wayholders;
 
-	// Token: 0x04000F51 RID: 3921
 	public GameObject[] aiCarInst;
 
-	// Token: 0x04000F52 RID: 3922
 	public int countCars;
 
-	// Token: 0x04000F53 RID: 3923
 	public int maxCount;
 
-	// Token: 0x04000F54 RID: 3924
 	public bool testSpawn;
 
-	// Token: 0x04000F55 RID: 3925
 	public bool randomSpawn;
 
-	// Token: 0x04000F56 RID: 3926
 	public int wayHN;
 
-	// Token: 0x04000F57 RID: 3927
 	public int wayN;
 
-	// Token: 0x04000F58 RID: 3928
 	public Transform posChecker;
 
-	// Token: 0x04000F59 RID: 3929
 	public float RepiatTime;
 
-	// Token: 0x04000F5A RID: 3930
 	public float repiatNow;
 
-	// Token: 0x04000F5B RID: 3931
 	public checkerBox[] posCheckers;
 
-	// Token: 0x04000F5C RID: 3932
 	public bool[] cSpawned;
 
-	// Token: 0x04000F5D RID: 3933
 	public bool canSpawn;
 
-	// Token: 0x04000F5E RID: 3934
 	public float waitAfterMove;
 
-	// Token: 0x04000F5F RID: 3935
 	public float waitAfterMoveNow;
 
-	// Token: 0x04000F60 RID: 3936
 	public bool useChangeBySpeed;
 
-	// Token: 0x04000F61 RID: 3937
 	public changeBySpeed changeBySpeed;
 }

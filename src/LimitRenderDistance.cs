@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-// Token: 0x02000139 RID: 313
 public class LimitRenderDistance : MonoBehaviour
 {
-	// Token: 0x06000AD7 RID: 2775 RVA: 0x000B9094 File Offset: 0x000B7299
 	public void ChangeValue()
 	{
 		// Quality -1, 0 and 1 map to low, normal and high; any other value keeps the distances
@@ -38,7 +36,6 @@ public class LimitRenderDistance : MonoBehaviour
 		Debug.LogError("LimitRenderDistance was not attached to a camera!", base.gameObject);
 	}
 
-	// Token: 0x06000AD8 RID: 2776 RVA: 0x000B90D4 File Offset: 0x000B72D4
 	private void Awake()
 	{
 		// Same as ChangeValue, applied once when the object wakes.
@@ -68,21 +65,15 @@ public class LimitRenderDistance : MonoBehaviour
 		Debug.LogError("LimitRenderDistance was not attached to a camera!", base.gameObject);
 	}
 
-	// Token: 0x04000F75 RID: 3957
 	public Camera SelfCamera;
 
-	// Token: 0x04000F76 RID: 3958
 	public float[] renderDist;
 
-	// Token: 0x04000F77 RID: 3959
 	public float[] lowDist;
 
-	// Token: 0x04000F78 RID: 3960
 	public float[] normDist;
 
-	// Token: 0x04000F79 RID: 3961
 	public float[] highDist;
 
-	// Token: 0x04000F7A RID: 3962
 	public List<LayerRenderLimitData> RenderLimitData = new List<LayerRenderLimitData>();
 }

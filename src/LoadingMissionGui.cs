@@ -2,15 +2,12 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-// Token: 0x02000141 RID: 321
 public class LoadingMissionGui : MonoBehaviour
 {
-	// Token: 0x06000AE0 RID: 2784 RVA: 0x000B9303 File Offset: 0x000B7503
 	private void Awake()
 	{
 	}
 
-	// Token: 0x06000AE1 RID: 2785 RVA: 0x000B9305 File Offset: 0x000B7505
 	private void Start()
 	{
 		if (!Config.NOADS)
@@ -33,7 +30,6 @@ public class LoadingMissionGui : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000AE2 RID: 2786 RVA: 0x000B9390 File Offset: 0x000B7590
 	private void Update()
 	{
 		this.countLoading += Time.deltaTime;
@@ -140,7 +136,6 @@ public class LoadingMissionGui : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000AE3 RID: 2787 RVA: 0x000B969C File Offset: 0x000B789C
 	public void showLoadingMission(bool yes, int type)
 	{
 		base.GetComponentInParent<ManageDialog>().showLoadingMission(yes);
@@ -282,7 +277,6 @@ public class LoadingMissionGui : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06000AE4 RID: 2788 RVA: 0x000B9F30 File Offset: 0x000B8130
 	private void ShowInt()
 	{
 		// Raising an even count to odd means consecutive refuels leave it unchanged until
@@ -293,95 +287,65 @@ public class LoadingMissionGui : MonoBehaviour
 		}
 	}
 
-	// Token: 0x04000F92 RID: 3986
 	[Header("LOADING MISSION")]
 	public Text NbMission;
 
-	// Token: 0x04000F93 RID: 3987
 	public Text NameMission;
 
-	// Token: 0x04000F94 RID: 3988
 	public Text goalScore3;
 
-	// Token: 0x04000F95 RID: 3989
 	public Text goalScore2;
 
-	// Token: 0x04000F96 RID: 3990
 	public Text goalScore1;
 
-	// Token: 0x04000F97 RID: 3991
 	public Text Label1;
 
-	// Token: 0x04000F98 RID: 3992
 	public Text Label2;
 
-	// Token: 0x04000F99 RID: 3993
 	public Text Label3;
 
-	// Token: 0x04000F9A RID: 3994
 	public Text Objective;
 
-	// Token: 0x04000F9B RID: 3995
 	public Text Loading;
 
-	// Token: 0x04000F9C RID: 3996
 	public Image Star1;
 
-	// Token: 0x04000F9D RID: 3997
 	public Image Star2;
 
-	// Token: 0x04000F9E RID: 3998
 	public Image Star3;
 
-	// Token: 0x04000F9F RID: 3999
 	public Sprite StarOn;
 
-	// Token: 0x04000FA0 RID: 4000
 	public Sprite StarOff;
 
-	// Token: 0x04000FA1 RID: 4001
 	public GameObject BtGo;
 
-	// Token: 0x04000FA2 RID: 4002
 	public GameObject BtLoading;
 
-	// Token: 0x04000FA3 RID: 4003
 	public GameObject UILoadingMission;
 
-	// Token: 0x04000FA4 RID: 4004
 	public GameObject UIRefuel;
 
-	// Token: 0x04000FA5 RID: 4005
 	[Header("REFUEL")]
 	public Image foregroundProgress;
 
-	// Token: 0x04000FA6 RID: 4006
 	public GameObject BtGoFUEL;
 
-	// Token: 0x04000FA7 RID: 4007
 	public GameObject BtLoadingFUEL;
 
-	// Token: 0x04000FA8 RID: 4008
 	public Text LoadingFUEL;
 
-	// Token: 0x04000FA9 RID: 4009
 	public Text KMtext;
 
-	// Token: 0x04000FAA RID: 4010
 	public Text Speedtext;
 
-	// Token: 0x04000FAB RID: 4011
 	public Text Startext;
 
-	// Token: 0x04000FAC RID: 4012
 	private float countLoading;
 
-	// Token: 0x04000FAD RID: 4013
 	private float countLoading2;
 
-	// Token: 0x04000FAE RID: 4014
 	private int StepLoading;
 
-	// Token: 0x04000FAF RID: 4015
 	private int typeLoading;
 }

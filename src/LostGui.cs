@@ -2,22 +2,18 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-// Token: 0x0200014D RID: 333
 public class LostGui : MonoBehaviour
 {
-	// Token: 0x06000AFE RID: 2814 RVA: 0x000BA258 File Offset: 0x000B8458
 	private void Awake()
 	{
 		// Needs an object named "Main Camera" holding a Write component at Awake.
 		this.myWrite = (Write)GameObject.Find("Main Camera").GetComponent(typeof(Write));
 	}
 
-	// Token: 0x06000AFF RID: 2815 RVA: 0x0001E0D0 File Offset: 0x0001C2D0
 	private void Start()
 	{
 	}
 
-	// Token: 0x06000B00 RID: 2816 RVA: 0x000BA27C File Offset: 0x000B847C
 	public void showLost(bool yes)
 	{
 		if (yes)
@@ -31,7 +27,6 @@ public class LostGui : MonoBehaviour
 		this.ShowInt();
 	}
 
-	// Token: 0x06000B01 RID: 2817 RVA: 0x000BA2AC File Offset: 0x000B84AC
 	private void ShowLostDialog()
 	{
 		base.GetComponentInParent<ManageDialog>().showLost(true);
@@ -56,7 +51,6 @@ public class LostGui : MonoBehaviour
 		this.IASi6.SetActive(true);
 	}
 
-	// Token: 0x06000B02 RID: 2818 RVA: 0x000BA3B6 File Offset: 0x000B85B6
 	public void onClick_Home()
 	{
 		// The static traffic flags survive the scene load, so they are reset before returning to
@@ -66,7 +60,6 @@ public class LostGui : MonoBehaviour
 		SceneManager.LoadScene("menu");
 	}
 
-	// Token: 0x06000B03 RID: 2819 RVA: 0x000BA3CC File Offset: 0x000B85CC
 	private void ShowInt()
 	{
 		if (Config.NOADS)
@@ -88,18 +81,13 @@ public class LostGui : MonoBehaviour
 		}
 	}
 
-	// Token: 0x04000FF6 RID: 4086
 	public Text myRetry;
 
-	// Token: 0x04000FF7 RID: 4087
 	public GameObject myBTAbortMission;
 
-	// Token: 0x04000FF8 RID: 4088
 	private Write myWrite;
 
-	// Token: 0x04000FF9 RID: 4089
 	public GameObject IASi6;
 
-	// Token: 0x04000FFA RID: 4090
 	private GUITexture i6Ads;
 }

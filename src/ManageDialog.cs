@@ -1,10 +1,8 @@
 using System;
 using UnityEngine;
 
-// Token: 0x02000152 RID: 338
 public class ManageDialog : MonoBehaviour
 {
-	// Token: 0x06000B16 RID: 2838 RVA: 0x000BB3F8 File Offset: 0x000B95F8
 	public void showPause(bool yes)
 	{
 		// Each show method turns on its own panel and forces the other panels off, so only one
@@ -24,7 +22,6 @@ public class ManageDialog : MonoBehaviour
 		this.LoadingMission.SetActive(false);
 	}
 
-	// Token: 0x06000B17 RID: 2839 RVA: 0x00002BB2 File Offset: 0x00000DB2
 	public void showLoadingMission(bool yes)
 	{
 		if (yes)
@@ -42,7 +39,6 @@ public class ManageDialog : MonoBehaviour
 		this.PauseUI.SetActive(false);
 	}
 
-	// Token: 0x06000B18 RID: 2840 RVA: 0x000BB470 File Offset: 0x000B9670
 	public void showWin(bool yes)
 	{
 		if (yes)
@@ -79,7 +75,6 @@ public class ManageDialog : MonoBehaviour
 		this.PauseUI.SetActive(false);
 	}
 
-	// Token: 0x06000B19 RID: 2841 RVA: 0x000BB5B0 File Offset: 0x000B97B0
 	public void showLost(bool yes)
 	{
 		if (yes)
@@ -114,18 +109,13 @@ public class ManageDialog : MonoBehaviour
 		this.PauseUI.SetActive(false);
 	}
 
-	// Token: 0x0400101F RID: 4127
 	public GameObject Canvas;
 
-	// Token: 0x04001020 RID: 4128
 	public GameObject PauseUI;
 
-	// Token: 0x04001021 RID: 4129
 	public GameObject WinUI;
 
-	// Token: 0x04001022 RID: 4130
 	public GameObject LostUI;
 
-	// Token: 0x04001023 RID: 4131
 	public GameObject LoadingMission;
 }
