@@ -46,7 +46,7 @@ public partial class terraincomposer_save : MonoBehaviour
 			generate_call_time = Time.realtimeSinceStartup;
 			// The current row, for the on_row flags below.
 			var counter_y_old = prelayer3.counter_y;
-			var ran = 0;
+			var terrain_index = 0;
 			// Rows run downward, so passing yMin means the whole area is done.
 			if (prelayer3.counter_y < prelayer3.prearea.area.yMin)
 			{
@@ -71,11 +71,11 @@ public partial class terraincomposer_save : MonoBehaviour
 					if (generate_world_mode)
 					{
 						generate = false;
-						ran = 0;
-						while (ran < terrains.Count)
+						terrain_index = 0;
+						while (terrain_index < terrains.Count)
 						{
-							terrain_apply (terrains[ran]);
-							ran++;
+							terrain_apply (terrains[terrain_index]);
+							terrain_index++;
 						}
 					}
 					else if (settings.showTerrains)
@@ -158,18 +158,18 @@ public partial class terraincomposer_save : MonoBehaviour
 			//Set on_row for optimization
 			if ((generate_world_mode) || (prelayer3.index > 0))
 			{
-				ran = 0;
-				while (ran < terrains.Count)
+				terrain_index = 0;
+				while (terrain_index < terrains.Count)
 				{
-					if (terrains[ran].rect.Contains(new Vector2(terrains[ran].prearea.area.x,counter_y_old)))
+					if (terrains[terrain_index].rect.Contains(new Vector2(terrains[terrain_index].prearea.area.x,counter_y_old)))
 					{
-						terrains[ran].on_row = true;
+						terrains[terrain_index].on_row = true;
 					}
 					else
 					{
-						terrains[ran].on_row = false;
+						terrains[terrain_index].on_row = false;
 					}
-					ran++;
+					terrain_index++;
 				}
 			}
 			
@@ -178,23 +178,23 @@ public partial class terraincomposer_save : MonoBehaviour
 			prelayer3.x = prelayer3.prearea.area.x + prelayer3.break_x_value;
 			while (prelayer3.x <= prelayer3.prearea.area.xMax)
 			{
-				var next_terrain_x = prelayer3.x;
-				var z5_old = prelayer3.counter_y;
+				var point_x = prelayer3.x;
+				var point_y = prelayer3.counter_y;
 				
 				//Find terrain block and position
 				if ((generate_world_mode) || (prelayer3.index > 0))
 				{
 					var find_area = true;
-					ran = 0;
-					while (ran < terrains.Count)
+					terrain_index = 0;
+					while (terrain_index < terrains.Count)
 					{
-						if (terrains[ran].rect.Contains(new Vector2(next_terrain_x,z5_old)))
+						if (terrains[terrain_index].rect.Contains(new Vector2(point_x,point_y)))
 						{
 							find_area = false;
-							preterrain = terrains[ran];
+							preterrain = terrains[terrain_index];
 							break;
 						}
-						ran++;
+						terrain_index++;
 					}
 					
 					if (find_area)
@@ -207,18 +207,18 @@ public partial class terraincomposer_save : MonoBehaviour
 				// local_x/local_y are the unrotated terrain-local position, later used to sample
 				// the rotation map; the *_rot values below include the area's rotation and drive
 				// all sampling and placement.
-				local_x = next_terrain_x - preterrain.rect.x;
-				local_y = z5_old - preterrain.rect.y;
+				local_x = point_x - preterrain.rect.x;
+				local_y = point_y - preterrain.rect.y;
 				//Simple y rotation
 				if (prelayer3.prearea.rotation_active)
 				{
-					var result_pixel = calc_rotation_pixel(next_terrain_x, z5_old, prelayer3.prearea.center.x, prelayer3.prearea.center.y, prelayer3.prearea.rotation.y);
-					next_terrain_x = result_pixel.x;
-					z5_old = result_pixel.y;
+					var result_pixel = calc_rotation_pixel(point_x, point_y, prelayer3.prearea.center.x, prelayer3.prearea.center.y, prelayer3.prearea.rotation.y);
+					point_x = result_pixel.x;
+					point_y = result_pixel.y;
 				}
 				
-				local_x_rot = next_terrain_x - preterrain.rect.x;
-				local_y_rot = z5_old - preterrain.rect.y;
+				local_x_rot = point_x - preterrain.rect.x;
+				local_y_rot = point_y - preterrain.rect.y;
 				
 				if (!only_heightmap)
 				{
@@ -236,7 +236,7 @@ public partial class terraincomposer_save : MonoBehaviour
 					}
 					else
 					{
-						GetMeshHeightSlope (premesh, new Vector2(next_terrain_x,z5_old));
+						GetMeshHeightSlope (premesh, new Vector2(point_x,point_y));
 						// Points where the mesh probe misses are skipped entirely.
 						if (!mesh_measure.hit)
 						{
@@ -333,10 +333,10 @@ public partial class terraincomposer_save : MonoBehaviour
 				}
 				
 				overlap = false;
-				var layer3 = 0;
-				while (layer3 < prelayer3.layer.Count)
+				var count_layer = 0;
+				while (count_layer < prelayer3.layer.Count)
 				{
-					current_layer = prelayer3.layer[layer3];
+					current_layer = prelayer3.layer[count_layer];
 					filter_value = 0;
 					filter_strength = 1;
 					// Each output samples filters at the centre of its own map's cell, so every
@@ -361,13 +361,13 @@ public partial class terraincomposer_save : MonoBehaviour
 						layer_x = local_x_rot;
 						layer_y = local_y_rot;
 					}
-					var layer4 = 0;
+					var count_filter = 0;
 					// The filters add into filter_value and subfilter_value, which the output
 					// branches below read.
-					while (layer4 < current_layer.prefilter.filter_index.Count)
+					while (count_filter < current_layer.prefilter.filter_index.Count)
 					{
-						calc_filter_value (filter[current_layer.prefilter.filter_index[layer4]] , z5_old, next_terrain_x);
-						layer4++;
+						calc_filter_value (filter[current_layer.prefilter.filter_index[count_filter]] , point_y, point_x);
+						count_filter++;
 					}
 					if (current_layer.output == layer_output_enum.tree)
 					{
@@ -375,14 +375,14 @@ public partial class terraincomposer_save : MonoBehaviour
 						// tree and object layers are skipped.
 						if (overlap)
 						{
-							layer3 += 1;
+							count_layer += 1;
 							continue;
 						}
 						if ((subfilter_value * current_layer.strength) > 0)
 						{
 							if (current_layer.tree_output.tree.Count == 0)
 							{
-								layer3 += 1;
+								count_layer += 1;
 								continue;
 							}
 							var tree = new TreeInstance();
@@ -412,13 +412,13 @@ public partial class terraincomposer_save : MonoBehaviour
 								// coordinates. A zero coordinate would make the product zero for a
 								// whole row or column, so both are offset by one and a large
 								// constant is added to keep those seeds apart from the others.
-								if ((z5_old == 0) || (next_terrain_x == 0))
+								if ((point_y == 0) || (point_x == 0))
 								{
-									UnityEngine.Random.seed = (int)(seed - 10 + ((z5_old + 1) * (next_terrain_x + 1)) + 10000000 + layer3);
+									UnityEngine.Random.seed = (int)(seed - 10 + ((point_y + 1) * (point_x + 1)) + 10000000 + count_layer);
 								}
 								else
 								{
-									UnityEngine.Random.seed = (int)(seed - 10 + (z5_old * next_terrain_x) + layer3);
+									UnityEngine.Random.seed = (int)(seed - 10 + (point_y * point_x) + count_layer);
 								}
 							}
 							random_range2 = UnityEngine.Random.value;
@@ -426,7 +426,7 @@ public partial class terraincomposer_save : MonoBehaviour
 							// strength. For example 0.3 * 1 fails whenever the draw exceeds 0.3.
 							if (random_range2 > subfilter_value * current_layer.strength)
 							{
-								layer3 += 1;
+								count_layer += 1;
 								continue;
 							}
 							
@@ -436,7 +436,7 @@ public partial class terraincomposer_save : MonoBehaviour
 							filter_value = 0;
 							while (count2 < tree_object.prefilter.filter_index.Count)
 							{
-								calc_filter_value (filter[tree_object.prefilter.filter_index[count2]] , z5_old, next_terrain_x);
+								calc_filter_value (filter[tree_object.prefilter.filter_index[count2]] , point_y, point_x);
 								count2++;
 							}
 							
@@ -534,13 +534,13 @@ public partial class terraincomposer_save : MonoBehaviour
 								{
 									// A SphereCast hit on a listed layer rejects the tree. Both
 									// casts start half a step to the right of the point and use
-									// the current prelayer's row, not z5_old.
-									if (Physics.SphereCast (new Vector3(next_terrain_x+random_pos_x+prelayer.prearea.step.x/2, (height*preterrain.size.y)+tree_object.cast_height, prelayer.counter_y+random_pos_z), tree_object.ray_radius, tree_object.ray_direction, out hit, tree_object.ray_length, tree_object.layerMask))
+									// the current prelayer's row, not point_y.
+									if (Physics.SphereCast (new Vector3(point_x+random_pos_x+prelayer.prearea.step.x/2, (height*preterrain.size.y)+tree_object.cast_height, prelayer.counter_y+random_pos_z), tree_object.ray_radius, tree_object.ray_direction, out hit, tree_object.ray_length, tree_object.layerMask))
 									{
 										layerHit = (int)Mathf.Pow(2, hit.transform.gameObject.layer);
 										if ((layerHit & tree_object.layerMask) != 0)
 										{
-											layer3 += 1;
+											count_layer += 1;
 											continue;
 										}
 									}
@@ -549,7 +549,7 @@ public partial class terraincomposer_save : MonoBehaviour
 								{
 									// A plain Raycast hit does not reject the tree; it sets the
 									// tree's height to the hit point.
-									if (Physics.Raycast(new Vector3(next_terrain_x+random_pos_x+prelayer.prearea.step.x/2, tree_object.cast_height, prelayer.counter_y+random_pos_z), tree_object.ray_direction, out hit, tree_object.ray_length, tree_object.layerMask))
+									if (Physics.Raycast(new Vector3(point_x+random_pos_x+prelayer.prearea.step.x/2, tree_object.cast_height, prelayer.counter_y+random_pos_z), tree_object.ray_direction, out hit, tree_object.ray_length, tree_object.layerMask))
 									{
 										layerHit = (int)Mathf.Pow(2, hit.transform.gameObject.layer);
 										if ((layerHit & tree_object.layerMask) != 0)
@@ -591,43 +591,43 @@ public partial class terraincomposer_save : MonoBehaviour
 								tree.rotation = UnityEngine.Random.Range (0,UnityEngine.Mathf.PI * 2);
 								tree_instances.Add (tree);
 								tree_object.placed = tree_object.placed + 1;
-								// Counts are written through prelayer.layer[layer3], which is the
+								// Counts are written through prelayer.layer[count_layer], which is the
 								// same layer only while prelayer and prelayer3 point to the same
 								// prelayer.
-								prelayer.layer[layer3].tree_output.placed = prelayer.layer[layer3].tree_output.placed + 1;
+								prelayer.layer[count_layer].tree_output.placed = prelayer.layer[count_layer].tree_output.placed + 1;
 								tree_object.placed_reference.placed = tree_object.placed;
-								prelayer.layer[layer3].tree_output.placed_reference.placed = prelayer.layer[layer3].tree_output.placed;
+								prelayer.layer[count_layer].tree_output.placed_reference.placed = prelayer.layer[count_layer].tree_output.placed;
 								if (current_layer.nonOverlap)
 								{
 									overlap = true;
 								}
 							}
 						}
-						layer3 += 1;
+						count_layer += 1;
 						continue;
 					}
 					else if (current_layer.output == layer_output_enum.grass)
 					{
 						if ((subfilter_value * current_layer.strength) > 0)
 						{
-							var count5 = 0;
+							var count_grass = 0;
 							var density_total = 0;
-							count5 = 0;
-							while (count5 < preterrain.grass.Length)
+							count_grass = 0;
+							while (count_grass < preterrain.grass.Length)
 							{
 								// Each grass type's density is added into the detail cell and
 								// clamped to 0..16.
-								density_total = (int)(density_total + preterrain.grass[count5]);
-								grass_detail[count5].detail[detailmap_y, detailmap_x] = (int)(grass_detail[count5].detail[detailmap_y, detailmap_x] + (preterrain.grass[count5]* settings.grass_density));
-								if (grass_detail[count5].detail[detailmap_y, detailmap_x] < 0)
+								density_total = (int)(density_total + preterrain.grass[count_grass]);
+								grass_detail[count_grass].detail[detailmap_y, detailmap_x] = (int)(grass_detail[count_grass].detail[detailmap_y, detailmap_x] + (preterrain.grass[count_grass]* settings.grass_density));
+								if (grass_detail[count_grass].detail[detailmap_y, detailmap_x] < 0)
 								{
-									grass_detail[count5].detail[detailmap_y, detailmap_x] = 0;
+									grass_detail[count_grass].detail[detailmap_y, detailmap_x] = 0;
 								}
-								else if (grass_detail[count5].detail[detailmap_y, detailmap_x] > 16)
+								else if (grass_detail[count_grass].detail[detailmap_y, detailmap_x] > 16)
 								{
-									grass_detail[count5].detail[detailmap_y, detailmap_x] = 16;
+									grass_detail[count_grass].detail[detailmap_y, detailmap_x] = 16;
 								}
-								count5++;
+								count_grass++;
 							}
 							// Grass marks the point as taken only if some density was actually
 							// added.
@@ -649,7 +649,7 @@ public partial class terraincomposer_save : MonoBehaviour
 					{
 						if (overlap)
 						{
-							layer3 += 1;
+							count_layer += 1;
 							continue;
 						}
 						
@@ -657,31 +657,31 @@ public partial class terraincomposer_save : MonoBehaviour
 						{
 							if (current_layer.object_output.@object.Count == 0)
 							{
-								layer3 += 1;
+								count_layer += 1;
 								continue;
 							}
 							// Index chosen as for trees; Clamp keeps it within the object list.
-							var o = (int)(current_layer.object_output.object_value.curve.Evaluate(filter_value) * current_layer.object_output.@object.Count);
-							var random_object = current_layer.object_output.@object[Mathf.Clamp(o,0,current_layer.object_output.@object.Count-1)];
+							var object_index = (int)(current_layer.object_output.object_value.curve.Evaluate(filter_value) * current_layer.object_output.@object.Count);
+							var random_object = current_layer.object_output.@object[Mathf.Clamp(object_index,0,current_layer.object_output.@object.Count-1)];
 							
 							// Stops placement once the cap for the current prelayer run is
 							// reached.
 							if ((random_object.place_maximum) && (random_object.placed_prelayer >= random_object.place_max))
 							{
-								layer3 += 1;
+								count_layer += 1;
 								continue;
 							}
 							
 							//userandom seed
 							if (current_layer.positionSeed)
 							{
-								if ((z5_old == 0) || (next_terrain_x == 0))
+								if ((point_y == 0) || (point_x == 0))
 								{
-									UnityEngine.Random.seed = (int)(seed - 10 + ((z5_old + 1) * (next_terrain_x + 1)) + 10000000 + layer3);
+									UnityEngine.Random.seed = (int)(seed - 10 + ((point_y + 1) * (point_x + 1)) + 10000000 + count_layer);
 								}
 								else
 								{
-									UnityEngine.Random.seed = (int)(seed - 10 + (z5_old * next_terrain_x) + layer3);
+									UnityEngine.Random.seed = (int)(seed - 10 + (point_y * point_x) + count_layer);
 								}
 							}
 							// Seeding and the chance test work as for trees; here filter_strength
@@ -689,14 +689,14 @@ public partial class terraincomposer_save : MonoBehaviour
 							random_range2 = UnityEngine.Random.Range (0f, 1f);
 							if (random_range2 > (subfilter_value * current_layer.strength * filter_strength))
 							{
-								layer3 += 1;
+								count_layer += 1;
 								continue;
 							}
 							
 							var object_add = true;
 							
-							var vector_y = Quaternion.identity;
-							position = new Vector3(next_terrain_x, 0, z5_old);
+							var rotation = Quaternion.identity;
+							position = new Vector3(point_x, 0, point_y);
 							var position_start2 = random_object.position_start;
 							var position_end2 = random_object.position_end;
 							var position_offset = new Vector3();
@@ -720,7 +720,7 @@ public partial class terraincomposer_save : MonoBehaviour
 								// the offset are dropped.
 								if (!preterrain.prearea.area.Contains(new Vector2(position.x,position.z)))
 								{
-									layer3 += 1;
+									count_layer += 1;
 									continue;
 								}
 							}
@@ -728,7 +728,7 @@ public partial class terraincomposer_save : MonoBehaviour
 							{
 								if (!premesh.area.Contains(new Vector2(position.x,position.z)))
 								{
-									layer3 += 1;
+									count_layer += 1;
 									continue;
 								}
 							}
@@ -741,74 +741,74 @@ public partial class terraincomposer_save : MonoBehaviour
 								// lean less than the slope.
 								normal2.x = normal2.x / 3 * 2;
 								normal2.z = normal2.z / 3 * 2;
-								vector_y = Quaternion.FromToRotation(Vector3.up, normal2);
+								rotation = Quaternion.FromToRotation(Vector3.up, normal2);
 							}
 							// Rotation is multiplied in X, then Y, then Z, then the parent
 							// rotation; changing the order gives a different result.
 							if (!random_object.rotation_map.active)
 							{
-								vector_y = vector_y * Quaternion.AngleAxis(UnityEngine.Random.Range(random_object.rotation_start.x, random_object.rotation_end.x), Vector3.right);
-								vector_y = vector_y * Quaternion.AngleAxis(UnityEngine.Random.Range(random_object.rotation_start.y, random_object.rotation_end.y), Vector3.up);
-								vector_y = vector_y * Quaternion.AngleAxis(UnityEngine.Random.Range(random_object.rotation_start.z, random_object.rotation_end.z), Vector3.forward);
-								vector_y = vector_y * Quaternion.Euler(random_object.parent_rotation);
+								rotation = rotation * Quaternion.AngleAxis(UnityEngine.Random.Range(random_object.rotation_start.x, random_object.rotation_end.x), Vector3.right);
+								rotation = rotation * Quaternion.AngleAxis(UnityEngine.Random.Range(random_object.rotation_start.y, random_object.rotation_end.y), Vector3.up);
+								rotation = rotation * Quaternion.AngleAxis(UnityEngine.Random.Range(random_object.rotation_start.z, random_object.rotation_end.z), Vector3.forward);
+								rotation = rotation * Quaternion.Euler(random_object.parent_rotation);
 							}
 							else
 							{
-								vector_y = vector_y * Quaternion.AngleAxis(random_object.rotation_map.calc_rotation(get_image_pixel(random_object.rotation_map.preimage, local_x , local_y)), Vector3.up);
+								rotation = rotation * Quaternion.AngleAxis(random_object.rotation_map.calc_rotation(get_image_pixel(random_object.rotation_map.preimage, local_x , local_y)), Vector3.up);
 							}
 							Vector2 look_position;
 							if (random_object.look_at_parent)
 							{
 								look_position = prelayer3.prearea.area.center;
-								var vector14 = new Vector3(look_position.x, 0, prelayer3.prearea.area.center.y);
-								vector14 = Quaternion.LookRotation(vector14 - position).eulerAngles;
+								var look_angles = new Vector3(look_position.x, 0, prelayer3.prearea.area.center.y);
+								look_angles = Quaternion.LookRotation(look_angles - position).eulerAngles;
 								// Only the Y angle of the rotation is replaced, so the object faces
 								// the area centre.
-								vector_y.eulerAngles = new Vector3(vector_y.eulerAngles.x, vector14.y, vector_y.eulerAngles.z);
+								rotation.eulerAngles = new Vector3(rotation.eulerAngles.x, look_angles.y, rotation.eulerAngles.z);
 							}
 							if (random_object.rotation_steps)
 							{
 								// Each Euler angle snaps to its nearest step multiple; a zero step
 								// leaves that axis as is. For example with a step of 90, 130
 								// degrees becomes 90.
-								Vector3 vector17 = vector_y.eulerAngles;
+								Vector3 angles = rotation.eulerAngles;
 								if (random_object.rotation_step.x != 0)
 								{
-									vector17.x = Mathf.Round(vector17.x / random_object.rotation_step.x) * random_object.rotation_step.x;
+									angles.x = Mathf.Round(angles.x / random_object.rotation_step.x) * random_object.rotation_step.x;
 								}
 								if (random_object.rotation_step.y != 0)
 								{
-									vector17.y = Mathf.Round(vector17.y / random_object.rotation_step.y) * random_object.rotation_step.y;
+									angles.y = Mathf.Round(angles.y / random_object.rotation_step.y) * random_object.rotation_step.y;
 								}
 								if (random_object.rotation_step.z != 0)
 								{
-									vector17.z = Mathf.Round(vector17.z / random_object.rotation_step.z) * random_object.rotation_step.z;
+									angles.z = Mathf.Round(angles.z / random_object.rotation_step.z) * random_object.rotation_step.z;
 								}
-								vector_y.eulerAngles = vector17;
+								rotation.eulerAngles = angles;
 							}
 							
 							if (current_layer.object_output.group_rotation)
 							{
 								// Near an object already placed in this group, its stored rotation
 								// is reused so objects close together line up.
-								var p3 = check_object_rotate(current_layer.object_output.objects_placed, current_layer.object_output.objects_placed_rot, position, (int)current_layer.object_output.min_distance_x_rot, (int)current_layer.object_output.min_distance_z_rot);
-								if (p3 != -1)
+								var placed_index = check_object_rotate(current_layer.object_output.objects_placed, current_layer.object_output.objects_placed_rot, position, (int)current_layer.object_output.min_distance_x_rot, (int)current_layer.object_output.min_distance_z_rot);
+								if (placed_index != -1)
 								{
-									vector_y.eulerAngles = (current_layer.object_output.objects_placed_rot[p3]);
+									rotation.eulerAngles = (current_layer.object_output.objects_placed_rot[placed_index]);
 									
 									if (current_layer.object_output.group_rotation_steps)
 									{
 										if (current_layer.object_output.group_rotation_step.x != 0)
 										{
-											vector_y.eulerAngles += new Vector3((Mathf.Round(UnityEngine.Random.Range(0, 360 / current_layer.object_output.group_rotation_step.x))) * current_layer.object_output.group_rotation_step.x, 0, 0);
+											rotation.eulerAngles += new Vector3((Mathf.Round(UnityEngine.Random.Range(0, 360 / current_layer.object_output.group_rotation_step.x))) * current_layer.object_output.group_rotation_step.x, 0, 0);
 										}
 										if (current_layer.object_output.group_rotation_step.y != 0)
 										{
-											vector_y.eulerAngles += new Vector3(0, (Mathf.Round(UnityEngine.Random.Range(0, 360 / current_layer.object_output.group_rotation_step.y))) * current_layer.object_output.group_rotation_step.y, 0);
+											rotation.eulerAngles += new Vector3(0, (Mathf.Round(UnityEngine.Random.Range(0, 360 / current_layer.object_output.group_rotation_step.y))) * current_layer.object_output.group_rotation_step.y, 0);
 										}
 										if (current_layer.object_output.group_rotation_step.z != 0)
 										{
-											vector_y.eulerAngles += new Vector3(0, 0, (Mathf.Round(UnityEngine.Random.Range(0, 360 / current_layer.object_output.group_rotation_step.z))) * current_layer.object_output.group_rotation_step.z);
+											rotation.eulerAngles += new Vector3(0, 0, (Mathf.Round(UnityEngine.Random.Range(0, 360 / current_layer.object_output.group_rotation_step.z))) * current_layer.object_output.group_rotation_step.z);
 										}
 									}
 								}
@@ -822,10 +822,10 @@ public partial class terraincomposer_save : MonoBehaviour
 								}
 								else
 								{
-									GetMeshHeightSlope (premesh, new Vector2(next_terrain_x + position_offset.x,z5_old+ position_offset.z));
+									GetMeshHeightSlope (premesh, new Vector2(point_x + position_offset.x,point_y+ position_offset.z));
 									if (!mesh_measure.hit)
 									{
-										layer3 += 1;
+										count_layer += 1;
 										continue;
 									}
 									height_interpolated = mesh_measure.height;
@@ -837,7 +837,7 @@ public partial class terraincomposer_save : MonoBehaviour
 							// object is skipped.
 							if ((random_object.sphereOverlapRadius > 0) && (Physics.OverlapSphere(new Vector3(position.x, position.y + random_object.sphereOverlapHeight, position.z), random_object.sphereOverlapRadius).Length) != 0)
 							{
-								layer3 += 1;
+								count_layer += 1;
 								continue;
 							}
 							
@@ -887,19 +887,19 @@ public partial class terraincomposer_save : MonoBehaviour
 							{
 								if (random_object.raycast_mode == raycast_mode_enum.SphereCast)
 								{
-									if (Physics.SphereCast (new Vector3(next_terrain_x+prelayer.prearea.step.x/2, (height*preterrain.size.y)+random_object.cast_height, prelayer.counter_y), random_object.ray_radius, random_object.ray_direction, out hit, random_object.ray_length, random_object.layerMask))
+									if (Physics.SphereCast (new Vector3(point_x+prelayer.prearea.step.x/2, (height*preterrain.size.y)+random_object.cast_height, prelayer.counter_y), random_object.ray_radius, random_object.ray_direction, out hit, random_object.ray_length, random_object.layerMask))
 									{
 										layerHit = (int)Mathf.Pow(2, hit.transform.gameObject.layer);
 										if ((layerHit & random_object.layerMask) != 0)
 										{
-											layer3 += 1;
+											count_layer += 1;
 											continue;
 										}
 									}
 								}
 								else
 								{
-									if (Physics.Raycast(new Vector3(next_terrain_x+prelayer.prearea.step.x/2, random_object.cast_height, prelayer.counter_y), random_object.ray_direction, out hit, random_object.ray_length, random_object.layerMask))
+									if (Physics.Raycast(new Vector3(point_x+prelayer.prearea.step.x/2, random_object.cast_height, prelayer.counter_y), random_object.ray_direction, out hit, random_object.ray_length, random_object.layerMask))
 									{
 										layerHit = (int)Mathf.Pow(2, hit.transform.gameObject.layer);
 										if ((layerHit & random_object.layerMask) != 0)
@@ -923,7 +923,7 @@ public partial class terraincomposer_save : MonoBehaviour
 							{
 								use_distance = true;
 								object_info.position = position;
-								object_info.rotation = vector_y.eulerAngles;
+								object_info.rotation = rotation.eulerAngles;
 								object_info.min_distance = random_object.min_distance;
 								
 								if (random_object.distance_include_scale)
@@ -996,11 +996,11 @@ public partial class terraincomposer_save : MonoBehaviour
 									if (random_object.lookAtObject != null)
 									{
 										object2.transform.LookAt(random_object.lookAtObject);
-										object2.transform.eulerAngles = new Vector3(vector_y.eulerAngles.x, object2.transform.eulerAngles.y + vector_y.eulerAngles.y, vector_y.eulerAngles.z);
+										object2.transform.eulerAngles = new Vector3(rotation.eulerAngles.x, object2.transform.eulerAngles.y + rotation.eulerAngles.y, rotation.eulerAngles.z);
 									}
 									else
 									{
-										object2.transform.rotation = vector_y;
+										object2.transform.rotation = rotation;
 									}
 									
 									object2.transform.localScale = scale;
@@ -1076,7 +1076,7 @@ public partial class terraincomposer_save : MonoBehaviour
 									
 									if (current_layer.object_output.group_rotation)
 									{
-										current_layer.object_output.objects_placed_rot.Add (vector_y.eulerAngles);
+										current_layer.object_output.objects_placed_rot.Add (rotation.eulerAngles);
 									}
 								}
 								
@@ -1092,7 +1092,7 @@ public partial class terraincomposer_save : MonoBehaviour
 								if ((random_object.prelayer_created) && (prelayers[random_object.prelayer_index].prearea.active))
 								{
 									apply_point_output (prelayer3);
-									set_object_child (random_object, vector_y.eulerAngles);
+									set_object_child (random_object, rotation.eulerAngles);
 									
 									//Store old values
 									prelayer3.x = prelayer3.x + prelayer3.prearea.step.x;
@@ -1118,9 +1118,9 @@ public partial class terraincomposer_save : MonoBehaviour
 									prelayer.prearea.area.height = prelayer.prearea.area_old.height*scale.z;
 									
 									
-									if (vector_y.y != 0)
+									if (rotation.y != 0)
 									{
-										prelayer.prearea.rotation = vector_y.eulerAngles;
+										prelayer.prearea.rotation = rotation.eulerAngles;
 										prelayer.prearea.rotation_active = true;
 									}
 									
@@ -1137,7 +1137,7 @@ public partial class terraincomposer_save : MonoBehaviour
 								}
 							}
 						}
-						layer3 += 1;
+						count_layer += 1;
 						continue;
 					}
 					else if (current_layer.output == layer_output_enum.height)
@@ -1185,7 +1185,7 @@ public partial class terraincomposer_save : MonoBehaviour
 							count_value++;
 						}
 					}
-					layer3 += 1;
+					count_layer += 1;
 				}
 				
 				apply_point_output (prelayer3);
@@ -1229,7 +1229,7 @@ public partial class terraincomposer_save : MonoBehaviour
 	{
 		if (button_export)
 		{
-			Color color10 = new Color();
+			Color export_color = new Color();
 			// A point writes only what its prelayer's layers give, so a child area's point writes nothing.
 			bool colour = color_output && prelayer3.layer.Exists(l => l.output == layer_output_enum.color);
 			bool splat = splat_output && prelayer3.layer.Exists(l => l.output == layer_output_enum.splat);
@@ -1241,7 +1241,7 @@ public partial class terraincomposer_save : MonoBehaviour
 				{
 					// Only RGB are copied. With both color and splat output, splat
 					// overwrites color.
-					color10[count_value] = preterrain.color_layer[count_value];
+					export_color[count_value] = preterrain.color_layer[count_value];
 					preterrain.color_layer[count_value] = 0;
 					count_value++;
 				}
@@ -1251,7 +1251,7 @@ public partial class terraincomposer_save : MonoBehaviour
 				count_value = 0;
 				while (count_value < 3)
 				{
-					color10[count_value] = preterrain.splat_layer[count_value];
+					export_color[count_value] = preterrain.splat_layer[count_value];
 					preterrain.splat_layer[count_value] = 0;
 					count_value++;
 				}
@@ -1261,22 +1261,22 @@ public partial class terraincomposer_save : MonoBehaviour
 				// A 16-bit height is stored as two bytes, high byte first, in rows as wide
 				// as the heightmap. For example with 33, x=1, y=2 goes to bytes 2+132 and 2+133.
 				convert_16to8_bit(heights[heightmap_y, heightmap_x]);
-				color10[0] = 0;
-				color10[1] = ((byte_hi * 1.0f)/255.0f);
-				color10[2] = ((byte_lo * 1.0f)/255.0f);
-				color10[3] = 0;
+				export_color[0] = 0;
+				export_color[1] = ((byte_hi * 1.0f)/255.0f);
+				export_color[2] = ((byte_lo * 1.0f)/255.0f);
+				export_color[3] = 0;
 				
 				export_bytes[heightmap_x * 2 + heightmap_y * (int)preterrain.heightmap_resolution * 2] = (byte)byte_hi;
 				export_bytes[heightmap_x * 2 + 1 + heightmap_y * (int)preterrain.heightmap_resolution * 2] = (byte)byte_lo;
 			}
 			if (colour || splat || heightmap_output)
 			{
-				export_texture.SetPixel(heightmap_output ? heightmap_x : map_x, heightmap_output ? heightmap_y : map_y, color10);
+				export_texture.SetPixel(heightmap_output ? heightmap_x : map_x, heightmap_output ? heightmap_y : map_y, export_color);
 			}
 		}
 		else
 		{
-			Color color11 = new Color();
+			Color splat_color = new Color();
 			int layer = 0;
 			//Write in textures or monobehaviour components
 			if (splat_output)
@@ -1299,13 +1299,13 @@ public partial class terraincomposer_save : MonoBehaviour
 					count_value = 0;
 					while (count_value < 4)
 					{
-						color11[count_value] = preterrain.splat_layer[layer * 4 + count_value] / color_black;
+						splat_color[count_value] = preterrain.splat_layer[layer * 4 + count_value] / color_black;
 						preterrain.splat_layer[layer * 4 + count_value] = 0;
 						count_value++;
 					}
 					if (color_black != 0)
 					{
-						preterrain.splat_alpha[layer].SetPixel(map_x,map_y,color11);
+						preterrain.splat_alpha[layer].SetPixel(map_x,map_y,splat_color);
 					}
 					layer++;
 				}
@@ -1315,29 +1315,29 @@ public partial class terraincomposer_save : MonoBehaviour
 			{
 				if (!settings.direct_colormap)
 				{
-					color11[3] = 0;
+					splat_color[3] = 0;
 					count_value = 0;
 					while (count_value < 3)
 					{
-						color11[count_value] = preterrain.color_layer[count_value];
+						splat_color[count_value] = preterrain.color_layer[count_value];
 						preterrain.color_layer[count_value] = 0;
 						count_value++;
 					}
 					// Here layer equals the number of splat textures after the splat loop,
 					// or 0 without splat output, so the colour goes to the next texture.
-					preterrain.splat_alpha[layer].SetPixel(map_x,map_y,color11);
+					preterrain.splat_alpha[layer].SetPixel(map_x,map_y,splat_color);
 				}
 				else
 				{
-					color11[3] = 1;
+					splat_color[3] = 1;
 					count_value = 0;
 					while (count_value < 3)
 					{
-						color11[count_value] = preterrain.color_layer[count_value];
+						splat_color[count_value] = preterrain.color_layer[count_value];
 						preterrain.color_layer[count_value] = 0;
 						count_value++;
 					}
-					preterrain.ColorGlobal.SetPixel(map_x,map_y,color11);
+					preterrain.ColorGlobal.SetPixel(map_x,map_y,splat_color);
 				}
 			}
 		}

@@ -119,8 +119,6 @@ public partial class terraincomposer_save : MonoBehaviour
 	public GameObject RTP_LODmanager1;
 	public Component rtpLod_script;
 
-	public const float Rad2Deg = Mathf.Rad2Deg;
-
 	/// <summary>
 	/// Gives each terrain one texture per four splats, plus one for the colour map, starting from the
 	/// terrain's alphamaps, and a global colour map.
@@ -486,7 +484,7 @@ public partial class terraincomposer_save : MonoBehaviour
 		{
 			case condition_type_enum.Height: return height;
 			case condition_type_enum.Steepness: return degree / 90f;
-			case condition_type_enum.Direction: return ((float)Math.Atan2(normal.x, normal.z) * Rad2Deg + 360f) % 360f / 360f;
+			case condition_type_enum.Direction: return ((float)Math.Atan2(normal.x, normal.z) * Mathf.Rad2Deg + 360f) % 360f / 360f;
 			case condition_type_enum.Image:
 				Color pixel = get_image_pixel(filter1.preimage, local_x_rot, local_y_rot);
 				return (pixel.r + pixel.g + pixel.b) / 3f;
