@@ -179,17 +179,17 @@ public class CamGarage : MonoBehaviour
 		audioClic = GameObject.Find("ClicButton").GetComponent<AudioSource>();
 		string firstLaunchText = PlayerPrefs.GetString("secfirstlaunch", "0");
 		TimeFirstLaunch = double.Parse(firstLaunchText);
-		rotateView.y = global::UnityEngine.Random.Range(0, 360);
+		rotateView.y = UnityEngine.Random.Range(0, 360);
 		thisTransform = base.transform;
 		distance = DistanceDefault;
-		backwardUp = new Vector3(0f, Mathf.Sin((float)AngleDefault * (float)Math.PI / 180f), -1f);
+		backwardUp = new Vector3(0f, Mathf.Sin(AngleDefault * Mathf.Deg2Rad), -1f);
 		backwardUp.Normalize();
 		normalCam = Target + backwardUp * distance;
-		sizeColorPick = (float)UnityEngine.Screen.width * 0.1f;
+		sizeColorPick = Screen.width * 0.1f;
 		sizeColorPickBig = sizeColorPick * 2.5f;
 		sizeColorPickBigDIV2 = sizeColorPickBig / 2f;
 		paddingColorPick = sizeColorPick * 0.2f;
-		guiColorPick.pixelInset = new Rect((float)UnityEngine.Screen.width - sizeColorPick - paddingColorPick, (float)UnityEngine.Screen.height - sizeColorPick - paddingColorPick, sizeColorPick, sizeColorPick);
+		guiColorPick.pixelInset = new Rect(Screen.width - sizeColorPick - paddingColorPick, Screen.height - sizeColorPick - paddingColorPick, sizeColorPick, sizeColorPick);
 		float lockSize = sizeColorPick * 0.5f;
 		guiColorPickLock.pixelInset = new Rect(guiColorPick.pixelInset.x + lockSize / 2f, guiColorPick.pixelInset.y + lockSize / 2f, lockSize, lockSize);
 		gameobjectLockColor.SetActive(false);
@@ -261,14 +261,14 @@ public class CamGarage : MonoBehaviour
 
 	private void Update()
 	{
-		if (global::UnityEngine.Input.GetKeyDown(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			clickBack();
 		}
 		// A press on the small wheel either shows the color lock, when "iap-color" is 0, or
 		// enlarges the wheel and starts tracking; the default of 1 leaves coloring open when the
 		// key was never written.
-		if (global::UnityEngine.Input.GetMouseButtonDown(0) && guiColorPick.gameObject.activeSelf && guiColorPick.pixelInset.Contains(global::UnityEngine.Input.mousePosition))
+		if (Input.GetMouseButtonDown(0) && guiColorPick.gameObject.activeSelf && guiColorPick.pixelInset.Contains(Input.mousePosition))
 		{
 			if (PlayerPrefs.GetInt("iap-color", 1) == 0)
 			{
@@ -277,55 +277,55 @@ public class CamGarage : MonoBehaviour
 			else
 			{
 				colorPickActive = true;
-				guiColorPick.pixelInset = new Rect((float)UnityEngine.Screen.width - sizeColorPickBig - paddingColorPick, (float)UnityEngine.Screen.height - sizeColorPickBig - paddingColorPick, sizeColorPickBig, sizeColorPickBig);
+				guiColorPick.pixelInset = new Rect(Screen.width - sizeColorPickBig - paddingColorPick, Screen.height - sizeColorPickBig - paddingColorPick, sizeColorPickBig, sizeColorPickBig);
 				if (canSession)
 				{
 					changeColor(currentCar);
 				}
 			}
 		}
-		else if (colorPickActive && global::UnityEngine.Input.GetMouseButtonUp(0))
+		else if (colorPickActive && Input.GetMouseButtonUp(0))
 		{
 			colorPickActive = false;
-			guiColorPick.pixelInset = new Rect((float)UnityEngine.Screen.width - sizeColorPick - paddingColorPick, (float)UnityEngine.Screen.height - sizeColorPick - paddingColorPick, sizeColorPick, sizeColorPick);
+			guiColorPick.pixelInset = new Rect(Screen.width - sizeColorPick - paddingColorPick, Screen.height - sizeColorPick - paddingColorPick, sizeColorPick, sizeColorPick);
 		}
 		else if (colorPickActive)
 		{
 			// Offset from the centre of the enlarged wheel, in pixels; the wheel is drawn as a
 			// square of side sizeColorPickBig anchored at pixelInset.
-			Vector2 vector = new Vector2(global::UnityEngine.Input.mousePosition.x - guiColorPick.pixelInset.x - sizeColorPickBigDIV2, global::UnityEngine.Input.mousePosition.y - guiColorPick.pixelInset.y - sizeColorPickBigDIV2);
+			Vector2 pickPoint = new Vector2(Input.mousePosition.x - guiColorPick.pixelInset.x - sizeColorPickBigDIV2, Input.mousePosition.y - guiColorPick.pixelInset.y - sizeColorPickBigDIV2);
 			// Points outside the wheel's circle are pulled back onto it at 98% of the radius, so
 			// dragging past the edge still picks a rim color instead of the texture's corner.
-			if (vector.sqrMagnitude > sizeColorPickBigDIV2 * sizeColorPickBigDIV2)
+			if (pickPoint.sqrMagnitude > sizeColorPickBigDIV2 * sizeColorPickBigDIV2)
 			{
-				vector = vector.normalized * sizeColorPickBigDIV2 * 0.98f;
+				pickPoint = pickPoint.normalized * sizeColorPickBigDIV2 * 0.98f;
 			}
 			// Maps the offset from -1..1 to 0..1 texture space; for example the centre gives (0.5,
 			// 0.5), which samples pixel (140, 140) of the 280-pixel scale.
-			vector.x /= sizeColorPickBigDIV2;
-			vector.y /= sizeColorPickBigDIV2;
-			vector.x = (vector.x + 1f) / 2f;
-			vector.y = (vector.y + 1f) / 2f;
-			SetColor(txtColorPick.GetPixel(Mathf.RoundToInt(vector.x * 280f), Mathf.RoundToInt(vector.y * 280f)));
+			pickPoint.x /= sizeColorPickBigDIV2;
+			pickPoint.y /= sizeColorPickBigDIV2;
+			pickPoint.x = (pickPoint.x + 1f) / 2f;
+			pickPoint.y = (pickPoint.y + 1f) / 2f;
+			SetColor(txtColorPick.GetPixel(Mathf.RoundToInt(pickPoint.x * 280f), Mathf.RoundToInt(pickPoint.y * 280f)));
 		}
-		else if (global::UnityEngine.Input.GetMouseButtonDown(0) && !UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject)
+		else if (Input.GetMouseButtonDown(0) && !UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject)
 		{
-			demiTourOldX = global::UnityEngine.Input.mousePosition.x;
-			demiTourOldY = global::UnityEngine.Input.mousePosition.y;
+			demiTourOldX = Input.mousePosition.x;
+			demiTourOldY = Input.mousePosition.y;
 			previousX = demiTourOldX;
 			previousY = demiTourOldY;
 			leftClick = true;
 			isRetourAngleNormal = false;
 		}
-		else if (global::UnityEngine.Input.GetMouseButtonUp(0))
+		else if (Input.GetMouseButtonUp(0))
 		{
 			leftClick = false;
 			isRetourAngleNormal = true;
 		}
 		if (leftClick)
 		{
-			float x = global::UnityEngine.Input.mousePosition.x - previousX;
-			float deltaY = global::UnityEngine.Input.mousePosition.y - previousY;
+			float x = Input.mousePosition.x - previousX;
+			float deltaY = Input.mousePosition.y - previousY;
 			// previousY is zero only before the first press, so that frame is skipped instead of
 			// rotating by the full cursor height.
 			if (previousY != 0f)
@@ -334,8 +334,8 @@ public class CamGarage : MonoBehaviour
 				// clamped in RotateView.
 				RotateView((0f - deltaY) * TOUCH_SCALE_FACTOR * 0.5f, x * TOUCH_SCALE_FACTOR);
 			}
-			previousX = global::UnityEngine.Input.mousePosition.x;
-			previousY = global::UnityEngine.Input.mousePosition.y;
+			previousX = Input.mousePosition.x;
+			previousY = Input.mousePosition.y;
 		}
 		// carStep 1 follows PreviousCar, so the outgoing model is at currentCar + 1; carStep 2
 		// follows NextCar, so it is at currentCar - 1.
@@ -600,7 +600,7 @@ public class CamGarage : MonoBehaviour
 		{
 			// Idle spin at 10 degrees per second, continuing in the direction of the last
 			// horizontal drag.
-			rotateView.y += Time.deltaTime * 10f * (float)lastSens;
+			rotateView.y += Time.deltaTime * 10f * lastSens;
 		}
 		currentRotation = Quaternion.Euler(rotateView.x, rotateView.y, rotateView.z);
 		// The camera orbits Target at a fixed distance; backwardUp already includes the default

@@ -40,7 +40,7 @@ public class LightningStrike : MonoBehaviour
 		base.transform.rotation = this.playerObj.transform.rotation;
 		// The strike is placed 18 units above the player, 100 to 149 ahead and -20 to 19 sideways;
 		// the integer Range excludes its upper bound.
-		base.transform.position = this.playerObj.transform.position + new Vector3(0f, 18f, 0f) + this.playerObj.transform.forward * (float)UnityEngine.Random.Range(100, 150) + this.playerObj.transform.right * (float)UnityEngine.Random.Range(-20, 20);
+		base.transform.position = this.playerObj.transform.position + new Vector3(0f, 18f, 0f) + this.playerObj.transform.forward * UnityEngine.Random.Range(100, 150) + this.playerObj.transform.right * UnityEngine.Random.Range(-20, 20);
 		// Rewind before Play so a strike that comes while the previous animation still runs starts
 		// again from the beginning.
 		this.mainLight.GetComponent<Animation>().Rewind("light_intensity");
@@ -52,29 +52,29 @@ public class LightningStrike : MonoBehaviour
 		if (this.dontPlay == 0)
 		{
 			// Values 4 and 5 pick no new clip, so the source replays whatever clip it last held.
-			int num = UnityEngine.Random.Range(0, 6);
-			if (num == 0)
+			int clipRoll = UnityEngine.Random.Range(0, 6);
+			if (clipRoll == 0)
 			{
 				base.GetComponent<AudioSource>().clip = this.storm1;
 			}
-			else if (num == 1)
+			else if (clipRoll == 1)
 			{
 				base.GetComponent<AudioSource>().clip = this.storm2;
 			}
-			else if (num == 2)
+			else if (clipRoll == 2)
 			{
 				base.GetComponent<AudioSource>().clip = this.storm3;
 			}
-			else if (num == 3)
+			else if (clipRoll == 3)
 			{
 				base.GetComponent<AudioSource>().clip = this.storm4;
 			}
 			base.GetComponent<AudioSource>().Play();
 		}
-		int num2 = UnityEngine.Random.Range(0, 100);
+		int echoRoll = UnityEngine.Random.Range(0, 100);
 		// Half the strikes are followed by a silent echo 0.1 to 0.3 s later; the other half wait 3
 		// to 6 s and play sound on the next one.
-		if (num2 < 50)
+		if (echoRoll < 50)
 		{
 			this.dontPlay = 1;
 			this.nextStrikeTimer = UnityEngine.Random.Range(0.1f, 0.3f);

@@ -26,11 +26,11 @@ public class LimitRenderDistance : MonoBehaviour
 		{
 			// Unity expects exactly 32 entries, one per layer; a 0 entry uses the camera's far
 			// clip, so every other layer is unaffected.
-			float[] array = new float[32];
+			float[] cullDistances = new float[32];
 			// NameToLayer returns -1 for an unknown layer name, which would throw here.
-			array[LayerMask.NameToLayer(this.RenderLimitData[0].LayerName)] = this.renderDist[0];
-			array[LayerMask.NameToLayer(this.RenderLimitData[1].LayerName)] = this.renderDist[1];
-			this.SelfCamera.layerCullDistances = array;
+			cullDistances[LayerMask.NameToLayer(this.RenderLimitData[0].LayerName)] = this.renderDist[0];
+			cullDistances[LayerMask.NameToLayer(this.RenderLimitData[1].LayerName)] = this.renderDist[1];
+			this.SelfCamera.layerCullDistances = cullDistances;
 			return;
 		}
 		Debug.LogError("LimitRenderDistance was not attached to a camera!", base.gameObject);
@@ -56,10 +56,10 @@ public class LimitRenderDistance : MonoBehaviour
 		}
 		if (this.SelfCamera != null)
 		{
-			float[] array = new float[32];
-			array[LayerMask.NameToLayer(this.RenderLimitData[0].LayerName)] = this.renderDist[0];
-			array[LayerMask.NameToLayer(this.RenderLimitData[1].LayerName)] = this.renderDist[1];
-			this.SelfCamera.layerCullDistances = array;
+			float[] cullDistances = new float[32];
+			cullDistances[LayerMask.NameToLayer(this.RenderLimitData[0].LayerName)] = this.renderDist[0];
+			cullDistances[LayerMask.NameToLayer(this.RenderLimitData[1].LayerName)] = this.renderDist[1];
+			this.SelfCamera.layerCullDistances = cullDistances;
 			return;
 		}
 		Debug.LogError("LimitRenderDistance was not attached to a camera!", base.gameObject);

@@ -15,10 +15,10 @@ public class LoadingMissionGui : MonoBehaviour
 			// dpi / 160 converts pixels to density-independent units; a 1080x1920 screen at 480
 			// dpi gives scale 3, x = (324 - 450) / 3 = -42 clamped to 0, y = (960 - 375) / 3 =
 			// 195.
-			float num = (float)Screen.dpi / 160f;
-			int num2 = Mathf.RoundToInt(0.6f * (float)Screen.width);
-			int x = Mathf.RoundToInt(((float)num2 / 2f - 150f * num) / num);
-			int y = Mathf.RoundToInt(((float)Screen.height / 2f - 125f * num) / num);
+			float dpiScale = Screen.dpi / 160f;
+			int areaWidth = Mathf.RoundToInt(0.6f * Screen.width);
+			int x = Mathf.RoundToInt((areaWidth / 2f - 150f * dpiScale) / dpiScale);
+			int y = Mathf.RoundToInt((Screen.height / 2f - 125f * dpiScale) / dpiScale);
 			if (x <= 0)
 			{
 				x = 0;
@@ -233,15 +233,15 @@ public class LoadingMissionGui : MonoBehaviour
 				});
 				this.goalScore1.text = ": " + FPLocalization.Instance.GetTS("achive_the_mission");
 				// Descriptions are indexed from 0, so mission Id n uses level_description_(n-1).
-				int num = Config.currentMISSION.Id - 1;
-				if (num == 40)
+				int descriptionIndex = Config.currentMISSION.Id - 1;
+				if (descriptionIndex == 40)
 				{
-					num = 0;
+					descriptionIndex = 0;
 				}
-				this.Label1.text = FPLocalization.Instance.ArrayStrings["level_description_" + num][1];
-				this.Label2.text = FPLocalization.Instance.ArrayStrings["level_description_" + num][2];
-				this.Label3.text = FPLocalization.Instance.ArrayStrings["level_description_" + num][3];
-				this.Objective.text = FPLocalization.Instance.ArrayStrings["level_description_" + num][0];
+				this.Label1.text = FPLocalization.Instance.ArrayStrings["level_description_" + descriptionIndex][1];
+				this.Label2.text = FPLocalization.Instance.ArrayStrings["level_description_" + descriptionIndex][2];
+				this.Label3.text = FPLocalization.Instance.ArrayStrings["level_description_" + descriptionIndex][3];
+				this.Objective.text = FPLocalization.Instance.ArrayStrings["level_description_" + descriptionIndex][0];
 				this.countLoading = 0f;
 				this.countLoading2 = 0f;
 				this.StepLoading = 0;

@@ -47,7 +47,7 @@ public class LostGui : MonoBehaviour
 		// The ad image is a 250-unit square scaled by WidthRatio, placed 6 scaled units in from
 		// the top-left corner.
 		float height = 250f * Config.WidthRatio;
-		this.i6Ads.pixelInset = new Rect(Config.WidthRatio * 6f, (float)Screen.height - height - Config.WidthRatio * 6f, height, height);
+		this.i6Ads.pixelInset = new Rect(Config.WidthRatio * 6f, Screen.height - height - Config.WidthRatio * 6f, height, height);
 		this.IASi6.SetActive(true);
 	}
 

@@ -47,9 +47,9 @@ public class ManageDialog : MonoBehaviour
 			// Android player.
 			using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 			{
-				using (AndroidJavaObject @static = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
+				using (AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
 				{
-					Debug.Log("@static.Call(ShowWin, Array.Empty<object>());");
+					Debug.Log("activity.Call(ShowWin, Array.Empty<object>());");
 					new AndroidJavaObject("com.cyvidex.fjjymnq.vivo.PString", new object[0]).CallStatic("adkaiguankongzhi", new object[]
 					{
 						100
@@ -82,9 +82,9 @@ public class ManageDialog : MonoBehaviour
 			// The same plugin calls as in showWin run before the lost screen appears.
 			using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 			{
-				using (AndroidJavaObject @static = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
+				using (AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
 				{
-					Debug.Log("@static.Call(ShowWin, Array.Empty<object>());");
+					Debug.Log("activity.Call(ShowWin, Array.Empty<object>());");
 					new AndroidJavaObject("com.cyvidex.fjjymnq.vivo.PString", new object[0]).CallStatic("adkaiguankongzhi", new object[]
 					{
 						100
