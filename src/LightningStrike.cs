@@ -30,7 +30,7 @@ public class LightningStrike : MonoBehaviour
 				this.skyboxLightTimer = 0f;
 				// The flash lasts 0.1 s, then the sky tint goes back to the grey set here; it must
 				// match the scene's resting sky colour.
-				ColorioBox.SetColorsSky("_Color", new Color(0.69803923f, 0.69803923f, 0.69803923f));
+				RenderSettings.skybox.SetColor("_Color", new Color(0.69803923f, 0.69803923f, 0.69803923f));
 			}
 		}
 	}
@@ -48,7 +48,7 @@ public class LightningStrike : MonoBehaviour
 		base.GetComponent<Animation>().Rewind("lighting");
 		base.GetComponent<Animation>().Play("lighting");
 		this.skyboxLightTimer = 0.1f;
-		ColorioBox.SetColorsSky("_Color", new Color(1f, 1f, 1f));
+		RenderSettings.skybox.SetColor("_Color", new Color(1f, 1f, 1f));
 		if (this.dontPlay == 0)
 		{
 			// Values 4 and 5 pick no new clip, so the source replays whatever clip it last held.
