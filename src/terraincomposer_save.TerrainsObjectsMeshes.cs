@@ -523,7 +523,6 @@ public partial class terraincomposer_save : MonoBehaviour
                     place = true;
 
                     Quaternion temporary_rotation = Quaternion.identity;
-                    int detail_create = 0;
 
                     position = new Vector3(point_x, 0f, point_y);
 
@@ -632,9 +631,6 @@ public partial class terraincomposer_save : MonoBehaviour
 
                     if (place)
                     {
-                        float terrain_resol = preterrain.size.z;
-                        terrain_resol /= preterrain.heightmap_resolution;
-
                         @object.placed = @object.placed + 1;
                         @object.placed_prelayer = @object.placed_prelayer + 1;
                         current_layer.object_output.placed = current_layer.object_output.placed + 1;
@@ -843,9 +839,6 @@ public partial class terraincomposer_save : MonoBehaviour
     /// </summary>
     public virtual Mesh convert_terrain_to_mesh(terrain_class preterrain1, GameObject parent)
     {
-        // set start time
-        float start_time = Time.realtimeSinceStartup;
-
         if (preterrain1.terrain && preterrain1.terrain.terrainData)
         {
             int res = preterrain1.terrain.terrainData.heightmapResolution;
@@ -885,21 +878,20 @@ public partial class terraincomposer_save : MonoBehaviour
             int[] tris = new int[vertices.Length * 6];
             int preIndex = 0;
 
-            int tris_count = 0;
-            int tris_count2 = 0;
+            int cell = 0;
 
             for (x = 0; x < res - 1; x++)
             {
                 for (y = 0; y < res - 1; y++)
                 {
-                    tris_count2 = x * res + y;
+                    cell = x * res + y;
                     // Two triangles per grid cell, wound in an order that faces up in Unity.
-                    tris[preIndex++] = tris_count2 + 1;
-                    tris[preIndex++] = tris_count2;
-                    tris[preIndex++] = tris_count2 + res;
-                    tris[preIndex++] = tris_count2 + 1;
-                    tris[preIndex++] = tris_count2 + res;
-                    tris[preIndex++] = tris_count2 + res + 1;
+                    tris[preIndex++] = cell + 1;
+                    tris[preIndex++] = cell;
+                    tris[preIndex++] = cell + res;
+                    tris[preIndex++] = cell + 1;
+                    tris[preIndex++] = cell + res;
+                    tris[preIndex++] = cell + res + 1;
                 }
             }
 
@@ -920,9 +912,6 @@ public partial class terraincomposer_save : MonoBehaviour
 
             mesh.triangles = tris;
             mesh.uv = uvs1;
-
-            float end_time = Time.realtimeSinceStartup - start_time;
-            float delta_time = Time.realtimeSinceStartup - start_time; // test
 
             return mesh;
         }
@@ -952,7 +941,6 @@ public partial class terraincomposer_save : MonoBehaviour
         Vector3 temp_pos_n;
 
         Vector4 tangent;
-        Vector4 temp_tangent;
 
         float q1 = 0;
         float q2 = 0;
@@ -1029,7 +1017,6 @@ public partial class terraincomposer_save : MonoBehaviour
         special_temp = Vector3.zero;
 
         Vector4 tangent;
-        Vector4 temp_tangent;
 
         float q1 = 0;
         float q2 = 0;
