@@ -1276,36 +1276,36 @@ public partial class terraincomposer_save : MonoBehaviour
 		}
 		else
 		{
-			Color splat_color = new Color();
+			Color pixel = new Color();
 			int layer = 0;
 			//Write in textures or monobehaviour components
 			if (splat_output)
 			{
-				var color_black = 0f;
-				var count2 = preterrain.splat_layer.Length / 4;
-				color_black = 0;
+				var splat_sum = 0f;
+				var splat_textures = preterrain.splat_layer.Length / 4;
+				splat_sum = 0;
 				count_value = 0;
 				// Splat weights are divided by their sum so each pixel's channels add up
 				// to 1. A point whose sum is zero (no splat layer ran there) writes no splat.
 				while (count_value < preterrain.splat_layer.Length)
 				{
-					color_black += preterrain.splat_layer[count_value];
+					splat_sum += preterrain.splat_layer[count_value];
 					count_value++;
 				}
 				layer = 0;
 				// Each alphamap holds four splats in RGBA.
-				while (layer < count2)
+				while (layer < splat_textures)
 				{
 					count_value = 0;
 					while (count_value < 4)
 					{
-						splat_color[count_value] = preterrain.splat_layer[layer * 4 + count_value] / color_black;
+						pixel[count_value] = preterrain.splat_layer[layer * 4 + count_value] / splat_sum;
 						preterrain.splat_layer[layer * 4 + count_value] = 0;
 						count_value++;
 					}
-					if (color_black != 0)
+					if (splat_sum != 0)
 					{
-						preterrain.splat_alpha[layer].SetPixel(map_x,map_y,splat_color);
+						preterrain.splat_alpha[layer].SetPixel(map_x,map_y,pixel);
 					}
 					layer++;
 				}
@@ -1315,29 +1315,29 @@ public partial class terraincomposer_save : MonoBehaviour
 			{
 				if (!settings.direct_colormap)
 				{
-					splat_color[3] = 0;
+					pixel[3] = 0;
 					count_value = 0;
 					while (count_value < 3)
 					{
-						splat_color[count_value] = preterrain.color_layer[count_value];
+						pixel[count_value] = preterrain.color_layer[count_value];
 						preterrain.color_layer[count_value] = 0;
 						count_value++;
 					}
 					// Here layer equals the number of splat textures after the splat loop,
 					// or 0 without splat output, so the colour goes to the next texture.
-					preterrain.splat_alpha[layer].SetPixel(map_x,map_y,splat_color);
+					preterrain.splat_alpha[layer].SetPixel(map_x,map_y,pixel);
 				}
 				else
 				{
-					splat_color[3] = 1;
+					pixel[3] = 1;
 					count_value = 0;
 					while (count_value < 3)
 					{
-						splat_color[count_value] = preterrain.color_layer[count_value];
+						pixel[count_value] = preterrain.color_layer[count_value];
 						preterrain.color_layer[count_value] = 0;
 						count_value++;
 					}
-					preterrain.ColorGlobal.SetPixel(map_x,map_y,splat_color);
+					preterrain.ColorGlobal.SetPixel(map_x,map_y,pixel);
 				}
 			}
 		}
