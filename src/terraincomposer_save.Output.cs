@@ -388,16 +388,16 @@ public partial class terraincomposer_save : MonoBehaviour
 							var tree = new TreeInstance();
 							
 							//Use object from filter chain
-							var p = Mathf.FloorToInt (current_layer.tree_output.tree_value.curve.Evaluate(filter_value) * current_layer.tree_output.tree.Count);
-							if (p > current_layer.tree_output.tree.Count-1)
+							var tree_index = Mathf.FloorToInt (current_layer.tree_output.tree_value.curve.Evaluate(filter_value) * current_layer.tree_output.tree.Count);
+							if (tree_index > current_layer.tree_output.tree.Count-1)
 							{
-								p = current_layer.tree_output.tree.Count-1;
+								tree_index = current_layer.tree_output.tree.Count-1;
 							}
-							if (p < 0)
+							if (tree_index < 0)
 							{
-								p = 0;
+								tree_index = 0;
 							}
-							var tree_object = current_layer.tree_output.tree[p];
+							var tree_object = current_layer.tree_output.tree[tree_index];
 							
 							tree.prototypeIndex = tree_object.prototypeindex;
 							
@@ -569,16 +569,16 @@ public partial class terraincomposer_save : MonoBehaviour
 								{
 									// The subfilter value picks a colour range. The index is
 									// clamped at both ends.
-									var p2 = Mathf.FloorToInt(tree_object.precolor_range.color_range_value.curve.Evaluate(subfilter_value) * tree_object.precolor_range.color_range.Count);
-									if (p2 > tree_object.precolor_range.color_range.Count-1)
+									var color_index = Mathf.FloorToInt(tree_object.precolor_range.color_range_value.curve.Evaluate(subfilter_value) * tree_object.precolor_range.color_range.Count);
+									if (color_index > tree_object.precolor_range.color_range.Count-1)
 									{
-										p2 = tree_object.precolor_range.color_range.Count-1;
+										color_index = tree_object.precolor_range.color_range.Count-1;
 									}
-									if (p2 < 0)
+									if (color_index < 0)
 									{
-										p2 = 0;
+										color_index = 0;
 									}
-									var color_range = tree_object.precolor_range.color_range[p2];
+									var color_range = tree_object.precolor_range.color_range[color_index];
 									tree_color = random_color_from_range(color_range.color_start,color_range.color_end);
 								}
 								
