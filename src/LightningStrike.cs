@@ -48,7 +48,7 @@ public class LightningStrike : MonoBehaviour
 		base.GetComponent<Animation>().Rewind("lighting");
 		base.GetComponent<Animation>().Play("lighting");
 		this.skyboxLightTimer = 0.1f;
-		RenderSettings.skybox.SetColor("_Color", new Color(1f, 1f, 1f));
+		RenderSettings.skybox.SetColor("_Color", Color.white);
 		if (this.dontPlay == 0)
 		{
 			// Values 4 and 5 pick no new clip, so the source replays whatever clip it last held.
