@@ -49,7 +49,7 @@ public class ManageDialog : MonoBehaviour
 			{
 				using (AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
 				{
-					Debug.Log("activity.Call(ShowWin, Array.Empty<object>());");
+					Debug.Log("@static.Call(ShowWin, Array.Empty<object>());");
 					new AndroidJavaObject("com.cyvidex.fjjymnq.vivo.PString", new object[0]).CallStatic("adkaiguankongzhi", new object[]
 					{
 						100
@@ -84,7 +84,7 @@ public class ManageDialog : MonoBehaviour
 			{
 				using (AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
 				{
-					Debug.Log("activity.Call(ShowWin, Array.Empty<object>());");
+					Debug.Log("@static.Call(ShowWin, Array.Empty<object>());");
 					new AndroidJavaObject("com.cyvidex.fjjymnq.vivo.PString", new object[0]).CallStatic("adkaiguankongzhi", new object[]
 					{
 						100
